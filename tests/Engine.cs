@@ -1,0 +1,9 @@
+using Xunit;
+
+// The engine stand-in is one static world: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+[CollectionDefinition("Engine")]
+public class EngineCollection
+{
+}
