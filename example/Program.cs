@@ -34,6 +34,16 @@ public static class Program
             return askedScene != null;
         }, 10f);
         Console.WriteLine($"{Time.unscaledTime:0.00}s  opening scene asked for: {askedScene}");
-        return askedScene != null ? 0 : 1;
+        if (askedScene != GameScene.Name)
+            return 1;
+
+        Engine.RunFrames(1);
+        GameScene.Build();
+        Engine.RunUntil(() => Load_Manager._Load_Manager != null && Load_Manager._Load_Manager.IsInitStatusEnd(), 10f);
+        Console.WriteLine($"{Time.unscaledTime:0.00}s  game scene ready");
+        Engine.Run(60f);
+        Console.WriteLine($"errors: {Engine.Errors.Count}");
+        foreach (var e in Engine.Errors) Console.WriteLine(e.ToString().Split('\n')[0] + " " + e.StackTrace?.Split('\n')[0]);
+        return 0;
     }
 }

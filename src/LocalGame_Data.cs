@@ -516,7 +516,7 @@ public class LocalGame_Data
 				{
 					// Ads buff levels are clamped to 0..2; the reward code reads
 					// a_EffectValue[level - 1].
-					_AdsContainer.a_Level[num5] = Mathf.Clamp(saveGame_Data._AdsContainer.a_Level[num5], 0, 2);
+					_AdsContainer.a_Level[num5] = Mathf.Clamp(saveGame_Data._AdsContainer.a_Level[num6], 0, 2);
 					break;
 				}
 			}

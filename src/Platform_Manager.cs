@@ -22,6 +22,16 @@ public class Platform_Manager : MonoBehaviour
         PlayGamesPlatform.Instance.Authenticate((bool success) => { _IsLogin = success; });
     }
 
+    public void GPGS_Achievement(string id)
+    {
+        PlayGamesPlatform.Instance.UnlockAchievement(id);
+    }
+
+    public void GPGS_LeaderBoard(string id, long score)
+    {
+        PlayGamesPlatform.Instance.ReportScore(score, id);
+    }
+
     public void GPGS_FireBaseSendLog(string name)
     {
         FirebaseAnalytics.LogEvent(name);

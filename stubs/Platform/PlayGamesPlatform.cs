@@ -1,6 +1,7 @@
 // Stand-in for the game-services sign-in plug-in. No sign-in service is rebuilt here: it records
 // what it was asked and answers as a service with nothing to give would, with a failed sign-in.
 using System;
+using System.Collections.Generic;
 
 namespace GooglePlayGames
 {
@@ -10,6 +11,8 @@ namespace GooglePlayGames
 
         public static int ActivateCount;
         public int AuthenticateCount;
+        public List<string> l_Achievement = new List<string>();
+        public Dictionary<string, long> d_Score = new Dictionary<string, long>();
 
         public static void Activate()
         {
@@ -20,6 +23,17 @@ namespace GooglePlayGames
         {
             AuthenticateCount++;
             callback(false);
+        }
+
+        public void UnlockAchievement(string id)
+        {
+            if (!l_Achievement.Contains(id))
+                l_Achievement.Add(id);
+        }
+
+        public void ReportScore(long score, string board)
+        {
+            d_Score[board] = score;
         }
 
         public static void Reset()

@@ -30,12 +30,9 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, default, default);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Cloner.Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Cloner.Clone(original, parent, true, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, default, default);
+            (T)Cloner.Clone(original, true, position, rotation);
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t)
@@ -43,7 +40,6 @@ namespace UnityEngine
             if (obj == null) return;
             Engine._destroyQueue.Add((obj, Time._time + t));
         }
-        public static void DestroyImmediate(Object obj) { if (obj != null) Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -79,7 +75,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _activeSelf && (_transform._parent == null || _transform._parent._go.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -158,7 +153,6 @@ namespace UnityEngine
         public Transform transform => _go._transform;
         public override string name { get => _go.name; set => _go.name = value; }
         public string tag { get => _go.tag; set => _go.tag = value; }
-        public bool CompareTag(string t) => _go.tag == t;
         public T GetComponent<T>() => _go.GetComponent<T>();
         public Component GetComponent(Type type) => _go.GetComponent(type);
         public T[] GetComponents<T>() => _go.GetComponents<T>();
@@ -181,7 +175,6 @@ namespace UnityEngine
             get => _enabled;
             set { if (_enabled != value) { _enabled = value; Engine.EnabledChanged(this); } }
         }
-        public bool isActiveAndEnabled => _enabled && _go.activeInHierarchy;
     }
 
     public class Transform : Component, IEnumerable
@@ -251,11 +244,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string path) => Find(path);
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t._parent) if (t == p) return true;
-            return false;
-        }
 
         static Vector3 Div(Vector3 a, Vector3 b) =>
             new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);
@@ -264,7 +252,6 @@ namespace UnityEngine
             Vector3 l = _lp + _lr * Vector3.Scale(_ls, p);
             return _parent == null ? l : _parent.TransformPoint(l);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 w)
         {
             Vector3 l = _parent == null ? w : _parent.InverseTransformPoint(w);
@@ -275,8 +262,6 @@ namespace UnityEngine
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
         public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.World ? t : TransformDirection(t);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
         public void Rotate(Vector3 euler, Space relativeTo)
         {
@@ -284,19 +269,11 @@ namespace UnityEngine
             if (relativeTo == Space.Self) localRotation = _lr * q;
             else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
             if (relativeTo == Space.Self) axis = TransformDirection(axis);
             rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
@@ -319,7 +296,7 @@ namespace UnityEngine
     // components keep all their state). References to objects inside the copy point to the copies.
     static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 pos, Quaternion rot)
+        internal static Object Clone(Object original, bool setPose, Vector3 pos, Quaternion rot)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -335,13 +312,7 @@ namespace UnityEngine
             dst.name = src.name + "(Clone)";
             Transform st = src._transform, dt = dst._transform;
             if (setPose) { dt._lp = pos; dt._lr = rot; }
-            else if (parent == null) { dt._lp = st.position; dt._lr = st.rotation; dt._ls = st.lossyScale; }
-            if (parent != null)
-            {
-                dt._parent = parent;
-                parent._children.Add(dt);
-                if (setPose) { dt.position = pos; dt.rotation = rot; }
-            }
+            else { dt._lp = st.position; dt._lr = st.rotation; dt._ls = st.lossyScale; }
             foreach (var kv in map)
                 if (kv.Key is Component c && !(c is Transform)) CopyFields(c, kv.Value, map, 0);
             if (dst.activeInHierarchy) Engine.ActiveChanged(dst, true);

@@ -149,10 +149,6 @@ namespace UnityEngine
             Engine._invokes.Add(new Engine.Invocation(this, methodName, time, repeatRate));
         public void CancelInvoke() => Engine._invokes.RemoveAll(i => i.Owner == this);
         public void CancelInvoke(string methodName) => Engine._invokes.RemoveAll(i => i.Owner == this && i.Method == methodName);
-        public bool IsInvoking() => Engine._invokes.Exists(i => i.Owner == this);
-        public bool IsInvoking(string methodName) => Engine._invokes.Exists(i => i.Owner == this && i.Method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
 
         internal bool Live => !_destroyed && _awoken && _enabled && _go.activeInHierarchy;
     }

@@ -15,8 +15,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public float depth;
-        public int cullingMask = -1;
 
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main
@@ -92,16 +90,12 @@ namespace UnityEngine
             _floats = new Dictionary<string, float>(source._floats);
             _textures = new Dictionary<string, Texture>(source._textures);
         }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public void SetColor(string property, Color value) => _colors[property] = value;
         public Color GetColor(string property) => _colors.TryGetValue(property, out Color c) ? c : Color.white;
         public void SetFloat(string property, float value) => _floats[property] = value;
         public float GetFloat(string property) => _floats.TryGetValue(property, out float f) ? f : 0f;
         public void SetTexture(string property, Texture value) => _textures[property] = value;
         public Texture GetTexture(string property) => _textures.TryGetValue(property, out Texture t) ? t : null;
-        public bool HasProperty(string property) =>
-            _colors.ContainsKey(property) || _floats.ContainsKey(property) || _textures.ContainsKey(property);
     }
 
     // Reading material/materials gives the renderer its own copies of the shared ones, as Unity does.
@@ -145,28 +139,11 @@ namespace UnityEngine
     {
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents => size * 0.5f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
     }
 
-    // Setting vertices recalculates the bounds, as Unity does.
     public class Mesh : Object
     {
-        Vector3[] _vertices = new Vector3[0];
         public Bounds bounds;
-        public Vector3[] vertices
-        {
-            get => (Vector3[])_vertices.Clone();
-            set { _vertices = (Vector3[])value.Clone(); RecalculateBounds(); }
-        }
-        public void RecalculateBounds()
-        {
-            if (_vertices.Length == 0) { bounds = default; return; }
-            Vector3 lo = _vertices[0], hi = _vertices[0];
-            foreach (Vector3 v in _vertices) { lo = Vector3.Min(lo, v); hi = Vector3.Max(hi, v); }
-            bounds = new Bounds((lo + hi) * 0.5f, hi - lo);
-        }
     }
     public class MeshFilter : Component
     {
@@ -197,7 +174,6 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 
     [Serializable]
@@ -281,7 +257,6 @@ namespace UnityEngine
         {
             public Vector3 position, velocity;
             public float remainingLifetime, startLifetime, startSize;
-            public Color32 startColor;
         }
 
         public float duration = 5f;
@@ -294,8 +269,6 @@ namespace UnityEngine
         [NonSerialized] double _clock, _synced, _cycleStart;
 
         public bool isPlaying { get { Sync(); return _playing && !_paused; } }
-        public bool isPaused => _paused;
-        public bool isStopped { get { Sync(); return !_playing && !_paused && _particles.Count == 0; } }
         public int particleCount { get { Sync(); return _particles.Count; } }
         public float time { get { Sync(); return (float)(_clock - _cycleStart); } }
 
@@ -327,11 +300,11 @@ namespace UnityEngine
                 if (p.remainingLifetime <= 0f) _particles.RemoveAt(i); else _particles[i] = p;
             }
         }
-        public void Emit(int count)
+        void Emit(int count)
         {
             Vector3 at = _go != null ? transform.position : Vector3.zero;
             for (int i = 0; i < count && _particles.Count < maxParticles; i++)
-                _particles.Add(new Particle { position = at, remainingLifetime = startLifetime, startLifetime = startLifetime, startSize = startSize, startColor = new Color32(255, 255, 255, 255) });
+                _particles.Add(new Particle { position = at, remainingLifetime = startLifetime, startLifetime = startLifetime, startSize = startSize });
         }
 
         List<ParticleSystem> Systems(bool withChildren) =>
@@ -350,8 +323,6 @@ namespace UnityEngine
         }
         public void Stop() => Stop(true);
         public void Stop(bool withChildren) { foreach (ParticleSystem s in Systems(withChildren)) { s.Sync(); s._playing = s._paused = false; } }
-        public void Pause() => Pause(true);
-        public void Pause(bool withChildren) { foreach (ParticleSystem s in Systems(withChildren)) { s.Sync(); if (s._playing) s._paused = true; } }
         public void Clear() => Clear(true);
         public void Clear(bool withChildren) { foreach (ParticleSystem s in Systems(withChildren)) s._particles.Clear(); }
         public void Simulate(float t) => Simulate(t, true, true);
@@ -384,17 +355,6 @@ namespace UnityEngine
         }
         internal override void OnActivated() { _synced = Time._time; if (playOnAwake) Play(false); }
         internal override void OnDeactivated() { _playing = _paused = false; _particles.Clear(); }
-    }
-
-    [Serializable]
-    public struct Color32
-    {
-        public byte r, g, b, a;
-        public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        public static implicit operator Color32(Color c) => new Color32(
-            (byte)Mathf.RoundToInt(Mathf.Clamp01(c.r) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.g) * 255f),
-            (byte)Mathf.RoundToInt(Mathf.Clamp01(c.b) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.a) * 255f));
     }
 
     public struct Ray

@@ -110,10 +110,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version { get; set; } = "1.0";
-        public static bool isPlaying => true;
-        // Set by Quit; the host ends the run when it sees it.
-        public static bool QuitRequested { get; private set; }
-        public static void Quit() { QuitRequested = true; }
     }
 
     public sealed class SleepTimeout
@@ -163,7 +159,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && _mouse;
         public static bool GetMouseButtonDown(int button) => button == 0 && _mouse && !_mouseLast;
         public static bool GetMouseButtonUp(int button) => button == 0 && !_mouse && _mouseLast;
-        public static bool anyKey => _keys.Count > 0 || _mouse;
 
         internal static void EndFrame() { _last.Clear(); _last.UnionWith(_keys); _mouseLast = _mouse; }
         internal static void Reset() { _keys.Clear(); _last.Clear(); _mouse = _mouseLast = false; mousePosition = Vector3.zero; }
@@ -182,7 +177,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
@@ -196,10 +190,6 @@ namespace UnityEngine
     public sealed class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class SpaceAttribute : Attribute { public readonly float height; public SpaceAttribute() { height = 8f; } public SpaceAttribute(float height) { this.height = height; } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {

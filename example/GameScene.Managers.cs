@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The managers' part of the game scene: options, localisation, the audio and bomb pools,
+/// anti-air, Audio_Manager with its interface clips, Fade_Manager with its cloud particle, and
+/// under the interface root UI_Manager (its opening, result, alarm, popup and fade panels),
+/// UI_Reward with its coin burst and counters, and one localised label; FireBase_Manager and
+/// Cheet_Method.
+/// </summary>
+public static partial class GameScene
+{
+    // The interface one-shots Audio_Manager picks by name.
+    static readonly string[] UIClips = {
+        "SFX_UI_Select_On", "SFX_UI_Select_Off", "SFX_UI_Button_MainMenu_On", "SFX_UI_Category_On",
+        "SFX_UI_Popup_On", "SFX_UI_Popup_Off", "SFX_UI_Handle_On", "SFX_UI_Button_Quick_On",
+        "SFX_UI_MedalSelect_On", "SFX_UI_MedalSelect_Off", "SFX_UI_MedalCraft_On", "SFX_UI_Paint_On",
+        "SFX_UI_ImproveUpgrade_01_On", "SFX_UI_Upgrade_On_01_01", "SFX_UI_Upgrade_On_01_02", "SFX_UI_Upgrade_On_01_03",
+        "SFX_UI_FadeInCloud_On", "SFX_UI_FadeInCloud_Off", "SFX_UI_EnemyTargeting_On",
+        "SFX_UI_Bombing_On_01_01", "SFX_UI_Bombing_On_01_02", "SFX_UI_Bombing_On_01_03", "SFX_UI_Bombing_Off" };
+
+    static partial void BuildManagers(GameObject root)
+    {
+        ManagerNode(root.transform, "Option_Manager").AddComponent<Option_Manager>();
+        ManagerNode(root.transform, "Localization_Manager").AddComponent<Localization_Manager>();
+
+        GameObject audioPool = ManagerNode(root.transform, "Audio_Pool");
+        audioPool.AddComponent<Audio_Pool>();
+        GameObject audio = ManagerNode(audioPool.transform, "Audio");
+        audio.AddComponent<Audio_Method>();
+        audio.GetComponent<AudioSource>().playOnAwake = false;
+        audio.SetActive(false);
+
+        GameObject bombPool = ManagerNode(root.transform, "Bomb_Pool");
+        bombPool.AddComponent<Bomb_Pool>();
+        GameObject bomb = ManagerNode(bombPool.transform, "Bomb");
+        bomb.AddComponent<Bomb_Method>();
+        bomb.SetActive(false);
+
+        GameObject antiAir = ManagerNode(root.transform, "AntiAir_Manager");
+        antiAir.AddComponent<AntiAir_Manager>();
+        ManagerNode(antiAir.transform, "Aim");
+
+        Audio_Manager audioManager = ManagerNode(root.transform, "Audio_Manager").AddComponent<Audio_Manager>();
+        audioManager._VolumeType = new Audio_Manager.VolumeType { _Type01 = 0.8f, _Type02 = 0.6f, _Type03 = 0.6f, _Type04 = 0.5f, _Type05 = 0.4f, _Type06 = 0.3f };
+        audioManager.UI_AudioClip = new List<AudioClip>();
+        foreach (string clip in UIClips)
+            audioManager.UI_AudioClip.Add(AudioClip.Create(clip, 22050, 1, 44100, false));
+
+        GameObject fade = ManagerNode(root.transform, "Fade_Manager");
+        fade.AddComponent<Fade_Manager>();
+        ParticleSystem cloud = ManagerNode(fade.transform, "FadeCloud").AddComponent<ParticleSystem>();
+        cloud.playOnAwake = false;
+
+        ManagerNode(root.transform, "FireBase_Manager").AddComponent<FireBase_Manager>();
+        ManagerNode(root.transform, "Cheet_Method").AddComponent<Cheet_Method>();
+
+        // The interface root: its local units are screen pixels from the centre.
+        GameObject uiRoot = ManagerNode(root.transform, "UI Root");
+        uiRoot.AddComponent<UICamera>();
+
+        GameObject ui = ManagerNode(uiRoot.transform, "UI_Manager");
+        UI_Manager uiManager = ui.AddComponent<UI_Manager>();
+        uiManager._NextSceneName = Name;
+        uiManager.l_ItemAtlas = new List<UIAtlas> {
+            ManagerNode(ui.transform, "FighterItemAtlas").AddComponent<UIAtlas>(),
+            ManagerNode(ui.transform, "BomberItemAtlas").AddComponent<UIAtlas>() };
+        ManagerNode(ui.transform, "Opening").AddComponent<UILabel>();
+        ManagerNode(ui.transform, "EventResult").AddComponent<UILabel>();
+        ManagerNode(ui.transform, "AttackAlarm").AddComponent<UILabel>();
+        GameObject popup = ManagerNode(ui.transform, "SlotChangePopup");
+        ManagerNode(popup.transform, "Name").AddComponent<UILabel>().gameObject.AddComponent<Localization_Method>();
+        ManagerNode(popup.transform, "Icon").AddComponent<UISprite>();
+        GameObject fadeIn = ManagerNode(ui.transform, "FadeIn");
+        fadeIn.AddComponent<UISprite>().color = Color.black;
+        TweenAlpha fadeTA = fadeIn.AddComponent<TweenAlpha>();
+        fadeTA.from = 0f;
+        fadeTA.to = 1f;
+        fadeTA.enabled = false;
+
+        GameObject reward = ManagerNode(uiRoot.transform, "UI_Reward");
+        UI_Reward uiReward = reward.AddComponent<UI_Reward>();
+        uiReward._BudgetTargetT = ManagerNode(uiRoot.transform, "Budget").transform;
+        uiReward._BudgetTargetT.localPosition = new Vector3(-400, 300, 0);
+        uiReward._OrderTargetT = ManagerNode(uiRoot.transform, "Order").transform;
+        uiReward._OrderTargetT.localPosition = new Vector3(400, 300, 0);
+        GameObject coins = ManagerNode(reward.transform, "MoneyCollet");
+        ParticleSystem coinBurst = coins.AddComponent<ParticleSystem>();
+        coinBurst.playOnAwake = false;
+        coinBurst.loop = false;
+        coinBurst.duration = 0.5f;
+        coinBurst.startLifetime = 2f;
+        coinBurst.burstCount = 10;
+        coinBurst.maxParticles = 10;
+        coins.AddComponent<MoneyCollet>().Speed = 300f;
+        coins.SetActive(false);
+
+        GameObject stageLabel = ManagerNode(uiRoot.transform, "StageLabel");
+        stageLabel.AddComponent<UILabel>();
+        stageLabel.AddComponent<Localization_Method>()._Key = "UI_GAME_TITLE";
+    }
+
+    static GameObject ManagerNode(Transform parent, string name)
+    {
+        GameObject node = new GameObject(name);
+        node.transform.parent = parent;
+        node.transform.localPosition = Vector3.zero;
+        return node;
+    }
+}

@@ -1,0 +1,15 @@
+[System.Serializable]
+public class MedalCraft_Data
+{
+	public int _NeedFame;
+
+	public MedalCraft_Data()
+	{
+		_NeedFame = 0;
+	}
+
+	public MedalCraft_Data(MedalCraft_Data data)
+	{
+		_NeedFame = data._NeedFame;
+	}
+}

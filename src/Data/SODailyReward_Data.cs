@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Loaded by Load_Manager and never read.
+/// </summary>
+public class SODailyReward_Data : ScriptableObject
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What a reward burst pays in: None marks an idle burst.
+/// </summary>
+public enum CostType
+{
+	None,
+	Budget,
+	Order,
+}

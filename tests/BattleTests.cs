@@ -1,0 +1,396 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle through Game_Manager in the game scene as the example builds it, and the rules the
+/// battle rests on.
+/// </summary>
+[Collection("Engine")]
+public class BattleTests
+{
+    static LocalGame_Data Data => Load_Manager._Load_Manager._LocalGame_Data;
+
+    /// <summary>
+    /// A new game in a fresh save folder, run until Game_Manager has built the legions.
+    /// </summary>
+    static Game_Manager StartBattle()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "battle-" + System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Application.persistentDataPath);
+        Random.InitState(7);
+        Game_Manager stale = Game_Manager._Game_Manager;
+        GameScene.Build();
+        Assert.True(Engine.RunUntil(() => !ReferenceEquals(Game_Manager._Game_Manager, stale) && Game_Manager._Game_Manager.IsInitStatusEnd(), 30f));
+        Engine.Run(1f);
+        return Game_Manager._Game_Manager;
+    }
+
+    static List<Air_Method> Bodied(LegionList legion)
+    {
+        return legion.l_Data.FindAll(p => p.CheckBody());
+    }
+
+    static bool RunUntilFight(Game_Manager gm)
+    {
+        return Engine.RunUntil(() => gm._GameStatus == GameStatus.S_Fight, 120f);
+    }
+
+    /// <summary>
+    /// A stand-in attacker status: this damage, no critical, fire or break chance.
+    /// </summary>
+    static PlaneStatus Attacker(int damage)
+    {
+        PlaneStatus status = new PlaneStatus();
+        status.SetPlaneStatus(damage, 1);
+        return status;
+    }
+
+    [Fact]
+    public void LegionsAreBuiltFromSlotsAndStageBalance()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+
+        Assert.Equal(8, gm.l_LegionList.Count);
+        Assert.Equal(Data.a_BomberSlot.Length, gm.l_LegionList[0].l_Data.Count);
+        Assert.Equal(Data.a_FighterSlot.Length, gm.l_LegionList[1].l_Data.Count);
+        for (int i = 0; i < Data.a_BomberSlot.Length; i++)
+            Assert.Same(gm.l_LegionList[0].l_Data[i], Data.a_BomberSlot[i]._Air_Method);
+        Assert.True(gm.l_LegionList[0].l_Data[0].CheckBody());
+        Assert.True(gm.l_LegionList[1].l_Data[2].CheckBody());
+        Assert.False(gm.l_LegionList[1].l_Data[3].CheckBody());
+
+        List<Air_Method> wave = gm.l_LegionList[2].l_Data;
+        Assert.Equal(Data._LevelBalance_Data._WaveCount, wave.Count);
+        Assert.All(wave, p =>
+        {
+            Assert.True(p.CheckBody());
+            Assert.Equal("Target", p.gameObject.tag);
+            Assert.Equal(Data.EnemyHP(2), p._PlaneStatus._MaxHealth);
+            Assert.Equal(Data.EnemyDamage(2), p._PlaneStatus._Atk_Damage01);
+        });
+        Assert.Empty(gm.l_LegionList[3].l_Data);
+        Assert.Single(gm.l_LegionList[4].l_Data);
+        Assert.Equal(3, gm.l_LegionList[5].l_Data.Count);
+        Assert.Equal(Data.EnemyHP(5), gm.l_LegionList[5].l_Data[0]._PlaneStatus._MaxHealth);
+        Assert.Single(gm.l_LegionList[6].l_Data);
+        Assert.Single(gm.l_LegionList[7].l_Data);
+        Assert.True(gm.l_LegionList[0]._IsActive && gm.l_LegionList[1]._IsActive);
+    }
+
+    [Fact]
+    public void PlanesTakeOffIntoFormationMoveAndTurn()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        List<Air_Method> allies = Bodied(gm.l_LegionList[0]);
+        allies.AddRange(Bodied(gm.l_LegionList[1]));
+        Vector3[] position = allies.ConvertAll(p => p._ThisT.position).ToArray();
+        Vector3[] heading = allies.ConvertAll(p => p._ThisT.forward).ToArray();
+        Vector3 managerPosition = gm._ThisT.position;
+
+        Engine.Run(3f);
+
+        for (int i = 0; i < allies.Count; i++)
+        {
+            Assert.NotEqual(position[i], allies[i]._ThisT.position);
+            Assert.Equal(ObjectStatus.O_Cruise, allies[i]._OS);
+        }
+        Assert.Contains(allies, p => Vector3.Angle(heading[allies.IndexOf(p)], p._ThisT.forward) > 0.01f);
+        Assert.True(gm.GetScrollSpeed() > 0);
+        Assert.True(gm._ThisT.position.z > managerPosition.z);
+    }
+
+    [Fact]
+    public void FightPlanesPickTargetsFireTakeDamageAndDie()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        Assert.True(RunUntilFight(gm));
+        List<Air_Method> enemies = gm.l_LegionList[2].l_Data;
+        List<Air_Method> fighters = Bodied(gm.l_LegionList[1]);
+
+        bool targeted = false, fired = false;
+        bool downed = Engine.RunUntil(() =>
+        {
+            targeted |= fighters.Exists(p => p._TargetMethod != null) || enemies.Exists(p => p._TargetMethod != null);
+            fired |= fighters.Exists(p => p._IsAttack) || enemies.Exists(p => p._IsAttack);
+            return enemies.Exists(p => p._PlaneStatus._Health == 0);
+        }, 600f);
+
+        Assert.True(targeted);
+        Assert.True(fired);
+        Assert.True(downed);
+    }
+
+    [Fact]
+    public void DownedPlaneParachuteFallsAndHides()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        Assert.True(RunUntilFight(gm));
+        Air_Method enemy = gm.l_LegionList[2].l_Data[0];
+        Assert.True(Engine.RunUntil(() => enemy._OS == ObjectStatus.O_Live || enemy._OS == ObjectStatus.O_Return, 30f));
+
+        enemy._PlaneStatus.ChangeHealth(-enemy._PlaneStatus._MaxHealth);
+        Engine.RunFrames(2);
+        Assert.Equal(ObjectStatus.O_Dead, enemy._OS);
+        Assert.True(enemy._Parachute.gameObject.activeSelf);
+        float parachuteY = enemy._Parachute.position.y;
+
+        Assert.True(Engine.RunUntil(() => enemy._OS == ObjectStatus.O_Idle, 120f));
+        Assert.False(enemy._Parachute.gameObject.activeSelf);
+        Assert.True(enemy._ThisT.position.y <= -75f);
+    }
+
+    [Fact]
+    public void KillPaysRewardAndRaisesWarSituation()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        Air_Method enemy = gm.l_LegionList[2].l_Data[0];
+        long budget = Data._BudgetMD._Money;
+        float warSituation = Data._WarSituation;
+
+        Assert.False(enemy.SetDamageCheck(1, Attacker(enemy._PlaneStatus._Health - 1)));
+        Assert.Equal(budget, Data._BudgetMD._Money);
+        Assert.True(enemy.SetDamageCheck(1, Attacker(1)));
+
+        Assert.True(Data._BudgetMD._Money > budget);
+        Assert.Equal(Mathf.Min(100f, warSituation + Data._LevelBalance_Data._AirWarsituation), Data._WarSituation);
+    }
+
+    [Fact]
+    public void DamageAndHealthStayWithinTheirBounds()
+    {
+        PlaneStatus status = new PlaneStatus();
+        Assert.Equal(0f, status.CheckHealth());
+        status.SetPlaneStatus(15, 200);
+        Assert.Equal(200, status._Health);
+        Assert.Equal(15, status._Atk_Damage01);
+
+        status.ChangeHealth(-50);
+        Assert.Equal(150, status._Health);
+        Assert.Equal(0.75f, status.CheckHealth());
+        status.ChangeHealth(500);
+        Assert.Equal(200, status._Health);
+        status.ChangeHealth(-500);
+        Assert.Equal(0, status._Health);
+        Assert.Equal(0f, status.CheckHealth());
+
+        status.RefreshHealth(320);
+        Assert.Equal(200, status._Health);
+        status.ResetHealth();
+        Assert.Equal(1f, status.CheckHealth());
+    }
+
+    [Fact]
+    public void HitTakesTheAttackersDamage()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        Air_Method enemy = gm.l_LegionList[2].l_Data[1];
+        int health = enemy._PlaneStatus._Health;
+
+        Assert.False(enemy.SetDamageCheck(1, Attacker(3)));
+        Assert.Equal(health - 3, enemy._PlaneStatus._Health);
+        Assert.Same(enemy, enemy._BackMethod);
+    }
+
+    [Fact]
+    public void PlaneStatusComesFromPlaneDataAndFlightFromStatus()
+    {
+        Engine.Reset();
+        StartBattle();
+        Plane_Data row = Load_Manager._Load_Manager.SetPlaneData(1, Data.a_FighterSlot[0]._Plane_Data._Index);
+        PlaneStatus status = new PlaneStatus();
+        status.SetPlaneStatus(row);
+        Assert.Equal(row._MaxHealth, status._Health);
+        Assert.Equal(row._Atk_Damage01, status._Atk_Damage01);
+        Assert.Equal(row._BombEffect, status._BombEffect);
+
+        FlyingStatus flight = new FlyingStatus(status);
+        // Lift balances gravity at the slowest speed, and the speed band matches the plane's.
+        Assert.Equal(9.8f, flight._StandardForce[0], 3);
+        Assert.Equal(row._MaxMoveSpeed, Mathf.Sqrt(flight._StandardForce[1] / flight._Const_CPAH_Per_M), 2);
+        Assert.InRange(flight._OptimizedSpeedOfTurn, row._MinMoveSpeed, row._MaxMoveSpeed);
+        Assert.True(flight._MoveAccel > 0 && flight._MoveBreak > 0);
+    }
+
+    [Fact]
+    public void WaveEndsWhenEveryObjectiveIsDown()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        gm.SetWaveObjectiveCount(2);
+        Assert.False(gm.WaveEndCheck());
+        gm.WaveObjectiveCheck();
+        Assert.False(gm.WaveEndCheck());
+        gm.WaveObjectiveCheck();
+        gm.WaveObjectiveCheck();
+        Assert.True(gm.WaveEndCheck());
+    }
+
+    [Fact]
+    public void KilledWaveEndsTheFight()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        Assert.True(RunUntilFight(gm));
+        foreach (Air_Method enemy in gm.l_LegionList[2].l_Data)
+            enemy._PlaneStatus.ChangeHealth(-enemy._PlaneStatus._MaxHealth);
+        if (gm.l_LegionList[4]._IsActive)
+            gm.l_LegionList[4].l_Data[0]._PlaneStatus.ChangeHealth(-gm.l_LegionList[4].l_Data[0]._PlaneStatus._MaxHealth);
+
+        Assert.True(Engine.RunUntil(() => gm._GameStatus != GameStatus.S_Fight, 120f));
+        Assert.False(gm.l_LegionList[2]._IsActive);
+    }
+
+    [Fact]
+    public void EncountersWaitForStageFiveAndTheirMinimumTime()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        Assert.True(RunUntilFight(gm));
+        Engine.Run(30f);
+        Assert.False(gm.l_LegionList[5]._IsActive || gm.l_LegionList[6]._IsActive || gm.l_LegionList[7]._IsActive);
+
+        Data._ResetCount = 1;
+        float start = Time.time;
+        float minimum = Mathf.Min(gm._ZeppelinLEOD._MinTime, gm._BalloonLEOD._MinTime, gm._EliteBalloonLEOD._MinTime) + 3;
+        Assert.True(Engine.RunUntil(() =>
+        {
+            if (gm._GameStatus == GameStatus.S_Wate)
+                start = Time.time;
+            return gm.l_LegionList[5]._IsActive || gm.l_LegionList[6]._IsActive || gm.l_LegionList[7]._IsActive;
+        }, 600f));
+        Assert.True(Time.time - start >= minimum - 0.1f);
+    }
+
+    [Fact]
+    public void BossDifficultyComparesWeakPointWithBomberDamage()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        GameObject bossObject = new GameObject("Boss");
+        bossObject.SetActive(false);
+        Air_Method boss = bossObject.AddComponent<Air_Method>();
+        boss._WeakPoint = new WeakPoint();
+        gm.l_LegionList[3].l_Data.Add(boss);
+        float damage = gm.WeakPointDamage();
+        Assert.True(damage > 0);
+
+        boss._WeakPoint.SetData(Mathf.FloorToInt(damage * 19));
+        Assert.Equal(0, gm.BossDifficulty());
+        boss._WeakPoint.SetData(Mathf.CeilToInt(damage * 25));
+        Assert.Equal(3, gm.BossDifficulty());
+    }
+
+    [Fact]
+    public void BrokenWeakPointDrawsACounterAndRecovers()
+    {
+        Engine.Reset();
+        StartBattle();
+        GameObject bossObject = new GameObject("Boss");
+        bossObject.SetActive(false);
+        Air_Method boss = bossObject.AddComponent<Air_Method>();
+        boss._PlaneStatus.SetPlaneStatus(10, 100);
+        WeakPoint weakPoint = new WeakPoint();
+        weakPoint.SetData(100);
+        Assert.Equal("None", weakPoint._LastBossEncounter_Data._EffectIndex01);
+
+        Assert.False(weakPoint.WeakPointHPControl(boss, -40, false));
+        Assert.Equal(60, weakPoint._HP);
+        Assert.Equal(100, boss._PlaneStatus._Health);
+        Assert.False(weakPoint.WeakPointHPControl(boss, -30, true));
+        Assert.Equal(70, boss._PlaneStatus._Health);
+
+        Assert.True(weakPoint.WeakPointHPControl(boss, -60, false));
+        Assert.Equal(100, weakPoint._HP);
+        Assert.True(weakPoint._LastBossEncounter_Data._CounterRate > 0);
+    }
+
+    [Fact]
+    public void BombRunDropsBombsAndExplosionsReturnToPool()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        int bombers = Bodied(gm.l_LegionList[0]).Count;
+        Explosion_Pool pool = Explosion_Pool._Explosion_Pool;
+        int idle = pool.l_UsedExplosionPool.Count;
+
+        List<Explosion_Method> ground = gm.BombAssignment(4, new List<int> { 1, 2 });
+
+        Assert.Equal(2, ground.Count);
+        Assert.Equal(4 * bombers, Bomb_Pool._Bomb_Pool.l_UseBombPool.Count);
+        Assert.Equal(4 * bombers, pool.l_UseExplosionPool.Count);
+        bool played = false;
+        Assert.True(Engine.RunUntil(() =>
+        {
+            played |= pool.l_UseExplosionPool.Exists(e => e.PlayEffActiveself());
+            return pool.l_UseExplosionPool.Count == 0;
+        }, 30f));
+        Assert.True(played);
+        Assert.True(pool.l_UsedExplosionPool.Count >= idle);
+        Assert.All(pool.l_UsedExplosionPool, e => Assert.False(e.gameObject.activeSelf));
+        Assert.True(Engine.RunUntil(() => Bomb_Pool._Bomb_Pool.l_UseBombPool.Count == 0, 30f));
+    }
+
+    [Fact]
+    public void CameraFollowsTheManagerAndTakesTheDayColour()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        Camera_Manager cam = Camera_Manager._Camera_Manager;
+        Engine.Run(5f);
+
+        Assert.NotNull(cam._SkyBallMR.material);
+        Assert.Equal(Data.GetDayColor(), Camera.main.backgroundColor);
+        Vector3 target = gm._ThisT.position + cam._NowCamLocalPos + cam._CamSlidePos;
+        Assert.True(Vector3.Distance(cam._ThisT.position, target) < Vector3.Distance(Vector3.zero, target) + 1f);
+
+        Transform probe = new GameObject("Probe").transform;
+        probe.position = Camera.main.transform.position + Camera.main.transform.forward * 100f;
+        Assert.True(cam.CamAreaCheck(probe));
+        probe.position = Camera.main.transform.position - Camera.main.transform.forward * 100f;
+        Assert.False(cam.CamAreaCheck(probe));
+    }
+
+    [Fact]
+    public void FullWarSituationStartsAndSavesTheNextStage()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        int stage = Data._StageNum;
+        Data._WarSituation = 100f;
+
+        Assert.True(Engine.RunUntil(() => gm.IsGameEnd(), 120f));
+        Assert.Equal(stage + 1, Data._StageNum);
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "BT_SGD")));
+    }
+
+    [Fact]
+    public void GameIsOverWhenEveryAllyIsDownAndRestartBringsThemBack()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        List<Air_Method> allies = Bodied(gm.l_LegionList[0]);
+        allies.AddRange(Bodied(gm.l_LegionList[1]));
+        Assert.False(gm.GameOverCheck());
+
+        foreach (Air_Method ally in allies)
+        {
+            ally._PlaneStatus.ChangeHealth(-ally._PlaneStatus._MaxHealth);
+            ally.ObjectStatusChange(ObjectStatus.O_Idle);
+        }
+        Assert.True(gm.GameOverCheck());
+        Assert.False(gm.IsAliveToBomber());
+
+        gm.RestartGame();
+        Assert.All(allies, p => Assert.Equal(1f, p._PlaneStatus.CheckHealth()));
+        Assert.False(gm.GameOverCheck());
+        Assert.True(gm.IsAliveToBomber());
+    }
+}
