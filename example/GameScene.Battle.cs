@@ -23,7 +23,7 @@ public static partial class GameScene
         GameObject game = BattleNode(root.transform, "Game_Manager");
         Game_Manager gameManager = game.AddComponent<Game_Manager>();
         gameManager._AllyBomberNormalPos = new Vector3(0, 0, 0);
-        gameManager._AllyFighterNormalPos = new Vector3(0, 20, 60);
+        gameManager._AllyFighterNormalPos = new Vector3(0, 0, 60);
         gameManager._EnemyFighterNormalPos = new Vector3(0, 0, 500);
         gameManager._EnemyBossNormalPos = new Vector3(0, 0, -300);
 

@@ -223,6 +223,8 @@ public class ProgressTests
         Assert.Equal("02:05", data.SetTimerText(125f));
         Assert.Equal(data._LevelData._DayType.Equals("Day") ? data._LevelEncounter_Data.l_DayColor[0] : data._LevelEncounter_Data.l_NightColor[0], data.GetDayColor());
 
+        Assert.Equal(60f * 8f, data.GetGameReturnTimer());
+        Assert.True(Engine.RunUntil(() => UI_Manager._UI_Manager != null && UI_Manager._UI_Manager.IsInitStatusEnd(), 10f));
         data.a_FighterSlot[0].SetRetire(3f);
         data.SetTimer();
         Assert.Equal(0f, data.a_FighterSlot[0]._RetireTimer);
@@ -360,7 +362,13 @@ public class ProgressTests
         data.AcademySkillUpgrade(active);
         Assert.Equal(orders - data.l_AbilityContainer[active]._SkillData._DefaultOrder, data._OrderMD._Money);
         Assert.True(data._ActiveSkillContainer.ActiveSkillGetCheck(401) >= 0);
-        Assert.True(data.AcademySkillLevelOverCheck(active));
+        while (!data.AcademySkillLevelOverCheck(active))
+            data.AcademySkillUpgrade(active);
+        Assert.Equal(data.l_AbilityContainer[active]._SkillData._MaxCount, data.l_AbilityContainer[active]._SkillLevel);
+        for (int i = 0; i < data.l_AbilityContainer[active]._SkillData._ConditionValue; i++)
+            data._ActiveSkillContainer.ActiveSkillCharge();
+        data._ActiveSkillContainer.ActiveSkillControl();
+        Assert.Equal(data.l_AbilityContainer[active]._SkillData._EffectTime, data._ActiveSkillContainer.ActiveSkillActiveTime(401));
     }
 
     [Fact]

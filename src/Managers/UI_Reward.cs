@@ -71,13 +71,14 @@ public class UI_Reward : MonoBehaviour
 
 	void UseEffect(CostType costType, Vector3 pos, float timeInterval)
 	{
-		if (l_UsedMoneyCollet.Count == 0)
+		// A burst handed back stays shown for its last second; only a hidden one is used again.
+		MoneyCollet _MC = l_UsedMoneyCollet.Find(m => !m.gameObject.activeSelf);
+		if (_MC == null)
 		{
 			CreateEffect(1);
+			_MC = l_UsedMoneyCollet[l_UsedMoneyCollet.Count - 1];
 		}
-
-		MoneyCollet _MC = l_UsedMoneyCollet[0];
-		l_UsedMoneyCollet.RemoveAt(0);
+		l_UsedMoneyCollet.Remove(_MC);
 		l_UseMoneyCollet.Add(_MC);
 
 		_MC.transform.position = pos;
