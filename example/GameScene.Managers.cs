@@ -21,70 +21,70 @@ public static partial class GameScene
 
     static partial void BuildManagers(GameObject root)
     {
-        ManagerNode(root.transform, "Option_Manager").AddComponent<Option_Manager>();
-        ManagerNode(root.transform, "Localization_Manager").AddComponent<Localization_Manager>();
+        Node(root.transform, "Option_Manager").AddComponent<Option_Manager>();
+        Node(root.transform, "Localization_Manager").AddComponent<Localization_Manager>();
 
-        GameObject audioPool = ManagerNode(root.transform, "Audio_Pool");
+        GameObject audioPool = Node(root.transform, "Audio_Pool");
         audioPool.AddComponent<Audio_Pool>();
-        GameObject audio = ManagerNode(audioPool.transform, "Audio");
+        GameObject audio = Node(audioPool.transform, "Audio");
         audio.AddComponent<Audio_Method>();
         audio.GetComponent<AudioSource>().playOnAwake = false;
         audio.SetActive(false);
 
-        GameObject bombPool = ManagerNode(root.transform, "Bomb_Pool");
+        GameObject bombPool = Node(root.transform, "Bomb_Pool");
         bombPool.AddComponent<Bomb_Pool>();
-        GameObject bomb = ManagerNode(bombPool.transform, "Bomb");
+        GameObject bomb = Node(bombPool.transform, "Bomb");
         bomb.AddComponent<Bomb_Method>();
         bomb.SetActive(false);
 
-        GameObject antiAir = ManagerNode(root.transform, "AntiAir_Manager");
+        GameObject antiAir = Node(root.transform, "AntiAir_Manager");
         antiAir.AddComponent<AntiAir_Manager>();
-        ManagerNode(antiAir.transform, "Aim");
+        Node(antiAir.transform, "Aim");
 
-        Audio_Manager audioManager = ManagerNode(root.transform, "Audio_Manager").AddComponent<Audio_Manager>();
+        Audio_Manager audioManager = Node(root.transform, "Audio_Manager").AddComponent<Audio_Manager>();
         audioManager._VolumeType = new Audio_Manager.VolumeType { _Type01 = 0.8f, _Type02 = 0.6f, _Type03 = 0.6f, _Type04 = 0.5f, _Type05 = 0.4f, _Type06 = 0.3f };
         audioManager.UI_AudioClip = new List<AudioClip>();
         foreach (string clip in UIClips)
             audioManager.UI_AudioClip.Add(AudioClip.Create(clip, 22050, 1, 44100, false));
 
-        GameObject fade = ManagerNode(root.transform, "Fade_Manager");
+        GameObject fade = Node(root.transform, "Fade_Manager");
         fade.AddComponent<Fade_Manager>();
-        ParticleSystem cloud = ManagerNode(fade.transform, "FadeCloud").AddComponent<ParticleSystem>();
+        ParticleSystem cloud = Node(fade.transform, "FadeCloud").AddComponent<ParticleSystem>();
         cloud.playOnAwake = false;
 
-        ManagerNode(root.transform, "FireBase_Manager").AddComponent<FireBase_Manager>();
-        ManagerNode(root.transform, "Cheet_Method").AddComponent<Cheet_Method>();
+        Node(root.transform, "FireBase_Manager").AddComponent<FireBase_Manager>();
+        Node(root.transform, "Cheet_Method").AddComponent<Cheet_Method>();
 
         // The interface root: its local units are screen pixels from the centre.
-        GameObject uiRoot = ManagerNode(root.transform, "UI Root");
+        GameObject uiRoot = Node(root.transform, "UI Root");
         uiRoot.AddComponent<UICamera>();
 
-        GameObject ui = ManagerNode(uiRoot.transform, "UI_Manager");
+        GameObject ui = Node(uiRoot.transform, "UI_Manager");
         UI_Manager uiManager = ui.AddComponent<UI_Manager>();
         uiManager._NextSceneName = Name;
         uiManager.l_ItemAtlas = new List<UIAtlas> {
-            ManagerNode(ui.transform, "FighterItemAtlas").AddComponent<UIAtlas>(),
-            ManagerNode(ui.transform, "BomberItemAtlas").AddComponent<UIAtlas>() };
-        ManagerNode(ui.transform, "Opening").AddComponent<UILabel>();
-        ManagerNode(ui.transform, "EventResult").AddComponent<UILabel>();
-        ManagerNode(ui.transform, "AttackAlarm").AddComponent<UILabel>();
-        GameObject popup = ManagerNode(ui.transform, "SlotChangePopup");
-        ManagerNode(popup.transform, "Name").AddComponent<UILabel>().gameObject.AddComponent<Localization_Method>();
-        ManagerNode(popup.transform, "Icon").AddComponent<UISprite>();
-        GameObject fadeIn = ManagerNode(ui.transform, "FadeIn");
+            Node(ui.transform, "FighterItemAtlas").AddComponent<UIAtlas>(),
+            Node(ui.transform, "BomberItemAtlas").AddComponent<UIAtlas>() };
+        Node(ui.transform, "Opening").AddComponent<UILabel>();
+        Node(ui.transform, "EventResult").AddComponent<UILabel>();
+        Node(ui.transform, "AttackAlarm").AddComponent<UILabel>();
+        GameObject popup = Node(ui.transform, "SlotChangePopup");
+        Node(popup.transform, "Name").AddComponent<UILabel>().gameObject.AddComponent<Localization_Method>();
+        Node(popup.transform, "Icon").AddComponent<UISprite>();
+        GameObject fadeIn = Node(ui.transform, "FadeIn");
         fadeIn.AddComponent<UISprite>().color = Color.black;
         TweenAlpha fadeTA = fadeIn.AddComponent<TweenAlpha>();
         fadeTA.from = 0f;
         fadeTA.to = 1f;
         fadeTA.enabled = false;
 
-        GameObject reward = ManagerNode(uiRoot.transform, "UI_Reward");
+        GameObject reward = Node(uiRoot.transform, "UI_Reward");
         UI_Reward uiReward = reward.AddComponent<UI_Reward>();
-        uiReward._BudgetTargetT = ManagerNode(uiRoot.transform, "Budget").transform;
+        uiReward._BudgetTargetT = Node(uiRoot.transform, "Budget").transform;
         uiReward._BudgetTargetT.localPosition = new Vector3(-400, 300, 0);
-        uiReward._OrderTargetT = ManagerNode(uiRoot.transform, "Order").transform;
+        uiReward._OrderTargetT = Node(uiRoot.transform, "Order").transform;
         uiReward._OrderTargetT.localPosition = new Vector3(400, 300, 0);
-        GameObject coins = ManagerNode(reward.transform, "MoneyCollet");
+        GameObject coins = Node(reward.transform, "MoneyCollet");
         ParticleSystem coinBurst = coins.AddComponent<ParticleSystem>();
         coinBurst.playOnAwake = false;
         coinBurst.loop = false;
@@ -95,16 +95,8 @@ public static partial class GameScene
         coins.AddComponent<MoneyCollet>().Speed = 300f;
         coins.SetActive(false);
 
-        GameObject stageLabel = ManagerNode(uiRoot.transform, "StageLabel");
+        GameObject stageLabel = Node(uiRoot.transform, "StageLabel");
         stageLabel.AddComponent<UILabel>();
         stageLabel.AddComponent<Localization_Method>()._Key = "UI_GAME_TITLE";
-    }
-
-    static GameObject ManagerNode(Transform parent, string name)
-    {
-        GameObject node = new GameObject(name);
-        node.transform.parent = parent;
-        node.transform.localPosition = Vector3.zero;
-        return node;
     }
 }

@@ -11,12 +11,20 @@ public static partial class GameScene
     public static GameObject Build()
     {
         GameObject root = new GameObject("GameScene");
-        new GameObject("Load_Manager").transform.SetParent(root.transform);
-        root.transform.FindChild("Load_Manager").gameObject.AddComponent<Load_Manager>();
+        Node(root.transform, "Load_Manager").AddComponent<Load_Manager>();
+        Node(root.transform, "Achievement_Manager").AddComponent<Achievement_Manager>();
         BuildManagers(root);
         BuildBattle(root);
         BuildStorage(root);
         return root;
+    }
+
+    static GameObject Node(Transform parent, string name)
+    {
+        GameObject node = new GameObject(name);
+        node.transform.parent = parent;
+        node.transform.localPosition = Vector3.zero;
+        return node;
     }
 
     static partial void BuildManagers(GameObject root);

@@ -10,5 +10,6 @@ public class NTP_Manager : MonoBehaviour
     void Awake()
     {
         _NTP_Manager = this;
+        DontDestroyOnLoad(gameObject);
     }
 }

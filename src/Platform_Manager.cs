@@ -14,6 +14,7 @@ public class Platform_Manager : MonoBehaviour
     void Awake()
     {
         _Platform_Manager = this;
+        DontDestroyOnLoad(gameObject);
     }
 
     public void Platform_Init()

@@ -5,14 +5,23 @@ using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
-public class ProgressTests
+public class ProgressTests : IDisposable
 {
-    static string NewFolder()
+    readonly List<string> l_Folder = new List<string>();
+
+    string NewFolder()
     {
         string folder = Path.Combine(Path.GetTempPath(), "progress_" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         Application.persistentDataPath = folder;
+        l_Folder.Add(folder);
         return folder;
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        l_Folder.ForEach(f => Directory.Delete(f, true));
     }
 
     // One start of the game scene on the save folder, run until Load_Manager has built the progress.

@@ -1,3 +1,6 @@
+/// <summary>
+/// An academy ability; abilities 4xx are active skills.
+/// </summary>
 [System.Serializable]
 public class AirforceAcademyAbility_Data
 {

@@ -1,3 +1,6 @@
+/// <summary>
+/// The hundreds digit of _Index is the quest type: 1 budget, 2 order, 3 fame.
+/// </summary>
 [System.Serializable]
 public class DailyQuest_Data
 {

@@ -1,3 +1,6 @@
+/// <summary>
+/// The stages _MinStage.._MaxStage: the air raid comes on _MaxStage - 1, the boss on _MaxStage.
+/// </summary>
 [System.Serializable]
 public class LevelBalance_Data
 {

@@ -1,3 +1,6 @@
+/// <summary>
+/// One plane of a tier and the budget to buy it.
+/// </summary>
 [System.Serializable]
 public class PlaneTier_Data
 {

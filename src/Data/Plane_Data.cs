@@ -1,5 +1,7 @@
-using System.Collections.Generic;
-
+/// <summary>
+/// A plane and the status it flies with. _Index is (type code + 1) * 1000 + n, the type code being
+/// Load_Manager.SetPlaneData's; 0 and _PlaneResource "None" are no plane.
+/// </summary>
 [System.Serializable]
 public class Plane_Data
 {
@@ -8,7 +10,6 @@ public class Plane_Data
 	public string _PlanIconResource;
 	public string _NameIndex;
 	public string _DescriptionIndex;
-	public List<int> l_ItemIndex;
 	public int _MaxHealth;
 	public float _BudgetBonus;
 	public float _MinMoveSpeed;
@@ -65,7 +66,6 @@ public class Plane_Data
 		_PlanIconResource = "None";
 		_NameIndex = "None";
 		_DescriptionIndex = "None";
-		l_ItemIndex = new List<int>();
 		_MaxHealth = 0;
 		_BudgetBonus = 0f;
 		_MinMoveSpeed = 0f;
@@ -123,7 +123,6 @@ public class Plane_Data
 		_PlanIconResource = data._PlanIconResource;
 		_NameIndex = data._NameIndex;
 		_DescriptionIndex = data._DescriptionIndex;
-		l_ItemIndex = new List<int>(data.l_ItemIndex);
 		_MaxHealth = data._MaxHealth;
 		_BudgetBonus = data._BudgetBonus;
 		_MinMoveSpeed = data._MinMoveSpeed;
