@@ -1,6 +1,6 @@
 /// <summary>
-/// A buff by name (Debuff_1xx plane states, Debuff_2xx weather, Buff_1xx ads); a_EffectValue holds a value
-/// per level.
+/// A buff by name (Debuff_1xx plane states, Debuff_2xx weather, Buff_1xx ads); a_EffectValue
+/// holds a value per level.
 /// </summary>
 [System.Serializable]
 public class Buff_Data

@@ -1,6 +1,6 @@
 /// <summary>
-/// One stage. _AirWeather's first two letters pick the weather debuff (Sa, Ra, Sn); _AirColorType names
-/// a LevelEncounter_Data row.
+/// One stage. _AirWeather's first two letters pick the weather debuff (Sa, Ra, Sn);
+/// _AirColorType names a LevelEncounter_Data row.
 /// </summary>
 [System.Serializable]
 public class Level_Data

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A plane item. _Index has six digits: the first 1 fighter or 2 bomber, the second the kind (1 weapon,
-/// 2 material or bombbay, 3 engine or bomb).
+/// A plane item. _Index has six digits: the first 1 fighter or 2 bomber, the second the kind
+/// (1 weapon, 2 material or bombbay, 3 engine or bomb).
 /// </summary>
 [System.Serializable]
 public class PlaneItem_Data

@@ -36,6 +36,8 @@ public class UI_Manager : MonoBehaviour
 	private Transform _AttackAlarmT;
 	private Transform _SlotChangePopupT;
 	private Transform _FadeInT;
+	private Transform _StorageT;
+	public UI_Storage _UI_Storage;
 
 	// 0 while there is no boss intro; a boss intro steps -1 (warning), -2 (boss shown), -3 (camera
 	// returns) and ends at -4.
@@ -67,6 +69,10 @@ public class UI_Manager : MonoBehaviour
 		_AttackAlarmT = _ThisT.FindChild("AttackAlarm");
 		_SlotChangePopupT = _ThisT.FindChild("SlotChangePopup");
 		_FadeInT = _ThisT.FindChild("FadeIn");
+		// The storage screen reads its buttons while shown, then stays hidden until opened.
+		_StorageT = _ThisT.FindChild("Storage");
+		_UI_Storage = new UI_Storage(_StorageT);
+		NGUITools.SetActive(_StorageT.gameObject, false);
 		NGUITools.SetActive(_EventResultT.gameObject, false);
 		NGUITools.SetActive(_AttackAlarmT.gameObject, false);
 		NGUITools.SetActive(_SlotChangePopupT.gameObject, false);
@@ -83,12 +89,34 @@ public class UI_Manager : MonoBehaviour
 		InitStatus();
 		if (!IsInitStatusEnd()) return;
 
+		if (_StorageT.gameObject.activeSelf)
+		{
+			_UI_Storage.Update();
+		}
+
 		// The event result closes once the game has refreshed the ended event.
 		if (_EventResultStartTime >= 0 && !Game_Manager._Game_Manager._EventData._End)
 		{
 			_EventResultStartTime = -1;
 			NGUITools.SetActive(_EventResultT.gameObject, false);
 		}
+	}
+
+	/// <summary>
+	/// Opens the storage screen on its fighter category.
+	/// </summary>
+	public void OpenStorage()
+	{
+		NGUITools.SetActive(_StorageT.gameObject, true);
+		_UI_Storage.InitFrame("Fighter");
+	}
+
+	/// <summary>
+	/// A press on the storage screen: hands the UI_CustomButton pressed to a UI_Storage handler.
+	/// </summary>
+	public void StoragePress(System.Action<UI_Storage, UI_CustomButton> handler)
+	{
+		handler(_UI_Storage, UIButton.current.GetComponent<UI_CustomButton>());
 	}
 
 	IEnumerator Opening()
