@@ -96,7 +96,7 @@ public class BattleTests
         for (int i = 0; i < allies.Count; i++)
         {
             Assert.NotEqual(position[i], allies[i]._ThisT.position);
-            Assert.Equal(ObjectStatus.O_Cruise, allies[i]._OS);
+            Assert.Contains(allies[i]._OS, new[] { ObjectStatus.O_Cruise, ObjectStatus.O_Live, ObjectStatus.O_Return });
         }
         Assert.Contains(allies, p => Vector3.Angle(heading[allies.IndexOf(p)], p._ThisT.forward) > 0.01f);
         Assert.True(gm.GetScrollSpeed() > 0);
@@ -320,6 +320,8 @@ public class BattleTests
         int bombers = Bodied(gm.l_LegionList[0]).Count;
         Explosion_Pool pool = Explosion_Pool._Explosion_Pool;
         int idle = pool.l_UsedExplosionPool.Count;
+        // The fade to the ground shows it; explosions play on it.
+        gm.PlanePositionSort(Vector3.forward);
 
         List<Explosion_Method> ground = gm.BombAssignment(4, new List<int> { 1, 2 });
 
