@@ -15,13 +15,20 @@ public class BattleTests
     /// <summary>
     /// A new game in a fresh save folder, run until Game_Manager has built the legions.
     /// </summary>
-    static Game_Manager StartBattle()
+    static Game_Manager StartBattle(int stage = -1)
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "battle-" + System.Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Application.persistentDataPath);
         Random.InitState(7);
         Game_Manager stale = Game_Manager._Game_Manager;
+        Load_Manager staleLoad = Load_Manager._Load_Manager;
         GameScene.Build();
+        if (stage >= 0)
+        {
+            // The legions are built a second after the progress is loaded.
+            Assert.True(Engine.RunUntil(() => !ReferenceEquals(Load_Manager._Load_Manager, staleLoad) && Load_Manager._Load_Manager.IsInitStatusEnd(), 30f));
+            Data._StageNum = stage;
+        }
         Assert.True(Engine.RunUntil(() => !ReferenceEquals(Game_Manager._Game_Manager, stale) && Game_Manager._Game_Manager.IsInitStatusEnd(), 30f));
         Engine.Run(1f);
         return Game_Manager._Game_Manager;
@@ -123,6 +130,30 @@ public class BattleTests
         Assert.True(targeted);
         Assert.True(fired);
         Assert.True(downed);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void BossStageBringsTheBossThroughItsIntro()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle(4);
+        Assert.True(Data.BossStageCheck());
+        Air_Method boss = Assert.Single(gm.l_LegionList[3].l_Data);
+        Assert.True(boss.CheckBody());
+        Assert.Equal(Data.EnemyHP(3), boss._PlaneStatus._MaxHealth);
+        Assert.Equal(ObjectStatus.O_Idle, boss._OS);
+
+        Assert.True(Engine.RunUntil(() => UI_Manager._UI_Manager.GetOpeningSequence() == -2, 60f));
+        Engine.RunFrames(2);
+        Assert.True(gm.l_LegionList[3]._IsActive);
+        Assert.Equal(ObjectStatus.O_Cruise, boss._OS);
+        Assert.Equal(boss._PlaneStatus._MaxHealth, boss._WeakPoint._MaxHP);
+        Assert.Equal(3, gm.BossDifficulty());
+
+        Assert.True(Engine.RunUntil(() => UI_Manager._UI_Manager.IsOpeningEnd(), 60f));
+        Assert.False(gm.l_LegionList[3]._IsActive);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
