@@ -20,23 +20,23 @@ public static partial class GameScene
 
     static partial void BuildBattle(GameObject root)
     {
-        GameObject game = BattleNode(root.transform, "Game_Manager");
+        GameObject game = Node(root.transform, "Game_Manager");
         Game_Manager gameManager = game.AddComponent<Game_Manager>();
         gameManager._AllyBomberNormalPos = new Vector3(0, 0, 0);
         gameManager._AllyFighterNormalPos = new Vector3(0, 0, 60);
         gameManager._EnemyFighterNormalPos = new Vector3(0, 0, 500);
         gameManager._EnemyBossNormalPos = new Vector3(0, 0, -300);
 
-        Transform weatherRoot = BattleNode(game.transform, "WeatherRoot").transform;
+        Transform weatherRoot = Node(game.transform, "WeatherRoot").transform;
         foreach (string time in new[] { "Cloud_Day", "Cloud_Night" })
         {
-            Transform group = BattleNode(weatherRoot, time).transform;
+            Transform group = Node(weatherRoot, time).transform;
             foreach (string cloud in CloudTypes)
             {
-                Transform cloudT = BattleNode(group, cloud).transform;
-                BattleNode(cloudT, time == "Cloud_Day" ? "Sun" : "Moon");
-                BattleNode(cloudT, "B_Cloud");
-                BattleNode(cloudT, "T_Cloud");
+                Transform cloudT = Node(group, cloud).transform;
+                Node(cloudT, time == "Cloud_Day" ? "Sun" : "Moon");
+                Node(cloudT, "B_Cloud");
+                Node(cloudT, "T_Cloud");
                 cloudT.gameObject.SetActive(false);
             }
             foreach (string weather in Weathers)
@@ -44,26 +44,26 @@ public static partial class GameScene
             BattleEffect(group, "AA_Strong").SetActive(false);
         }
         weatherRoot.gameObject.SetActive(false);
-        BattleNode(game.transform, "FirstEncountCam");
+        Node(game.transform, "FirstEncountCam");
 
-        Transform planeEffectRoot = BattleNode(root.transform, "PlaneEffectRoot").transform;
+        Transform planeEffectRoot = Node(root.transform, "PlaneEffectRoot").transform;
         foreach (string effect in PlaneEffects)
             BattleEffect(planeEffectRoot, effect);
         gameManager._PlaneEffectRoot = planeEffectRoot;
-        Transform customEffectRoot = BattleNode(root.transform, "CustomPlaneEffectRoot").transform;
-        BattleNode(customEffectRoot, "Bullet");
-        BattleNode(customEffectRoot, "Trail");
+        Transform customEffectRoot = Node(root.transform, "CustomPlaneEffectRoot").transform;
+        Node(customEffectRoot, "Bullet");
+        Node(customEffectRoot, "Trail");
         gameManager._CustomPlaneEffectRoot = customEffectRoot;
-        Transform destroyEffectRoot = BattleNode(root.transform, "PlaneDestroyEffectRoot").transform;
+        Transform destroyEffectRoot = Node(root.transform, "PlaneDestroyEffectRoot").transform;
         gameManager._PlaneDestroyEffectRoot = destroyEffectRoot;
 
         // The parachute and the plane are templates (prefabs): copies are made of them.
-        GameObject parachute = BattleNode(root.transform, "Parachute");
+        GameObject parachute = Node(root.transform, "Parachute");
         parachute.AddComponent<Parachute_Method>();
-        BattleNode(parachute.transform, "Canopy");
+        Node(parachute.transform, "Canopy");
         parachute.SetActive(false);
 
-        GameObject plane = BattleNode(root.transform, "PlaneRoot");
+        GameObject plane = Node(root.transform, "PlaneRoot");
         Air_Method air = plane.AddComponent<Air_Method>();
         air._Parachute = parachute.transform;
         air._PlaneAudio = new Air_Method.PlaneAudio();
@@ -72,24 +72,24 @@ public static partial class GameScene
         plane.SetActive(false);
         gameManager._PlaneRoot = plane;
 
-        GameObject cameraRig = BattleNode(root.transform, "Camera_Manager");
+        GameObject cameraRig = Node(root.transform, "Camera_Manager");
         Camera_Manager cameraManager = cameraRig.AddComponent<Camera_Manager>();
-        cameraManager.l_SkyBallDayM = new List<Material> { SceneMaterial("SkyBall_Day") };
-        cameraManager.l_SkyBallNightM = new List<Material> { SceneMaterial("SkyBall_Night") };
-        GameObject mainCamera = BattleNode(cameraRig.transform, "Main Camera");
+        cameraManager.l_SkyBallDayM = new List<Material> { new Material("SkyBall_Day") };
+        cameraManager.l_SkyBallNightM = new List<Material> { new Material("SkyBall_Night") };
+        GameObject mainCamera = Node(cameraRig.transform, "Main Camera");
         mainCamera.tag = "MainCamera";
         mainCamera.AddComponent<Camera>();
-        BattleNode(cameraRig.transform, "AudioListenerPoint");
-        BattleNode(BattleNode(cameraRig.transform, "AngleRoot").transform, "Skyball_WithoutCap").AddComponent<MeshRenderer>();
+        Node(cameraRig.transform, "AudioListenerPoint");
+        Node(Node(cameraRig.transform, "AngleRoot").transform, "Skyball_WithoutCap").AddComponent<MeshRenderer>();
 
-        GameObject explosionPool = BattleNode(root.transform, "Explosion_Pool");
+        GameObject explosionPool = Node(root.transform, "Explosion_Pool");
         Explosion_Pool pool = explosionPool.AddComponent<Explosion_Pool>();
         pool._RandomTimeInterval = new Vector2(0f, 0.5f);
         pool._WaitingTime = 1f;
-        GameObject explosion = BattleNode(explosionPool.transform, "Explosion");
+        GameObject explosion = Node(explosionPool.transform, "Explosion");
         explosion.AddComponent<Explosion_Method>().l_ExplosionP = new List<ParticleSystem>();
         for (int i = 1; i <= 3; i++)
-            BattleEffect(BattleNode(explosion.transform, "Eff_Bomb_Explosion_0" + i).transform, "Particle");
+            BattleEffect(Node(explosion.transform, "Eff_Bomb_Explosion_0" + i).transform, "Particle");
         explosion.SetActive(false);
 
         BuildPlaneBodies(destroyEffectRoot);
@@ -102,14 +102,14 @@ public static partial class GameScene
     /// </summary>
     static void BuildPlaneBodies(Transform destroyEffectRoot)
     {
-        Transform bomberFall = BattleNode(destroyEffectRoot, "Bomber").transform;
-        Transform fighterFall = BattleNode(destroyEffectRoot, "Fighter").transform;
+        Transform bomberFall = Node(destroyEffectRoot, "Bomber").transform;
+        Transform fighterFall = Node(destroyEffectRoot, "Fighter").transform;
         foreach (string folder in Directory.GetDirectories(Path.Combine(Resources.Root, "Prefab", "Plane")))
             foreach (string file in Directory.GetFiles(folder, "*.prefab"))
             {
                 string kind = Path.GetFileName(folder), name = Path.GetFileNameWithoutExtension(file);
                 GameObject body = (GameObject)Resources.Load("Prefab/Plane/" + kind + "/" + name, typeof(GameObject));
-                BattleNode(body.transform, "default").AddComponent<MeshFilter>();
+                Node(body.transform, "default").AddComponent<MeshFilter>();
                 if (kind == "EnemyZeppelin")
                     body.AddComponent<TweenRotation>();
                 string fall = "Eff_PlaneDeath_" + name.Substring(name.LastIndexOf('_') + 1);
@@ -120,25 +120,9 @@ public static partial class GameScene
             }
     }
 
-    static GameObject BattleNode(Transform parent, string name)
-    {
-        GameObject node = new GameObject(name);
-        node.transform.parent = parent;
-        node.transform.localPosition = Vector3.zero;
-        return node;
-    }
-
-    // A material asset as the scene references it (the stand-in has no public constructor).
-    static Material SceneMaterial(string name)
-    {
-        Material material = (Material)System.Activator.CreateInstance(typeof(Material), true);
-        material.name = name;
-        return material;
-    }
-
     static GameObject BattleEffect(Transform parent, string name)
     {
-        GameObject node = BattleNode(parent, name);
+        GameObject node = Node(parent, name);
         node.AddComponent<ParticleSystem>();
         return node;
     }

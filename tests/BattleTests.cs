@@ -250,6 +250,52 @@ public class BattleTests
         Assert.True(flight._MoveAccel > 0 && flight._MoveBreak > 0);
     }
 
+    static Air_Method Flyer(Vector3 position, Vector3 forward, float speed, float turnSpeed)
+    {
+        GameObject plane = new GameObject("Flyer");
+        plane.SetActive(false);
+        Air_Method air = plane.AddComponent<Air_Method>();
+        air._ThisT = plane.transform;
+        air._ThisT.position = position;
+        air._ThisT.rotation = Quaternion.LookRotation(forward, Vector3.up);
+        air._PlaneStatus.SetPlaneStatus(1, 1);
+        air._PlaneStatus._MinMoveSpeed = 30;
+        air._PlaneStatus._MaxMoveSpeed = 70;
+        air._FlyingStatus = new FlyingStatus(air._PlaneStatus);
+        air._FlyingStatus._MoveSpeed = speed;
+        air._FlyingStatus._TurnSpeed = turnSpeed;
+        air._FlyingStatus._MaxTurnSpeed = 2 * turnSpeed;
+        return air;
+    }
+
+    [Fact]
+    public void PredictionFollowsTheTurnCircleAndRelativeDataTheTarget()
+    {
+        Engine.Reset();
+        // 45°/s at 60 for 2 s: a quarter circle of radius 60 / (π/4) ≈ 76.4 to the right.
+        Air_Method plane = Flyer(Vector3.zero, Vector3.forward, 60, 45);
+        PredictionFlyingStatus prediction = new PredictionFlyingStatus();
+        prediction.MathfTurnRadius(plane);
+        prediction.MathfLoation(plane, 2);
+        prediction.MathfDirection(plane, 2);
+        Assert.Equal(76.39f, prediction._Radius, 1);
+        Assert.Equal(38.2f, prediction._ShortestRadius, 1);
+        Assert.True(Vector3.Distance(new Vector3(76.39f, 0, 76.39f), prediction._Point) < 0.1f);
+        Assert.True(Vector3.Angle(Vector3.right, prediction._Vec) < 0.1f);
+
+        // Head-on at 60 and 40 from 500 apart they meet in 5 s.
+        Air_Method rival = Flyer(Vector3.forward * 500, Vector3.back, 40, 0);
+        plane._TargetT = rival._ThisT;
+        plane._TargetMethod = rival;
+        RelativeFlyingStatus relative = new RelativeFlyingStatus();
+        relative.NowTargetData(plane._ThisT, Vector3.right * 100, Vector3.back);
+        Assert.True(relative._NowPoint.x > 0);
+        Assert.Equal(90f, relative._NowPointAngle, 1);
+        Assert.Equal(180f, relative._NowVectorAngle, 1);
+        relative.EncounterTimeCheck(plane);
+        Assert.Equal(5f, relative._EncounterTime, 2);
+    }
+
     [Fact]
     public void WaveEndsWhenEveryObjectiveIsDown()
     {

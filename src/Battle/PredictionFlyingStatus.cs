@@ -28,23 +28,18 @@ public class PredictionFlyingStatus
 
 	/// <summary>
 	/// After turning by θ on radius r the plane is r(1 - cos θ) to the side and r sin θ ahead;
-	/// straight flight goes speed × time ahead. Needs MathfTurnRadius first.
+	/// flying straight (airships and balloons always do) it moves by its velocity. Needs
+	/// MathfTurnRadius first.
 	/// </summary>
 	public void MathfLoation(Air_Method data, float time)
 	{
 		Transform t = data._ThisT;
-		if (data._LegionListNum >= 5)
-		{
-			_Point = t.position + RelativeFlyingStatus.Velocity(data) * time;
-			return;
-		}
-		FlyingStatus fs = data._FlyingStatus;
 		if (_Radius == 0)
 		{
 			_Point = t.position + RelativeFlyingStatus.Velocity(data) * time;
 			return;
 		}
-		float theta = data.D2R(fs._TurnSpeed * time);
+		float theta = data.D2R(data._FlyingStatus._TurnSpeed * time);
 		_Point = t.position + t.right * (_Radius * (1 - Mathf.Cos(theta))) + t.forward * (_Radius * Mathf.Sin(theta));
 	}
 
@@ -54,11 +49,6 @@ public class PredictionFlyingStatus
 	public void MathfDirection(Air_Method data, float time)
 	{
 		Transform t = data._ThisT;
-		if (data._LegionListNum >= 5)
-		{
-			_Vec = t.forward;
-			return;
-		}
 		float theta = data.D2R(data._FlyingStatus._TurnSpeed * time);
 		_Vec = t.forward * Mathf.Cos(theta) + t.right * Mathf.Sin(theta);
 	}
