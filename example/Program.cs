@@ -48,6 +48,7 @@ public static class Program
 
         Storage();
         Battle(battleSeconds, () => scenes);
+        BombRun();
 
         Engine.SetFocus(false);
         Engine.Frame();
@@ -126,6 +127,22 @@ public static class Program
                 Console.WriteLine($"{T}{now}");
             last = now;
         }
+    }
+
+    /// <summary>
+    /// A press on the bomb button, which the game's interface would make: every bomber drops four
+    /// bombs, and their explosions play on the ground and go back to the pool.
+    /// </summary>
+    static void BombRun()
+    {
+        Explosion_Pool explosions = Explosion_Pool._Explosion_Pool;
+        // The fade to the ground shows the terrain the bombs fall on.
+        Game_Manager._Game_Manager.PlanePositionSort(Vector3.forward);
+        int used = Game_Manager._Game_Manager.BombAssignment(4, new System.Collections.Generic.List<int> { 1, 2 }).Count;
+        Console.WriteLine($"{T}bomb run: {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling, {explosions.l_UseExplosionPool.Count} explosions set on the ground, {used} charged");
+        bool played = false;
+        Engine.RunUntil(() => (played |= explosions.l_UseExplosionPool.Exists(e => e.PlayEffActiveself())) && explosions.l_UseExplosionPool.Count == 0, 30f);
+        Console.WriteLine($"{T}bomb run over: explosions played {played}, {explosions.l_UseExplosionPool.Count} still in use, {explosions.l_UsedExplosionPool.Count} back in the pool; {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling");
     }
 
     static string State()
