@@ -49,6 +49,7 @@ public static class Program
         Storage();
         Battle(battleSeconds, () => scenes);
         BombRun();
+        GameOver();
 
         Engine.SetFocus(false);
         Engine.Frame();
@@ -140,9 +141,29 @@ public static class Program
         Game_Manager._Game_Manager.PlanePositionSort(Vector3.forward);
         int used = Game_Manager._Game_Manager.BombAssignment(4, new System.Collections.Generic.List<int> { 1, 2 }).Count;
         Console.WriteLine($"{T}bomb run: {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling, {explosions.l_UseExplosionPool.Count} explosions set on the ground, {used} charged");
+        // An explosion that starts off-screen ends in the frame it starts, so its effect is asked.
+        var set = explosions.l_UseExplosionPool.ToList();
         bool played = false;
-        Engine.RunUntil(() => (played |= explosions.l_UseExplosionPool.Exists(e => e.PlayEffActiveself())) && explosions.l_UseExplosionPool.Count == 0, 30f);
+        Engine.RunUntil(() => (played |= set.Exists(e => e.l_ExplosionP.Exists(p => p.isPlaying))) && explosions.l_UseExplosionPool.Count == 0, 30f);
         Console.WriteLine($"{T}bomb run over: explosions played {played}, {explosions.l_UseExplosionPool.Count} still in use, {explosions.l_UsedExplosionPool.Count} back in the pool; {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling");
+    }
+
+    /// <summary>
+    /// Every ally is shot down at once: they retreat and go idle, the game-over timer runs, and
+    /// when it has run out the game restarts with every ally back.
+    /// </summary>
+    static void GameOver()
+    {
+        Game_Manager game = Game_Manager._Game_Manager;
+        LocalGame_Data data = Load_Manager._Load_Manager._LocalGame_Data;
+        foreach (LegionList legion in game.l_LegionList.GetRange(0, 2))
+            foreach (Air_Method plane in legion.l_Data)
+                plane._PlaneStatus.ChangeHealth(-plane._PlaneStatus._MaxHealth);
+        Console.WriteLine($"{T}every ally shot down: {State()}");
+        Engine.RunUntil(() => data._GameOverTimer > 0, 30f);
+        Console.WriteLine($"{T}{State()}");
+        Engine.RunUntil(() => data._GameOverTimer == 0, 60f);
+        Console.WriteLine($"{T}game restarted: {State()}");
     }
 
     static string State()

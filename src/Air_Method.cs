@@ -337,8 +337,8 @@ public class Air_Method : MonoBehaviour {
 	
 	public bool RetreatTimeCheck () {
 		if (!WarAreaCheck(true, true, true)) { _RetreatTime += Time.deltaTime; } else { _RetreatTime = 0; }
-		// A plane retreats after more than 3 continuous seconds outside the box. Re-entering
-		// resets the timer.
+		// A retreating plane goes idle after more than 3 continuous seconds outside the box.
+		// Re-entering resets the timer.
 		return _RetreatTime > 3;
 	}
 	
@@ -363,7 +363,7 @@ public class Air_Method : MonoBehaviour {
 	private bool ObjectStatusControl () {
 		if (_OS == ObjectStatus.O_Idle) { return false; }
 		if (!CheckBody()) { return false; }
-		if (_OS == ObjectStatus.O_Retreat) { return true; }
+		if (_OS == ObjectStatus.O_Retreat) { if (RetreatTimeCheck()) { ObjectStatusChange(ObjectStatus.O_Idle); } return true; }
 		
 		if (_OS == ObjectStatus.O_Dead) {
 			// Legions below 5 stay dead until their parachute object deactivates, then go idle.

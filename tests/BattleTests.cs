@@ -451,25 +451,26 @@ public class BattleTests
     }
 
     [Fact]
-    public void GameIsOverWhenEveryAllyIsDownAndRestartBringsThemBack()
+    public void WithEveryAllyDownTheGameOverTimerRunsAndTheGameRestarts()
     {
         Engine.Reset();
         Game_Manager gm = StartBattle();
         List<Air_Method> allies = Bodied(gm.l_LegionList[0]);
         allies.AddRange(Bodied(gm.l_LegionList[1]));
-        Assert.False(gm.GameOverCheck());
-
         foreach (Air_Method ally in allies)
-        {
             ally._PlaneStatus.ChangeHealth(-ally._PlaneStatus._MaxHealth);
-            ally.ObjectStatusChange(ObjectStatus.O_Idle);
-        }
-        Assert.True(gm.GameOverCheck());
+
+        // The downed allies retreat out of the war area and go idle, which is a game over.
+        Assert.True(Engine.RunUntil(() => Data._GameOverTimer > 0f, 15f));
+        Assert.All(allies, p => Assert.Equal(ObjectStatus.O_Idle, p._OS));
         Assert.False(gm.IsAliveToBomber());
 
-        gm.RestartGame();
+        Engine.Run(30f);
+        Assert.True(Data._GameOverTimer > 0f);
+        Assert.True(Engine.RunUntil(() => Data._GameOverTimer == 0f, 20f));
         Assert.All(allies, p => Assert.Equal(1f, p._PlaneStatus.CheckHealth()));
-        Assert.False(gm.GameOverCheck());
         Assert.True(gm.IsAliveToBomber());
+        Engine.Run(1f);
+        Assert.Equal(0f, Data._GameOverTimer);
     }
 }

@@ -94,6 +94,12 @@ public class UI_Manager : MonoBehaviour
 			_UI_Storage.Update();
 		}
 
+		// With every ally down the game-over timer runs; once it has run out the game restarts.
+		LocalGame_Data data = Load_Manager._Load_Manager._LocalGame_Data;
+		if (data._GameOverTimer > 0f) data._GameOverTimer -= Time.deltaTime;
+		else if (data.GameRetryCheck()) { data.GameRetry(); Game_Manager._Game_Manager.RestartGame(); }
+		else if (Game_Manager._Game_Manager.GameOverCheck()) data.SetGameOver();
+
 		// The event result closes once the game has refreshed the ended event.
 		if (_EventResultStartTime >= 0 && !Game_Manager._Game_Manager._EventData._End)
 		{
