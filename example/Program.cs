@@ -136,16 +136,18 @@ public static class Program
     /// </summary>
     static void BombRun()
     {
+        // With a bomber alive to drop them, not while a finished stage is loading the next one.
+        Engine.RunUntil(() => Ready() && !Game_Manager._Game_Manager.IsGameEnd() && Game_Manager._Game_Manager.IsAliveToBomber(), 60f);
         Explosion_Pool explosions = Explosion_Pool._Explosion_Pool;
         // The fade to the ground shows the terrain the bombs fall on.
         Game_Manager._Game_Manager.PlanePositionSort(Vector3.forward);
         int used = Game_Manager._Game_Manager.BombAssignment(4, new System.Collections.Generic.List<int> { 1, 2 }).Count;
         Console.WriteLine($"{T}bomb run: {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling, {explosions.l_UseExplosionPool.Count} explosions set on the ground, {used} charged");
-        // An explosion that starts off-screen ends in the frame it starts, so its effect is asked.
+        // An explosion that starts off-screen ends in the frame it starts, unseen.
         var set = explosions.l_UseExplosionPool.ToList();
-        bool played = false;
-        Engine.RunUntil(() => (played |= set.Exists(e => e.l_ExplosionP.Exists(p => p.isPlaying))) && explosions.l_UseExplosionPool.Count == 0, 30f);
-        Console.WriteLine($"{T}bomb run over: explosions played {played}, {explosions.l_UseExplosionPool.Count} still in use, {explosions.l_UsedExplosionPool.Count} back in the pool; {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling");
+        var shown = new System.Collections.Generic.HashSet<Explosion_Method>();
+        Engine.RunUntil(() => { shown.UnionWith(set.Where(e => e.PlayEffActiveself())); return explosions.l_UseExplosionPool.Count == 0; }, 30f);
+        Console.WriteLine($"{T}bomb run over: {shown.Count} of {set.Count} explosions played on screen, the rest off-screen; {explosions.l_UseExplosionPool.Count} still in use, {explosions.l_UsedExplosionPool.Count} back in the pool; {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling");
     }
 
     /// <summary>
@@ -154,16 +156,23 @@ public static class Program
     /// </summary>
     static void GameOver()
     {
-        Game_Manager game = Game_Manager._Game_Manager;
-        LocalGame_Data data = Load_Manager._Load_Manager._LocalGame_Data;
-        foreach (LegionList legion in game.l_LegionList.GetRange(0, 2))
+        // In a fight with every ally flying, not while a finished stage is loading the next one.
+        Engine.RunUntil(() => Ready() && Game_Manager._Game_Manager._GameStatus == GameStatus.S_Fight && !Game_Manager._Game_Manager.IsGameEnd()
+            && Game_Manager._Game_Manager.l_LegionList.GetRange(0, 2).TrueForAll(l => l.l_Data.TrueForAll(p => !p.CheckBody() || p._PlaneStatus._Health > 0)), 60f);
+        foreach (LegionList legion in Game_Manager._Game_Manager.l_LegionList.GetRange(0, 2))
             foreach (Air_Method plane in legion.l_Data)
                 plane._PlaneStatus.ChangeHealth(-plane._PlaneStatus._MaxHealth);
         Console.WriteLine($"{T}every ally shot down: {State()}");
-        Engine.RunUntil(() => data._GameOverTimer > 0, 30f);
-        Console.WriteLine($"{T}{State()}");
-        Engine.RunUntil(() => data._GameOverTimer == 0, 60f);
-        Console.WriteLine($"{T}game restarted: {State()}");
+        // A stage won meanwhile loads the next one, which carries the timer on in its save.
+        Func<LocalGame_Data> data = () => Load_Manager._Load_Manager._LocalGame_Data;
+        if (!Engine.RunUntil(() => Ready() && data()._GameOverTimer > 0, 30f))
+        {
+            Console.WriteLine($"{T}no game over: {State()}");
+            return;
+        }
+        Console.WriteLine($"{T}game over: {State()}");
+        Engine.RunUntil(() => Ready() && data()._GameOverTimer == 0, 90f);
+        Console.WriteLine($"{T}game {(data()._GameOverTimer == 0 ? "restarted" : "not restarted")}: {State()}");
     }
 
     static string State()
