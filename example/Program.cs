@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -141,11 +142,11 @@ public static class Program
         Explosion_Pool explosions = Explosion_Pool._Explosion_Pool;
         // The fade to the ground shows the terrain the bombs fall on.
         Game_Manager._Game_Manager.PlanePositionSort(Vector3.forward);
-        int used = Game_Manager._Game_Manager.BombAssignment(4, new System.Collections.Generic.List<int> { 1, 2 }).Count;
+        int used = Game_Manager._Game_Manager.BombAssignment(4, new List<int> { 1, 2 }).Count;
         Console.WriteLine($"{T}bomb run: {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling, {explosions.l_UseExplosionPool.Count} explosions set on the ground, {used} charged");
         // An explosion that starts off-screen ends in the frame it starts, unseen.
-        var set = explosions.l_UseExplosionPool.ToList();
-        var shown = new System.Collections.Generic.HashSet<Explosion_Method>();
+        List<Explosion_Method> set = explosions.l_UseExplosionPool.ToList();
+        HashSet<Explosion_Method> shown = new HashSet<Explosion_Method>();
         Engine.RunUntil(() => { shown.UnionWith(set.Where(e => e.PlayEffActiveself())); return explosions.l_UseExplosionPool.Count == 0; }, 30f);
         Console.WriteLine($"{T}bomb run over: {shown.Count} of {set.Count} explosions played on screen, the rest off-screen; {explosions.l_UseExplosionPool.Count} still in use, {explosions.l_UsedExplosionPool.Count} back in the pool; {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling");
     }
