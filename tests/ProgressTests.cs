@@ -420,6 +420,49 @@ public class ProgressTests : IDisposable
     }
 
     [Fact]
+    public void ItemStatusesChangeTheStatusTheyName()
+    {
+        Engine.Reset();
+        LocalGame_Data data = Start(NewFolder());
+        int Item(int index) => data.l_ItemContainer.FindIndex(x => x._PlaneItem_DataIndex == index);
+        foreach (int index in new[] { 120001, 220001, 230001 })
+            data.l_ItemContainer[Item(index)]._PlaneItem_DataLevel = 1;
+        Plane_Data fighter = data.a_FighterSlot[0].GetPlaneStatusOverall(), row = data.a_FighterSlot[0]._Plane_Data;
+        Assert.Equal(row._MaxHealth + row._MaxHealth / 10, fighter._MaxHealth);
+
+        Plane_Data bomber = data.a_BomberSlot[0].GetPlaneStatusOverall();
+        row = data.a_BomberSlot[0]._Plane_Data;
+        Assert.Equal(row._FireRate + 5f, bomber._FireRate);
+        Assert.Equal(Mathf.CeilToInt(row._Atk_Damage01 * 1.02f), bomber._Atk_Damage01);
+    }
+
+    [Fact]
+    public void MedalsOnTheUniformDiscountCostsAndCraftingAlwaysCharges()
+    {
+        Engine.Reset();
+        LocalGame_Data data = Start(NewFolder());
+        int Medal(int index) => data.l_MedalContainer.FindIndex(x => x._MedalIndex == index);
+        int budget = data.UniformBudgetCost(1), fame = data.UniformFameCost(1);
+        int active = data.AcademySkillSelect(401), move = data.AcademySkillSelect(101);
+        int order = data.AcademySkillCost(active), skillFame = data.AcademySkillCost(move);
+        foreach (int index in new[] { 2313, 2211, 2312 })
+            data.l_MedalContainer[Medal(index)]._Medal_DataLevel = 1;
+        data.SetUniformMedalSlot(0, new List<int> { Medal(2313), Medal(2211), Medal(2312) });
+        Assert.Equal(Mathf.CeilToInt(budget * 0.95f), data.UniformBudgetCost(1));
+        Assert.Equal(Mathf.CeilToInt(fame * 0.95f), data.UniformFameCost(1));
+        Assert.Equal(Mathf.CeilToInt(order * 0.95f), data.AcademySkillCost(active));
+        Assert.Equal(Mathf.CeilToInt(skillFame * 0.95f), data.AcademySkillCost(move));
+
+        data.l_MedalContainer.ForEach(m => m._Medal_DataLevel = 0);
+        for (int i = 0; i < 4; i++)
+            data.l_MedalContainer[i]._Medal_DataLevel = 3;
+        data._FameMD.Plus(100000);
+        Assert.True(data.CreateMedal() >= 4);
+        Assert.Equal(100000 - Load_Manager._Load_Manager._SOMedalCraft_Data.l_Data[12]._NeedFame, data._FameMD._Money);
+        Assert.True(data._FameMD._Money < 100000);
+    }
+
+    [Fact]
     public void AdsBuffsAndAutoFire()
     {
         Engine.Reset();

@@ -219,7 +219,7 @@ public class Slot_Data
 	}
 
 	/// <summary>
-	/// Item statuses and academy codes: CR critical rate adds its value; health, damage (BA),
+	/// Item statuses and academy codes: CR critical rate and FR fire rate add their value; HP health, damage (BA),
 	/// speed (MS), TS turn, SR search range, AA aim angle, FA fire angle and FS fire suppression
 	/// time change by their value in percent. Other statuses are not the plane row's.
 	/// </summary>
@@ -229,10 +229,9 @@ public class Slot_Data
 		switch (status)
 		{
 		case "CR": plane._CriticalRate += value; break;
-		case "ITEM_STATUS_HP": plane._MaxHealth = Mathf.CeilToInt(plane._MaxHealth * rate); break;
-		case "ITEM_STATUS_ATK":
+		case "FR": plane._FireRate += value; break;
+		case "HP": plane._MaxHealth = Mathf.CeilToInt(plane._MaxHealth * rate); break;
 		case "BA": plane._Atk_Damage01 = Mathf.CeilToInt(plane._Atk_Damage01 * rate); break;
-		case "ITEM_STATUS_SPEED":
 		case "MS": plane._MaxMoveSpeed *= rate; break;
 		case "TS": plane._TurnAccel *= rate; break;
 		case "SR": plane._AI_SearchRange *= rate; break;
