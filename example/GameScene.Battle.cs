@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The battle's part of the game scene: Game_Manager with its plane template, effect roots,
 /// formation positions, weather nodes and first-encounter camera; Camera_Manager with the main
-/// camera, audio listener point and sky dome; Explosion_Pool with its explosion template.
+/// camera, audio listener point and sky dome; Explosion_Pool with its explosion template; the
+/// terrains' bomb points.
 /// </summary>
 public static partial class GameScene
 {
@@ -79,6 +80,8 @@ public static partial class GameScene
         GameObject mainCamera = Node(cameraRig.transform, "Main Camera");
         mainCamera.tag = "MainCamera";
         mainCamera.AddComponent<Camera>();
+        // Above and behind the formation, so a touch on an enemy meets the formation's height.
+        mainCamera.transform.localPosition = new Vector3(0, 100, -300);
         Node(cameraRig.transform, "AudioListenerPoint");
         Node(Node(cameraRig.transform, "AngleRoot").transform, "Skyball_WithoutCap").AddComponent<MeshRenderer>();
 
@@ -93,11 +96,29 @@ public static partial class GameScene
         explosion.SetActive(false);
 
         BuildPlaneBodies(destroyEffectRoot);
+        BuildTerrains();
+    }
+
+    /// <summary>
+    /// The terrain prefabs are blank placeholders; each gets three bomb points, named after ground
+    /// bonus types, for the air raid to hit.
+    /// </summary>
+    static void BuildTerrains()
+    {
+        foreach (string file in Directory.GetFiles(Path.Combine(Resources.Root, "Prefab", "Terrain"), "*.prefab"))
+        {
+            GameObject terrain = (GameObject)Resources.Load("Prefab/Terrain/" + Path.GetFileNameWithoutExtension(file), typeof(GameObject));
+            if (terrain.transform.childCount > 0)
+                continue;
+            Node(terrain.transform, "BombPoint_1").transform.localPosition = new Vector3(-150, 0, 400);
+            Node(terrain.transform, "BombPoint_5").transform.localPosition = new Vector3(0, 0, 600);
+            Node(terrain.transform, "BombPoint_8").transform.localPosition = new Vector3(150, 0, 800);
+        }
     }
 
     /// <summary>
     /// The plane prefabs are blank placeholders; each gets the content Air_Method reads from a
-    /// body: a mesh child, and on a zeppelin the tween it sinks with. Each bomber and fighter body
+    /// body: a mesh child, its gun's weapon point "01", and on a zeppelin the tween it sinks with. Each bomber and fighter body
     /// has its fall effect, named after the last part of the body's name.
     /// </summary>
     static void BuildPlaneBodies(Transform destroyEffectRoot)
@@ -110,6 +131,7 @@ public static partial class GameScene
                 string kind = Path.GetFileName(folder), name = Path.GetFileNameWithoutExtension(file);
                 GameObject body = (GameObject)Resources.Load("Prefab/Plane/" + kind + "/" + name, typeof(GameObject));
                 Node(body.transform, "default").AddComponent<MeshFilter>();
+                Node(body.transform, "01");
                 if (kind == "EnemyZeppelin")
                     body.AddComponent<TweenRotation>();
                 string fall = "Eff_PlaneDeath_" + name.Substring(name.LastIndexOf('_') + 1);

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The managers' part of the game scene: options, localisation, the audio and bomb pools,
 /// anti-air, Audio_Manager with its interface clips, Fade_Manager with its cloud particle, and
-/// under the interface root UI_Manager (its opening, result, alarm, popup and fade panels),
+/// under the interface root UI_Manager (its opening, result, alarm, popup and fade panels and the
+/// battle's buttons),
 /// UI_Reward with its coin burst and counters, and one localised label; FireBase_Manager and
 /// Cheet_Method.
 /// </summary>
@@ -71,6 +72,11 @@ public static partial class GameScene
         GameObject popup = Node(ui.transform, "SlotChangePopup");
         Node(popup.transform, "Name").AddComponent<UILabel>().gameObject.AddComponent<Localization_Method>();
         Node(popup.transform, "Icon").AddComponent<UISprite>();
+        // The battle's buttons; each hands its press to UI_Manager.
+        foreach ((string name, EventDelegate.Callback press) in new (string, EventDelegate.Callback)[] {
+            ("AirRaidButton", uiManager.AirRaidPress), ("EventButton", uiManager.EventPress), ("BombButton", uiManager.BombPress),
+            ("AntiAirButton", uiManager.AntiAirPress), ("DynamicCamButton", uiManager.DynamicCamPress) })
+            EventDelegate.Add(Node(ui.transform, name).AddComponent<UIButton>().onClick, press);
         GameObject fadeIn = Node(ui.transform, "FadeIn");
         fadeIn.AddComponent<UISprite>().color = Color.black;
         TweenAlpha fadeTA = fadeIn.AddComponent<TweenAlpha>();

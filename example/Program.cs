@@ -17,8 +17,10 @@ public static class Program
     public static int Main(string[] args)
     {
         string saveFolder = Path.GetFullPath(args.Length > 0 ? args[0] : "saves");
-        float battleSeconds = args.Length > 1 ? float.Parse(args[1]) : 180f;
+        float battleSeconds = args.Length > 1 ? float.Parse(args[1]) : 1200f;
         Directory.CreateDirectory(saveFolder);
+        // One seed, so that a run on an empty folder plays the same each time.
+        UnityEngine.Random.InitState(4);
         Application.persistentDataPath = saveFolder;
         bool saved = File.Exists(Path.Combine(saveFolder, "BT_SGD"));
         Console.WriteLine($"save folder: {saveFolder} ({(saved ? "has a save" : "no save yet")})");
@@ -49,7 +51,6 @@ public static class Program
 
         Storage();
         Battle(battleSeconds, () => scenes);
-        BombRun();
         GameOver();
 
         Engine.SetFocus(false);
@@ -87,7 +88,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Opens the hangar storage screen with a touch on its button and lists what it shows.
+    /// Opens the hangar storage screen with a touch on its button, lists what it shows and presses
+    /// the fighters' armour upgrade.
     /// </summary>
     static void Storage()
     {
@@ -101,18 +103,29 @@ public static class Program
             UILabel[] labels = cellT.GetComponentsInChildren<UILabel>();
             Console.WriteLine("         slot: " + string.Join(" | ", Array.ConvertAll(labels, l => l.text).Where(t => !string.IsNullOrEmpty(t))));
         }
+        // The armour item's upgrade, pressed on its tab, which the budget may not cover yet.
+        Slot_Data slot = Load_Manager._Load_Manager._LocalGame_Data.a_FighterSlot[0];
+        int health = slot.GetPlaneStatusOverall()._MaxHealth;
+        fighter.FindChild("ScrollFrame_H/ScrollView/Grid/Tabs/Material").GetComponent<UIButton>().Click();
+        Engine.Frame();
+        Transform armour = fighter.FindChild("InfoFrame/Material/ScrollFrame_V/Content").GetComponent<UI_ScrollControl>().l_ChildList[0];
+        bool upgraded = armour.FindChild("Upgrade").GetComponent<UIButton>().Click();
+        Engine.Frame();
+        Console.WriteLine($"{T}armour upgrade {(upgraded ? "pressed" : "not possible on this budget")}: fighter slot 0's maximum health {health} -> {slot.GetPlaneStatusOverall()._MaxHealth}");
         uiRoot.FindChild("UI_Manager/Storage").gameObject.SetActive(false);
     }
 
     /// <summary>
     /// Runs the battle and reports what changes: the game's state, the legions, the war situation,
-    /// money, stages and the saves.
+    /// money, stages and the saves. The battle's buttons are pressed when they show, as a player
+    /// would; in the first steady fight the anti-air mode and the free camera are tried.
     /// </summary>
     static void Battle(float seconds, Func<int> scenes)
     {
         string last = null;
         int lastScenes = scenes();
         float end = Time.unscaledTime + seconds;
+        bool tried = false;
         while (Time.unscaledTime < end)
         {
             Engine.Frame();
@@ -124,6 +137,13 @@ public static class Program
             }
             if (Game_Manager._Game_Manager == null || Load_Manager._Load_Manager == null || !Ready())
                 continue;
+            Buttons();
+            if (!tried && Time.unscaledTime > 30f && LiveEnemies().Count > 1)
+            {
+                tried = true;
+                AntiAir();
+                FreeCamera();
+            }
             string now = State();
             if (now != last)
                 Console.WriteLine($"{T}{now}");
@@ -131,24 +151,115 @@ public static class Program
         }
     }
 
+    static bool Press(string button) => UI_Manager._UI_Manager.transform.FindChild(button).GetComponent<UIButton>().Click();
+
+    static List<Transform> StandingBombPoints() =>
+        Game_Manager._Game_Manager._GroundT.GetComponentsInChildren<Transform>(true).Where(t => t.name.StartsWith("BombPoint_") && t.gameObject.activeSelf).ToList();
+
+    // The enemies of the wave that anti-air can pick.
+    static List<Air_Method> LiveEnemies() =>
+        Game_Manager._Game_Manager.l_LegionList[2].l_Data.Where(p => p.CheckBody() && p._PlaneStatus._Health > 0
+            && (p._OS == ObjectStatus.O_Live || p._OS == ObjectStatus.O_Return || p._OS == ObjectStatus.O_Cruise)).ToList();
+
+    static string Name(Air_Method plane) =>
+        plane == null ? "none" : $"plane {Game_Manager._Game_Manager.l_LegionList[plane._LegionListNum].l_Data.IndexOf(plane)} of legion {plane._LegionListNum}";
+
+    static Game_Manager seen;
+    static bool raidEnd, eventEnd;
+    static long budget;
+    static int standing;
+
     /// <summary>
-    /// A press on the bomb button, which the game's interface would make: every bomber drops four
-    /// bombs, and their explosions play on the ground and go back to the pool.
+    /// Presses the air raid, event and bomb buttons when they show (a bomb once the last bombs'
+    /// explosions are over) and reports what each press led to.
     /// </summary>
-    static void BombRun()
+    static void Buttons()
     {
-        // With a bomber alive to drop them, not while a finished stage is loading the next one.
-        Engine.RunUntil(() => Ready() && !Game_Manager._Game_Manager.IsGameEnd() && Game_Manager._Game_Manager.IsAliveToBomber(), 60f);
-        Explosion_Pool explosions = Explosion_Pool._Explosion_Pool;
-        // The fade to the ground shows the terrain the bombs fall on.
-        Game_Manager._Game_Manager.PlanePositionSort(Vector3.forward);
-        int used = Game_Manager._Game_Manager.BombAssignment(4, new List<int> { 1, 2 }).Count;
-        Console.WriteLine($"{T}bomb run: {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling, {explosions.l_UseExplosionPool.Count} explosions set on the ground, {used} charged");
-        // An explosion that starts off-screen ends in the frame it starts, unseen.
-        List<Explosion_Method> set = explosions.l_UseExplosionPool.ToList();
-        HashSet<Explosion_Method> shown = new HashSet<Explosion_Method>();
-        Engine.RunUntil(() => { shown.UnionWith(set.Where(e => e.PlayEffActiveself())); return explosions.l_UseExplosionPool.Count == 0; }, 30f);
-        Console.WriteLine($"{T}bomb run over: {shown.Count} of {set.Count} explosions played on screen, the rest off-screen; {explosions.l_UseExplosionPool.Count} still in use, {explosions.l_UsedExplosionPool.Count} back in the pool; {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling");
+        Game_Manager game = Game_Manager._Game_Manager;
+        LocalGame_Data data = Load_Manager._Load_Manager._LocalGame_Data;
+        if (game != seen)
+        {
+            seen = game;
+            raidEnd = eventEnd = false;
+        }
+        if (Press("AirRaidButton"))
+        {
+            budget = data._BudgetMD._Money;
+            standing = StandingBombPoints().Count;
+            Console.WriteLine($"{T}air raid button pressed on stage {data._StageNum}: {standing} bomb points on the ground");
+        }
+        if (Press("EventButton"))
+        {
+            budget = data._BudgetMD._Money;
+            Console.WriteLine($"{T}event button pressed: boss health {game.l_LegionList[3].l_Data[0]._PlaneStatus._Health}, {game._EventData._Timer:0} s to bring it down");
+        }
+        if (Explosion_Pool._Explosion_Pool.l_UseExplosionPool.Count == 0 && Press("BombButton"))
+            Console.WriteLine($"{T}bomb button pressed: {Bomb_Pool._Bomb_Pool.l_UseBombPool.Count} bombs falling, {Explosion_Pool._Explosion_Pool.l_UseExplosionPool.Count} explosions set");
+        if (game._GameStatus == GameStatus.S_Attack && StandingBombPoints().Count != standing)
+        {
+            standing = StandingBombPoints().Count;
+            Console.WriteLine($"{T}bomb point hit: {standing} standing");
+        }
+        if (game._AirRaidData._End && !raidEnd)
+        {
+            raidEnd = true;
+            Console.WriteLine($"{T}air raid won: ground reward {data._BudgetMD._Money - budget} paid (bonus {UI_Manager._UI_Manager.GetGroundRewardBonus()}%), stage {data._StageNum} saved");
+        }
+        if (game._EventData._End && !eventEnd)
+        {
+            eventEnd = true;
+            Air_Method boss = game.l_LegionList[3].l_Data[0];
+            if (game.IsGameEnd())
+                Console.WriteLine($"{T}boss down: event reward {data.EventRewardBudget()} paid (budget {budget} -> {data._BudgetMD._Money})");
+            else
+                Console.WriteLine($"{T}boss fight timed out: boss health {boss._PlaneStatus._Health} of {boss._PlaneStatus._MaxHealth}");
+        }
+        if (!game._EventData._End)
+            eventEnd = false;
+    }
+
+    /// <summary>
+    /// Steps the anti-air mode with its button. Manual: a touch held on an enemy aims at it. Auto:
+    /// the live enemy nearest the formation. The allies target the pick. Then None again.
+    /// </summary>
+    static void AntiAir()
+    {
+        AntiAir_Manager antiAir = AntiAir_Manager._AntiAir_Manager;
+        Game_Manager game = Game_Manager._Game_Manager;
+        Func<int> allies = () => game.l_LegionList.GetRange(0, 2).Sum(l => l.l_Data.Count(p => p.CheckBody() && p._TargetMethod != null && p._TargetMethod == antiAir._SelectedTargetMethod));
+        Press("AntiAirButton");
+        Air_Method touched = LiveEnemies().Last();
+        for (int i = 0; i < 30; i++)
+        {
+            Input.SetMouse(Camera.main.WorldToScreenPoint(touched._ThisT.position), true);
+            Engine.Frame();
+        }
+        Input.SetMouse(Vector3.zero, false);
+        Console.WriteLine($"{T}anti-air {antiAir._AntiAirType}: touch held on {Name(touched)}, picked {Name(antiAir._SelectedTargetMethod)}; {allies()} allies target it");
+
+        Press("AntiAirButton");
+        Engine.RunFrames(30);
+        Air_Method nearest = LiveEnemies().OrderBy(p => Vector3.Distance(p._ThisT.position, game._ThisT.position)).FirstOrDefault();
+        Console.WriteLine($"{T}anti-air {antiAir._AntiAirType}: nearest live enemy to the formation {Name(nearest)}, picked {Name(antiAir._SelectedTargetMethod)}; {allies()} allies target it");
+
+        Press("AntiAirButton");
+        Engine.Frame();
+        Console.WriteLine($"{T}anti-air {antiAir._AntiAirType}: picked {Name(antiAir._SelectedTargetMethod)}");
+    }
+
+    /// <summary>
+    /// The free camera toggle: on, the camera moves on its own; off, it is back on the rig.
+    /// </summary>
+    static void FreeCamera()
+    {
+        Transform cam = Camera.main.transform;
+        Vector3 rig = cam.localPosition;
+        Press("DynamicCamButton");
+        Engine.Run(3f);
+        Console.WriteLine($"{T}free camera on: moved {Vector3.Distance(cam.localPosition, rig):0} from its place on the rig in 3 s");
+        Press("DynamicCamButton");
+        Engine.Frame();
+        Console.WriteLine($"{T}free camera off: on {cam.parent.name} at {cam.localPosition}, {Vector3.Distance(cam.localPosition, rig):0} from its place");
     }
 
     /// <summary>

@@ -450,6 +450,149 @@ public class BattleTests
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "BT_SGD")));
     }
 
+    // A press on one of the battle's buttons under UI_Manager, as the example makes it; false
+    // while the button is hidden.
+    static bool Press(string button) => UI_Manager._UI_Manager.transform.FindChild(button).GetComponent<UIButton>().Click();
+
+    static List<Transform> BombPoints(Game_Manager gm) =>
+        new List<Transform>(gm._GroundT.GetComponentsInChildren<Transform>(true)).FindAll(t => t.name.StartsWith("BombPoint_"));
+
+    /// <summary>
+    /// The air-raid stage at full war situation: the air raid button shows once the war situation
+    /// is full, and its press leads to the raid over the ground.
+    /// </summary>
+    static Game_Manager StartAirRaid()
+    {
+        Game_Manager gm = StartBattle(3);
+        Assert.False(Press("AirRaidButton"));
+        Assert.False(Press("BombButton"));
+        Data._WarSituation = 100f;
+        Assert.True(Engine.RunUntil(() => Press("AirRaidButton"), 60f));
+        Assert.True(gm._AirRaidData._Ready);
+        Assert.True(Engine.RunUntil(() => gm._GameStatus == GameStatus.S_Attack, 30f));
+        return gm;
+    }
+
+    [Fact]
+    public void AirRaidButtonStartsTheRaidOnTheAirRaidStage()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartAirRaid();
+        Assert.True(gm._GroundT.gameObject.activeSelf);
+        Assert.False(gm.WaveEndCheck());
+        Assert.False(Press("AirRaidButton"));
+    }
+
+    [Fact]
+    public void AirRaidButtonStaysHiddenOffTheAirRaidStage()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle(2);
+        Data._WarSituation = 100f;
+        Engine.RunFrames(2);
+        Assert.False(gm._AirRaidData.AirRaidReadyCheck());
+        Assert.False(Press("AirRaidButton"));
+        Assert.False(gm._AirRaidData._Ready);
+    }
+
+    [Fact]
+    public void BombPressesHitEachBombPointAndWinTheRaid()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartAirRaid();
+        List<Transform> points = BombPoints(gm);
+        Assert.Equal(3, points.Count);
+        int reward = Data.GetGroundReward(UI_Manager._UI_Manager.GetGroundRewardBonus());
+        long budget = Data._BudgetMD._Money;
+
+        // A bomb press, while the button shows, once the last bombs' explosions are over.
+        Assert.True(Engine.RunUntil(() =>
+        {
+            if (Explosion_Pool._Explosion_Pool.l_UseExplosionPool.Count == 0)
+                Press("BombButton");
+            return gm._AirRaidData._End;
+        }, 60f));
+        Assert.All(points, t => Assert.False(t.gameObject.activeSelf));
+        Assert.Equal(budget + reward, Data._BudgetMD._Money);
+        Assert.Equal(4, Data._StageNum);
+        Assert.False(Press("BombButton"));
+    }
+
+    [Fact]
+    public void EventButtonStartsTheBossFightAgainAfterATimeOut()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle(4);
+        Air_Method boss = gm.l_LegionList[3].l_Data[0];
+        // No critical hit ends the fight at once.
+        boss._PlaneStatus._CriticalResist = 100f;
+        Assert.True(Engine.RunUntil(() => UI_Manager._UI_Manager.IsOpeningEnd(), 60f));
+        Assert.False(Press("EventButton"));
+        Data._WarSituation = 100f;
+        Assert.True(Engine.RunUntil(() => Press("EventButton"), 60f));
+        Assert.True(Engine.RunUntil(() => gm._GameStatus == GameStatus.S_Event, 60f));
+        Assert.True(Engine.RunUntil(() => gm._EventData._End, 40f));
+        Assert.False(gm.IsGameEnd());
+
+        Assert.True(Engine.RunUntil(() => Press("EventButton"), 60f));
+        Assert.True(Engine.RunUntil(() => gm._GameStatus == GameStatus.S_Event, 60f));
+        long budget = Data._BudgetMD._Money;
+        boss._PlaneStatus.ChangeHealth(-boss._PlaneStatus._MaxHealth);
+        Assert.True(Engine.RunUntil(() => Data._StageNum == 5, 30f));
+        Assert.True(Data._BudgetMD._Money >= budget + Data.EventRewardBudget());
+    }
+
+    [Fact]
+    public void AntiAirButtonStepsManualAutoAndNone()
+    {
+        Engine.Reset();
+        Game_Manager gm = StartBattle();
+        AntiAir_Manager antiAir = AntiAir_Manager._AntiAir_Manager;
+        Assert.True(RunUntilFight(gm));
+        Engine.Run(5f);
+        List<Air_Method> enemies = gm.l_LegionList[2].l_Data.FindAll(p => p._PlaneStatus._Health > 0 && p._OS == ObjectStatus.O_Live);
+        Air_Method touched = enemies[enemies.Count - 1];
+
+        Assert.True(Press("AntiAirButton"));
+        Assert.Equal(AntiAirType.Manual, antiAir._AntiAirType);
+        for (int i = 0; i < 3; i++)
+        {
+            Input.SetMouse(Camera.main.WorldToScreenPoint(touched._ThisT.position), true);
+            Engine.Frame();
+        }
+        Input.SetMouse(Vector3.zero, false);
+        Assert.Same(touched, antiAir._SelectedTargetMethod);
+
+        Assert.True(Press("AntiAirButton"));
+        Engine.Frame();
+        Assert.Equal(AntiAirType.Auto, antiAir._AntiAirType);
+        enemies.Sort((a, b) => Vector3.Distance(a._ThisT.position, gm._ThisT.position).CompareTo(Vector3.Distance(b._ThisT.position, gm._ThisT.position)));
+        Assert.Same(enemies[0], antiAir._SelectedTargetMethod);
+        Assert.True(Engine.RunUntil(() => gm.l_LegionList[1].l_Data.Exists(p => p._TargetMethod == enemies[0]), 5f));
+
+        Assert.True(Press("AntiAirButton"));
+        Engine.Frame();
+        Assert.Equal(AntiAirType.None, antiAir._AntiAirType);
+        Assert.Null(antiAir._SelectedTargetMethod);
+    }
+
+    [Fact]
+    public void FreeCameraButtonMovesTheCameraAndReturnsItToTheRig()
+    {
+        Engine.Reset();
+        StartBattle();
+        Transform cam = Camera.main.transform, rig = cam.parent;
+        Vector3 place = cam.localPosition;
+        Assert.True(Press("DynamicCamButton"));
+        Engine.Run(3f);
+        Assert.True(Vector3.Distance(place, cam.localPosition) > 1f);
+        Assert.True(Press("DynamicCamButton"));
+        Engine.Frame();
+        Assert.Same(rig, cam.parent);
+        Assert.Equal(place, cam.localPosition);
+        Assert.Equal(Quaternion.identity, cam.localRotation);
+    }
+
     [Fact]
     public void WithEveryAllyDownTheGameOverTimerRunsAndTheGameRestarts()
     {

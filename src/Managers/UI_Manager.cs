@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The game scene's interface: the stage opening (and a boss stage's first-encounter intro), the
 /// event result and air raid alarm displays, the unlocked slot popup, the closing fade that loads
-/// the next stage, and the colours and atlases the screens share. It waits for the load and game
+/// the next stage, the battle's buttons, and the colours and atlases the screens share. It waits for the load and game
 /// managers, and the static instance is set once it is ready.
 /// </summary>
 public class UI_Manager : MonoBehaviour
@@ -38,6 +38,14 @@ public class UI_Manager : MonoBehaviour
 	private Transform _FadeInT;
 	private Transform _StorageT;
 	public UI_Storage _UI_Storage;
+	// The battle's buttons that show only while their press can act.
+	private Transform _AirRaidButtonT;
+	private Transform _EventButtonT;
+	private Transform _BombButtonT;
+	public int _BombCount = 4;
+	public List<int> l_BombChargeLevel = new List<int>() { 1, 2 };
+	// Explosions of the bomb presses that have not hit a bomb point yet.
+	private List<Explosion_Method> l_BombExplosion = new List<Explosion_Method>();
 
 	// 0 while there is no boss intro; a boss intro steps -1 (warning), -2 (boss shown), -3 (camera
 	// returns) and ends at -4.
@@ -73,6 +81,9 @@ public class UI_Manager : MonoBehaviour
 		_StorageT = _ThisT.FindChild("Storage");
 		_UI_Storage = new UI_Storage(_StorageT);
 		NGUITools.SetActive(_StorageT.gameObject, false);
+		_AirRaidButtonT = _ThisT.FindChild("AirRaidButton");
+		_EventButtonT = _ThisT.FindChild("EventButton");
+		_BombButtonT = _ThisT.FindChild("BombButton");
 		NGUITools.SetActive(_EventResultT.gameObject, false);
 		NGUITools.SetActive(_AttackAlarmT.gameObject, false);
 		NGUITools.SetActive(_SlotChangePopupT.gameObject, false);
@@ -100,6 +111,12 @@ public class UI_Manager : MonoBehaviour
 		else if (data.GameRetryCheck()) { data.GameRetry(); Game_Manager._Game_Manager.RestartGame(); }
 		else if (Game_Manager._Game_Manager.GameOverCheck()) data.SetGameOver();
 
+		Game_Manager game = Game_Manager._Game_Manager;
+		NGUITools.SetActive(_AirRaidButtonT.gameObject, game._AirRaidData.AirRaidReadyCheck());
+		NGUITools.SetActive(_EventButtonT.gameObject, game._EventData.EventReadyCheck());
+		NGUITools.SetActive(_BombButtonT.gameObject, game._GameStatus == GameStatus.S_Attack && !game.IsGameEnd());
+		BombHitControl();
+
 		// The event result closes once the game has refreshed the ended event.
 		if (_EventResultStartTime >= 0 && !Game_Manager._Game_Manager._EventData._End)
 		{
@@ -123,6 +140,70 @@ public class UI_Manager : MonoBehaviour
 	public void StoragePress(System.Action<UI_Storage, UI_CustomButton> handler)
 	{
 		handler(_UI_Storage, UIButton.current.GetComponent<UI_CustomButton>());
+	}
+
+	public void AirRaidPress()
+	{
+		Game_Manager._Game_Manager._AirRaidData.AirRaidStart();
+	}
+
+	public void EventPress()
+	{
+		Game_Manager._Game_Manager._EventData.EventStart();
+	}
+
+	/// <summary>
+	/// The live bombers drop their bombs; each explosion handed back hits a bomb point once it has
+	/// played.
+	/// </summary>
+	public void BombPress()
+	{
+		List<Explosion_Method> l_Explosion = Game_Manager._Game_Manager.BombAssignment(_BombCount, l_BombChargeLevel);
+		l_BombExplosion.AddRange(l_Explosion);
+		Audio_Manager._Audio_Manager.BombChargeControl(l_Explosion.Count > 0);
+	}
+
+	/// <summary>
+	/// Steps the anti-air mode on: None, Manual, Auto, then None again.
+	/// </summary>
+	public void AntiAirPress()
+	{
+		AntiAir_Manager._AntiAir_Manager._AntiAirType = (AntiAirType)(((int)AntiAir_Manager._AntiAir_Manager._AntiAirType + 1) % 3);
+		Audio_Manager._Audio_Manager.TargetOnControl();
+	}
+
+	public void DynamicCamPress()
+	{
+		Camera_Manager._Camera_Manager.DynamicCamControl(!Camera_Manager._Camera_Manager._IsDynamicGameCam);
+	}
+
+	/// <summary>
+	/// An explosion has played once its start time has passed and its effect is on or already over.
+	/// It then hits the nearest bomb point still standing, which is hidden and counted off the
+	/// objective once.
+	/// </summary>
+	void BombHitControl()
+	{
+		for (int i = l_BombExplosion.Count - 1; i >= 0; i--)
+		{
+			Explosion_Method explosion = l_BombExplosion[i];
+			if (explosion._StartTime >= Time.time || (explosion._SelectedEffNum >= 0 && !explosion.PlayEffActiveself()))
+				continue;
+			l_BombExplosion.RemoveAt(i);
+
+			List<Transform> l_BombPoint = new List<Transform>();
+			BombPointList(Game_Manager._Game_Manager._GroundT, l_BombPoint);
+			Transform pointT = null;
+			foreach (Transform t in l_BombPoint)
+			{
+				if (t.gameObject.activeSelf && (pointT == null || Vector3.Distance(t.position, explosion._ThisT.position) < Vector3.Distance(pointT.position, explosion._ThisT.position)))
+					pointT = t;
+			}
+			if (pointT == null)
+				continue;
+			pointT.gameObject.SetActive(false);
+			Game_Manager._Game_Manager.WaveObjectiveCheck();
+		}
 	}
 
 	IEnumerator Opening()
