@@ -118,8 +118,9 @@ public static partial class GameScene
 
     /// <summary>
     /// The plane prefabs are blank placeholders; each gets the content Air_Method reads from a
-    /// body: a mesh child, its gun's weapon point "01", and on a zeppelin the tween it sinks with. Each bomber and fighter body
-    /// has its fall effect, named after the last part of the body's name.
+    /// body: a mesh child, its gun's weapon point "01", and on a zeppelin the tween it sinks with.
+    /// Each bomber and fighter body has its fall effect, named after the last part of the body's
+    /// name.
     /// </summary>
     static void BuildPlaneBodies(Transform destroyEffectRoot)
     {

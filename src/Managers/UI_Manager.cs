@@ -6,8 +6,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The game scene's interface: the stage opening (and a boss stage's first-encounter intro), the
 /// event result and air raid alarm displays, the unlocked slot popup, the closing fade that loads
-/// the next stage, the battle's buttons, and the colours and atlases the screens share. It waits for the load and game
-/// managers, and the static instance is set once it is ready.
+/// the next stage, the battle's buttons, and the colours and atlases the screens share. It waits
+/// for the load and game managers, and the static instance is set once it is ready.
 /// </summary>
 public class UI_Manager : MonoBehaviour
 {
