@@ -387,7 +387,7 @@ public class Air_Method : MonoBehaviour {
 				float decelerationRate = 0.3f;
 				
 				// The sideways drift decays toward 0 by 0.3 per frame.
-				if (_CustomMoveVec.x > 0) { _CustomMoveVec.x = Mathf.Clamp(_CustomMoveVec.x - decelerationRate, 0, _CustomMoveVec.x); } else { _CustomMoveVec.x = Mathf.Clamp(_CustomMoveVec.x - decelerationRate, _CustomMoveVec.x, 0); }
+				if (_CustomMoveVec.x > 0) { _CustomMoveVec.x = Mathf.Clamp(_CustomMoveVec.x - decelerationRate, 0, _CustomMoveVec.x); } else { _CustomMoveVec.x = Mathf.Clamp(_CustomMoveVec.x + decelerationRate, _CustomMoveVec.x, 0); }
 				
 				decelerationRate = 1;
 				// The wreck sinks faster each frame, up to 10 per second.
@@ -1896,12 +1896,12 @@ public class Air_Method : MonoBehaviour {
 		if (!_IsDamage) { return; }
 		if (_TargetMethod == null || _TargetMethod._OS == ObjectStatus.O_Dead) { return; }
 		// Planes take full damage handling. Legion 5 and above take only a plain health hit.
-		if (_TargetMethod._LegionListNum < 5) { if (_TargetMethod.SetDamageCheck(_LegionListNum, _PlaneStatus)) { _DownCount ++; } } else { if (_TargetMethod.SetCustomDamageCheck(_PlaneStatus._Atk_Damage01)) { _DownCount ++; } }
+		if (_TargetMethod._LegionListNum < 5) { if (_TargetMethod.SetDamageCheck(_LegionListNum, _PlaneStatus, this)) { _DownCount ++; } } else { if (_TargetMethod.SetCustomDamageCheck(_PlaneStatus._Atk_Damage01)) { _DownCount ++; } }
 	}
 	
 	public int _DownCount = 0;
 	
-	public bool SetDamageCheck (int legionListNum, PlaneStatus data) {
+	public bool SetDamageCheck (int legionListNum, PlaneStatus data, Air_Method attacker) {
 		int damage = data._Atk_Damage01;
 		
 		// During an event, the target currently selected by anti-air also loses weak-point HP.
@@ -1918,7 +1918,7 @@ public class Air_Method : MonoBehaviour {
 		
 		FireStatus(data._FireRate);
 		BreakStatus(data._BreakRate);
-		InitBackData(this);
+		InitBackData(attacker);
 		_PlaneAudio.PlayAudio(_PlaneAudio._HitAM);
 		return isResult;
 	}

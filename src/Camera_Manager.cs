@@ -18,6 +18,7 @@ public class Camera_Manager : MonoBehaviour
     public Transform _GameCamT;
     public Transform _GameCamOriginRootT;
     public Vector3 _GameCamLocalPos;
+    public float _GameCamFov;
 
     //카메라 위치 조절
     public Vector3 _CamSlidePos = Vector3.zero;
@@ -80,10 +81,11 @@ public class Camera_Manager : MonoBehaviour
         //게임 카메라
         _GameCam = Camera.main;
         _GameCamT = _GameCam.transform;
-        // The original parent and local position are stored so ReturnGameCam can put the camera
-        // back after free camera mode.
+        // The original parent, local position and field of view are stored so ReturnGameCam can
+        // put the camera back after free camera mode.
         _GameCamOriginRootT = _GameCamT.parent;
         _GameCamLocalPos = _GameCamT.localPosition;
+        _GameCamFov = _GameCam.fieldOfView;
 
         //오디오 리스너
         _AudioListenerT = _ThisT.FindChild("AudioListenerPoint");
@@ -216,6 +218,7 @@ public class Camera_Manager : MonoBehaviour
         _GameCamT.parent = _GameCamOriginRootT;
         _GameCamT.localPosition = _GameCamLocalPos;
         _GameCamT.localRotation = Quaternion.identity;
+        _GameCam.fieldOfView = _GameCamFov;
 
         _AudioListenerT.parent = _ThisT;
         _AudioListenerT.localPosition = _AudioListenerLocalPos;

@@ -198,8 +198,9 @@ public class DynamicCam : MonoBehaviour {
 		// if target is not null
 		if(lookTarget)
 			{
-				// change presence
-				cam.fieldOfView = Mathf.Lerp (currentFov, targetFov, fovSpeed * fovSpeed);
+				// change presence: from currentFov toward targetFov at the shot's drawn speed, in
+				// degrees per second since the shot began
+				cam.fieldOfView = Mathf.Lerp (currentFov, targetFov, (Time.time - startTime) * currentFovSpeed / Mathf.Abs(targetFov - currentFov));
 				
 				// moving... view to target...
 				Quaternion rotation = Quaternion.LookRotation(lookTarget.transform.position - cam.transform.position);

@@ -93,7 +93,9 @@ public class Fade_Manager : MonoBehaviour
 
     public bool FadeOutCheck(float timeInterval, Vector3 pos)
     {
-        if (!gameObject.activeSelf)
+        // A request after the last relocation (start time 0) starts a new fade, even while the
+        // clouds of the last one are still clearing.
+        if (!gameObject.activeSelf || _EventStartTime == 0)
         {
             gameObject.SetActive(true);
             _EventStartTime = Time.time + timeInterval;

@@ -138,13 +138,12 @@ public class Game_Manager : MonoBehaviour
 		List<Explosion_Method> l_Em = new List<Explosion_Method>();
 		List<Explosion_Method> l_Em01 = new List<Explosion_Method>();
 		List<Explosion_Method> l_Em02 = new List<Explosion_Method>();
-		int planeCount = 0;
+		List<int> l_PlaneSlot = new List<int>();
 		for (int i = 0; i < l_LegionList[0].l_Data.Count ; i++) {
 			if(!l_LegionList[0].l_Data[i].CheckBody() || l_LegionList[0].l_Data[i]._PlaneStatus._Health == 0)
 				continue;
-			// planeCount is the slot index of the last live bomber plus one, not a count of live
-			// bombers. With live slots 0 and 2 it is 3.
-			planeCount = i+1;
+			// The slot index of each live bomber, so a dead slot between them is never picked.
+			l_PlaneSlot.Add(i);
 			Bomb_Pool._Bomb_Pool.UseBomb(l_LegionList[0].l_Data[i], bombCount);
 			switch (i) {
 			case 0:
@@ -160,10 +159,10 @@ public class Game_Manager : MonoBehaviour
 			l_LegionList[0].l_Data[i]._PlaneAudio.PlayAudio(l_LegionList[0].l_Data[i]._PlaneAudio._BombDropAM);
 		}
 		List<Explosion_Method> l_Result = new List<Explosion_Method>();
-		// For each bomb index, one explosion is taken from a bomber picked at random among slots 0
-		// to planeCount-1. Random.Range with ints excludes the upper bound.
-		for (int i = 0; i < l_Em.Count; i++) {
-			switch (Random.Range(0, planeCount)) {
+		// For each bomb index, one explosion is taken from a live bomber picked at random. The
+		// live bombers' lists are equally long; a dead slot's list is empty.
+		for (int i = 0; i < Mathf.Max(l_Em.Count, Mathf.Max(l_Em01.Count, l_Em02.Count)); i++) {
+			switch (l_PlaneSlot[Random.Range(0, l_PlaneSlot.Count)]) {
 			case 0:
 				l_Result.Add(l_Em[i]);
 				break;
@@ -1011,6 +1010,7 @@ public class Game_Manager : MonoBehaviour
 				WaveDeactive (2);
 				WaveDeactive (4);
 				Load_Manager._Load_Manager.SaveGameData ();
+				_GameControlCheck = false;
 			}
 			break;
 		case GameStatus.S_Event:

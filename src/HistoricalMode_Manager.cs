@@ -356,15 +356,14 @@ public class HistoricalMode_Manager : MonoBehaviour {
 
         List<Explosion_Method> l_Data_3 = new List<Explosion_Method>();
 
-        int mayBomb = 0;
+        List<int> l_MayBomb = new List<int>();
 
         for (int i = 0; i < l_LegionList[0].l_Data.Count; i++) {
             if (!l_LegionList[0].l_Data[i].CheckBody() || l_LegionList[0].l_Data[i]._PlaneStatus._Health == 0) {
                 continue;
             }
-            // This tracks the highest living slot, not the number of living bombers, so a dead
-            // slot below it can still be drawn and adds its possibly empty list.
-            mayBomb = i + 1;
+            // The slot of each living bomber, so a dead slot between them is never drawn.
+            l_MayBomb.Add(i);
 
             Bomb_Pool._Bomb_Pool.UseBomb(l_LegionList[0].l_Data[i], bombCount);
 
@@ -392,14 +391,11 @@ public class HistoricalMode_Manager : MonoBehaviour {
 
         List<Explosion_Method> result = new List<Explosion_Method>();
 
-        // The per-index picks assume l_Data_2 and l_Data_3 are at least as long as l_Data_1. Each
-        // one only holds data when its bomber slot was alive.
-        for (int j = 0; j < l_Data_1.Count; j++) {
-            // mayBomb is one past the index of the last living bomber, so the pick spans the
-            // bombers from slot 0 up to that one. Random.Range with int bounds excludes the top,
-            // so two bombers give 0 or 1. If no bomber is alive, mayBomb is 0, Range(0,0) returns
-            // 0, and l_Data_1 is empty, so nothing is added.
-            switch ((int)Random.Range(0, mayBomb)) {
+        // Each list only holds data when its bomber slot was alive, and the living bombers'
+        // lists are equally long. If no bomber is alive, every list is empty and nothing is added.
+        for (int j = 0; j < Mathf.Max(l_Data_1.Count, Mathf.Max(l_Data_2.Count, l_Data_3.Count)); j++) {
+            // The pick spans the living bombers' slots only.
+            switch (l_MayBomb[Random.Range(0, l_MayBomb.Count)]) {
                 case 0:
                 result.Add(l_Data_1[j]);
                 break;
@@ -1325,6 +1321,7 @@ public class HistoricalMode_Manager : MonoBehaviour {
                 this.WaveDeactive(2);
                 this.WaveDeactive(4);
                 Load_Manager._Load_Manager.SaveGameData();
+                this._GameControlCheck = false;
             }
             break;
             case GameStatus.S_Event:

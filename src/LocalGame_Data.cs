@@ -490,7 +490,6 @@ public class LocalGame_Data
 				{
 					// Item levels are clamped to 0..200.
 					l_ItemContainer[num2]._PlaneItem_DataLevel = Mathf.Clamp(item6._PlaneItem_DataLevel, 0, 200);
-					l_ItemContainer[num2].l_PlaneItemVariant_DataIndex = item6.l_PlaneItemVariant_DataIndex;
 					// Variant levels are matched by variant index, not position. Variants added to
 					// the catalog since the save stay at level 0.
 					for (int num3 = 0; num3 < l_ItemContainer[num2].l_PlaneItemVariant_DataIndex.Count; num3++)
@@ -646,7 +645,8 @@ public class LocalGame_Data
 			_LevelBalance_Data._WaveCount = 8;
 		}
 		// Weather is keyed on its first two characters, so _AirWeather must have at least two.
-		// Other values add no weather debuff.
+		// Other values add no weather debuff. The last stage's debuff is cleared first.
+		l_WeatherBD.Clear();
 		switch (_LevelData._AirWeather[0].ToString() + _LevelData._AirWeather[1])
 		{
 		case "Sa":
@@ -873,7 +873,6 @@ public class LocalGame_Data
 			if (_BomberBestTier < a_BomberSlot[i]._CurrentTier_Data._Tier)
 			{
 				_BomberBestTier = a_BomberSlot[i]._CurrentTier_Data._Tier;
-				break;
 			}
 		}
 		for (int j = 0; j < a_FighterSlot.Length; j++)
@@ -881,7 +880,6 @@ public class LocalGame_Data
 			if (_FighterBestTier < a_FighterSlot[j]._CurrentTier_Data._Tier)
 			{
 				_FighterBestTier = a_FighterSlot[j]._CurrentTier_Data._Tier;
-				break;
 			}
 		}
 	}
@@ -894,6 +892,7 @@ public class LocalGame_Data
 		{
 			_LevelBalance_Data._WaveCount = 8;
 		}
+		l_WeatherBD.Clear();
 		switch (_LevelData._AirWeather[0].ToString() + _LevelData._AirWeather[1])
 		{
 		case "Sa":

@@ -186,8 +186,8 @@ public class Localization_Method : MonoBehaviour {
 		{
 			sB.Append(GetList());
 
-			// Only one data source is used, checked in this order; attaching a second kind through
-			// another SetKey does not clear the first.
+			// Only one data source is used: a new key clears the ones attached before, so it is the
+			// last one attached.
 			if (_AbilityContainer != null)
 			{
 				sB = SetText(_AbilityContainer, sB);
@@ -247,6 +247,11 @@ public class Localization_Method : MonoBehaviour {
 			return;
 
 		_Key = key;
+		_AbilityContainer = null;
+		_BuffData = null;
+		_BossEncounterData = null;
+		_MedalContainer = null;
+		_PlaneCustomStatusData = null;
 		GetLocalize();
 		_IsChange = true;
 	}
@@ -409,9 +414,9 @@ public class Localization_Method : MonoBehaviour {
 	{
 		if (!data._Medal_Data._Unit.Equals("None"))
 		{
-			// The medal level is converted to a list index by subtracting one, with the lower
-			// bound held at 0.
-			sB.Replace("<SV>", data._Medal_Data.l_MedalStatusValue[Mathf.Clamp(data._Medal_DataLevel - 1, 0, data._Medal_Data.l_MedalStatusValue.Count)].ToString());
+			// The medal level is converted to a list index by subtracting one, held within the
+			// list.
+			sB.Replace("<SV>", data._Medal_Data.l_MedalStatusValue[Mathf.Clamp(data._Medal_DataLevel - 1, 0, data._Medal_Data.l_MedalStatusValue.Count - 1)].ToString());
 		}
 		if (type)
 		{

@@ -94,6 +94,8 @@ public class MoneyCollet : MonoBehaviour {
 	public void InitData(CostType costType)
 	{
 		gameObject.SetActive (true);
+		// A reuse within the second after the last burst ended cancels that burst's hiding.
+		StopAllCoroutines ();
 		if (m_System == null)
 		{
 			m_System = GetComponent<ParticleSystem>();

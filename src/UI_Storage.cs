@@ -1314,6 +1314,7 @@ public class UI_Storage {
 			} 
 			
 			int itemLevelCost = Load_Manager._Load_Manager._LocalGame_Data.ItemLevelCost(this._ItemNum);
+			this._UpgradeB.SetActiveGameObject(true);
 			this._UpgradeB.TextChange("UI_COMMON_BTN_TEXT_02", Load_Manager._Load_Manager._LocalGame_Data._BudgetMD.ConvertText(itemLevelCost));
 			this._UpgradeB.SetPossibleButton(Load_Manager._Load_Manager._LocalGame_Data._BudgetMD.PurchaseCheck(itemLevelCost));
 			NGUITools.SetActive(this._UpgradeEndS.gameObject, false);

@@ -28,6 +28,7 @@ public class BattleTests
             // The legions are built a second after the progress is loaded.
             Assert.True(Engine.RunUntil(() => !ReferenceEquals(Load_Manager._Load_Manager, staleLoad) && Load_Manager._Load_Manager.IsInitStatusEnd(), 30f));
             Data._StageNum = stage;
+            Data.SetUnlockSlotData();
         }
         Assert.True(Engine.RunUntil(() => !ReferenceEquals(Game_Manager._Game_Manager, stale) && Game_Manager._Game_Manager.IsInitStatusEnd(), 30f));
         Engine.Run(1f);
@@ -185,9 +186,10 @@ public class BattleTests
         long budget = Data._BudgetMD._Money;
         float warSituation = Data._WarSituation;
 
-        Assert.False(enemy.SetDamageCheck(1, Attacker(enemy._PlaneStatus._Health - 1)));
+        Air_Method fighter = gm.l_LegionList[1].l_Data[0];
+        Assert.False(enemy.SetDamageCheck(1, Attacker(enemy._PlaneStatus._Health - 1), fighter));
         Assert.Equal(budget, Data._BudgetMD._Money);
-        Assert.True(enemy.SetDamageCheck(1, Attacker(1)));
+        Assert.True(enemy.SetDamageCheck(1, Attacker(1), fighter));
 
         Assert.True(Data._BudgetMD._Money > budget);
         Assert.Equal(Mathf.Min(100f, warSituation + Data._LevelBalance_Data._AirWarsituation), Data._WarSituation);
@@ -225,9 +227,12 @@ public class BattleTests
         Air_Method enemy = gm.l_LegionList[2].l_Data[1];
         int health = enemy._PlaneStatus._Health;
 
-        Assert.False(enemy.SetDamageCheck(1, Attacker(3)));
+        Air_Method fighter = gm.l_LegionList[1].l_Data[0];
+
+        Assert.False(enemy.SetDamageCheck(1, Attacker(3), fighter));
         Assert.Equal(health - 3, enemy._PlaneStatus._Health);
-        Assert.Same(enemy, enemy._BackMethod);
+        // The hit plane takes its attacker as its pursuer.
+        Assert.Same(fighter, enemy._BackMethod);
     }
 
     [Fact]
@@ -323,6 +328,12 @@ public class BattleTests
 
         Assert.True(Engine.RunUntil(() => gm._GameStatus != GameStatus.S_Fight, 120f));
         Assert.False(gm.l_LegionList[2]._IsActive);
+
+        // The waiting phase puts the guides back and waits for the formation before the next fight.
+        Engine.Frame();
+        Assert.Equal(GameStatus.S_Wate, gm._GameStatus);
+        Assert.Equal(gm._EnemyFighterNormalPos, gm.l_LegionList[2]._GuideT.localPosition);
+        Assert.True(RunUntilFight(gm));
     }
 
     [Fact]
@@ -335,15 +346,16 @@ public class BattleTests
         Assert.False(gm.l_LegionList[5]._IsActive || gm.l_LegionList[6]._IsActive || gm.l_LegionList[7]._IsActive);
 
         Data._ResetCount = 1;
-        float start = Time.time;
+        // The encounter timers count down in a fight only.
+        float fought = 0;
         float minimum = Mathf.Min(gm._ZeppelinLEOD._MinTime, gm._BalloonLEOD._MinTime, gm._EliteBalloonLEOD._MinTime) + 3;
         Assert.True(Engine.RunUntil(() =>
         {
-            if (gm._GameStatus == GameStatus.S_Wate)
-                start = Time.time;
+            if (gm._GameStatus == GameStatus.S_Fight && !Data.WarSituationCheck())
+                fought += Time.deltaTime;
             return gm.l_LegionList[5]._IsActive || gm.l_LegionList[6]._IsActive || gm.l_LegionList[7]._IsActive;
         }, 600f));
-        Assert.True(Time.time - start >= minimum - 0.1f);
+        Assert.True(fought >= minimum - 0.1f);
     }
 
     [Fact]
@@ -415,6 +427,25 @@ public class BattleTests
         Assert.True(pool.l_UsedExplosionPool.Count >= idle);
         Assert.All(pool.l_UsedExplosionPool, e => Assert.False(e.gameObject.activeSelf));
         Assert.True(Engine.RunUntil(() => Bomb_Pool._Bomb_Pool.l_UseBombPool.Count == 0, 30f));
+    }
+
+    [Fact]
+    public void BombsOfTheLiveBombersHitTheGroundWhateverSlotIsDown()
+    {
+        Engine.Reset();
+        // Stage 30 opens bomber slots 1 and 2.
+        Game_Manager gm = StartBattle(30);
+        List<Air_Method> bombers = gm.l_LegionList[0].l_Data;
+        Assert.Equal(3, Bodied(gm.l_LegionList[0]).Count);
+        gm.PlanePositionSort(Vector3.forward);
+
+        bombers[0]._PlaneStatus.ChangeHealth(-bombers[0]._PlaneStatus._MaxHealth);
+        Assert.Equal(2, gm.BombAssignment(4, new List<int> { 1, 2 }).Count);
+
+        bombers[0]._PlaneStatus.ResetHealth();
+        bombers[1]._PlaneStatus.ChangeHealth(-bombers[1]._PlaneStatus._MaxHealth);
+        for (int i = 0; i < 10; i++)
+            Assert.Equal(2, gm.BombAssignment(4, new List<int> { 1, 2 }).Count);
     }
 
     [Fact]
@@ -583,14 +614,18 @@ public class BattleTests
         StartBattle();
         Transform cam = Camera.main.transform, rig = cam.parent;
         Vector3 place = cam.localPosition;
+        float fov = Camera.main.fieldOfView;
         Assert.True(Press("DynamicCamButton"));
         Engine.Run(3f);
         Assert.True(Vector3.Distance(place, cam.localPosition) > 1f);
+        // The shot's field of view moves toward the one it drew.
+        Assert.NotEqual(fov, Camera.main.fieldOfView);
         Assert.True(Press("DynamicCamButton"));
         Engine.Frame();
         Assert.Same(rig, cam.parent);
         Assert.Equal(place, cam.localPosition);
         Assert.Equal(Quaternion.identity, cam.localRotation);
+        Assert.Equal(fov, Camera.main.fieldOfView);
     }
 
     [Fact]

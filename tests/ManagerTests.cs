@@ -149,6 +149,12 @@ public class ManagerTests
 		medalLM.SetKey(medal, true);
 		Localization_Method customLM = Label();
 		customLM.SetKey(Load_Manager._Load_Manager._SOPlaneCustomStatus_Data.l_Data[1], 25);
+		// A level past the medal's values shows its last value.
+		MedalContainer topMedal = new MedalContainer();
+		topMedal._Medal_Data = medal._Medal_Data;
+		topMedal._Medal_DataLevel = medal._Medal_Data.l_MedalStatusValue.Count + 1;
+		Localization_Method topMedalLM = Label();
+		topMedalLM.SetKey(topMedal, true);
 		Engine.Frame();
 
 		// Ability 101: base 5 plus 1 a level; level 3 shows 7 now and 8 next.
@@ -157,6 +163,12 @@ public class ManagerTests
 		Assert.Equal("Boss weapons +5%", bossLM._TextL.text);
 		Assert.Equal("Attack 10%", medalLM._TextL.text);
 		Assert.Equal("Reward 10-30% (25)", customLM._TextL.text);
+		Assert.Equal("Attack 15%", topMedalLM._TextL.text);
+
+		// A label given new data shows the data attached last.
+		abilityLM.SetKey(Load_Manager._Load_Manager._SOBuff_Data.l_Data[0], 0);
+		Engine.Frame();
+		Assert.Equal("Enemy attack -2%", abilityLM._TextL.text);
 	}
 
 	[Fact]
@@ -210,19 +222,44 @@ public class ManagerTests
 		Assert.True(fade._FadeParticle.isPlaying);
 		Assert.Contains("SFX_UI_FadeInCloud_On", Played(audio));
 
-		Vector3 point = new Vector3(100, 40, 0);
+		// Game_Manager asks in its Update each frame until the answer is true, as the request does.
+		FadeRequest request = new GameObject("FadeRequest").AddComponent<FadeRequest>();
+		request._Point = new Vector3(100, 40, 0);
 		float startX = gm._ThisT.position.x;
-		Assert.True(Engine.RunUntil(() => fade.FadeOutCheck(2f, point), 5f));
+		Assert.True(Engine.RunUntil(() => request._Done, 5f));
 		Engine.Frame();
 		Assert.False(fade._FadeParticle.isPlaying);
 		Assert.Equal(startX + 100f, gm._ThisT.position.x, 1);
 		Assert.True(gm._GroundT.gameObject.activeSelf);
 		Assert.Contains("SFX_UI_FadeInCloud_Off", Played(audio));
 
+		// A new request while the clouds still clear is a new fade, and the planes move again.
+		Engine.Run(1f);
+		request._Point = new Vector3(-100, 0, 0);
+		request._Done = false;
+		Engine.Frame();
+		Assert.False(request._Done);
+		Assert.True(fade._FadeParticle.isPlaying);
+		Assert.True(Engine.RunUntil(() => request._Done, 5f));
+		Engine.Frame();
+		Assert.Equal(startX, gm._ThisT.position.x, 1);
+
 		Engine.Run(9f);
 		Assert.True(fade.gameObject.activeSelf);
 		Engine.Run(1.5f);
 		Assert.False(fade.gameObject.activeSelf);
+	}
+
+	class FadeRequest : MonoBehaviour
+	{
+		public Vector3 _Point;
+		public bool _Done;
+
+		void Update()
+		{
+			if (!_Done)
+				_Done = Fade_Manager._Fade_Manager.FadeOutCheck(2f, _Point);
+		}
 	}
 
 	[Fact]

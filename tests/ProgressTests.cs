@@ -81,6 +81,11 @@ public class ProgressTests : IDisposable
         data._DayOnceReward_Data._LastDate = new DateTime(2020, 1, 2);
         SaveGame_Data before = data.SaveGameData();
         Save();
+        // A save from before item 0's second variant was in the catalog.
+        SaveGame_Data saved = ES2.Load<SaveGame_Data>("BT_SGD");
+        saved.l_ItemContainer[0].l_PlaneItemVariant_DataIndex.RemoveAt(1);
+        saved.l_ItemContainer[0].l_PlaneItemVariant_DataLevel.RemoveAt(1);
+        ES2.Save<SaveGame_Data>(saved, "BT_SGD", new ES2Settings(ES2Settings.SaveLocation.File));
 
         LocalGame_Data loaded = Start(folder);
         SaveGame_Data after = loaded.SaveGameData();
@@ -95,6 +100,8 @@ public class ProgressTests : IDisposable
         Assert.Equal(1, loaded.CreateMedalCount());
         Assert.Equal(1, loaded.l_ItemContainer[0]._PlaneItem_DataLevel);
         Assert.Equal(1, loaded.l_ItemContainer[0].l_PlaneItemVariant_DataLevel[0]);
+        Assert.Equal(data.l_ItemContainer[0].l_PlaneItemVariant_DataIndex, loaded.l_ItemContainer[0].l_PlaneItemVariant_DataIndex);
+        Assert.Equal(0, loaded.l_ItemContainer[0].l_PlaneItemVariant_DataLevel[1]);
         Assert.Equal(1, loaded._AdsContainer.a_Level[1]);
         Assert.Equal(before._AdsContainer._Timer, after._AdsContainer._Timer);
         Assert.Equal(new DateTime(2020, 1, 2), loaded._DayOnceReward_Data._LastDate);
@@ -237,6 +244,14 @@ public class ProgressTests : IDisposable
         data.a_FighterSlot[0].SetRetire(3f);
         data.SetTimer();
         Assert.Equal(0f, data.a_FighterSlot[0]._RetireTimer);
+
+        // The weather debuff is the stage's own: rain on stage 2, none on the clear stage 0.
+        data._StageNum = 2;
+        data.SetLevelData(2);
+        Assert.Equal("Debuff_202", Assert.Single(data.l_WeatherBD)._Index);
+        data._StageNum = 0;
+        data.SetLevelData(0);
+        Assert.Empty(data.l_WeatherBD);
     }
 
     [Fact]

@@ -125,6 +125,18 @@ public class StorageTests
 		Assert.Equal(900, Data._BudgetMD._Money);
 		Assert.Equal("Lv1", Text(item, "Level/Value"));
 		Assert.Equal("Upgrade 105", Text(item, "Upgrade/Label"));
+
+		// At its limit the item shows no upgrade; below it again, the same cell shows the upgrade.
+		Data.l_ItemContainer[0]._PlaneItem_DataLevel = Data.l_ItemContainer[0]._PlaneItem_Data._LimitUpgaradeCount;
+		Assert.True(Press(Tab("Fighter", "Plane")));
+		Assert.True(Press(Tab("Fighter", "Weapon")));
+		Assert.False(item.FindChild("Upgrade").gameObject.activeSelf);
+		Assert.True(item.FindChild("UpgradeEnd").gameObject.activeSelf);
+		Data.l_ItemContainer[0]._PlaneItem_DataLevel = 1;
+		Assert.True(Press(Tab("Fighter", "Plane")));
+		Assert.True(Press(Tab("Fighter", "Weapon")));
+		Assert.True(item.FindChild("Upgrade").gameObject.activeSelf);
+		Assert.False(item.FindChild("UpgradeEnd").gameObject.activeSelf);
 	}
 
 	[Fact]
