@@ -228,19 +228,19 @@ public class LocalGame_Data
 		_AdsContainer = data._AdsContainer;
 		_IsAutoFire = data._IsAutoFire;
 		l_ItemContainer = new List<ItemContainer>();
-		for (int num = 0; num < data.l_ItemContainer.Count; num++)
+		for (int i = 0; i < data.l_ItemContainer.Count; i++)
 		{
-			l_ItemContainer.Add(data.l_ItemContainer[num]);
+			l_ItemContainer.Add(data.l_ItemContainer[i]);
 		}
 		a_BomberSlot = new Slot_Data[3];
-		for (int num2 = 0; num2 < data.a_BomberSlot.Length; num2++)
+		for (int i = 0; i < data.a_BomberSlot.Length; i++)
 		{
-			a_BomberSlot[num2] = data.a_BomberSlot[num2];
+			a_BomberSlot[i] = data.a_BomberSlot[i];
 		}
 		a_FighterSlot = new Slot_Data[5];
-		for (int num3 = 0; num3 < data.a_FighterSlot.Length; num3++)
+		for (int i = 0; i < data.a_FighterSlot.Length; i++)
 		{
-			a_FighterSlot[num3] = data.a_FighterSlot[num3];
+			a_FighterSlot[i] = data.a_FighterSlot[i];
 		}
 		_BomberBestTier = data._BomberBestTier;
 		_FighterBestTier = data._FighterBestTier;
@@ -318,18 +318,18 @@ public class LocalGame_Data
 			saveGame_Data.l_AbilityContainer.Add(saveAbilityContainer);
 		}
 		saveGame_Data._ActiveSkillContainer = new ActiveSkillContainer(_ActiveSkillContainer);
-		for (int num = 0; num < l_ItemContainer.Count; num++)
+		for (int i = 0; i < l_ItemContainer.Count; i++)
 		{
 			SaveItemContainer saveItemContainer = new SaveItemContainer();
-			saveItemContainer._PlaneItem_DataIndex = l_ItemContainer[num]._PlaneItem_DataIndex;
-			saveItemContainer._PlaneItem_DataLevel = l_ItemContainer[num]._PlaneItem_DataLevel;
-			saveItemContainer.l_PlaneItemVariant_DataIndex = l_ItemContainer[num].l_PlaneItemVariant_DataIndex;
-			saveItemContainer.l_PlaneItemVariant_DataLevel = l_ItemContainer[num].l_PlaneItemVariant_DataLevel;
+			saveItemContainer._PlaneItem_DataIndex = l_ItemContainer[i]._PlaneItem_DataIndex;
+			saveItemContainer._PlaneItem_DataLevel = l_ItemContainer[i]._PlaneItem_DataLevel;
+			saveItemContainer.l_PlaneItemVariant_DataIndex = l_ItemContainer[i].l_PlaneItemVariant_DataIndex;
+			saveItemContainer.l_PlaneItemVariant_DataLevel = l_ItemContainer[i].l_PlaneItemVariant_DataLevel;
 			saveGame_Data.l_ItemContainer.Add(saveItemContainer);
 		}
 		// Runs exactly once: the ads state is a single container, copied field by field into its
 		// save form.
-		for (int num2 = 0; num2 < 1; num2++)
+		for (int i = 0; i < 1; i++)
 		{
 			SaveAdsContainer saveAdsContainer = new SaveAdsContainer();
 			saveAdsContainer.a_Index = _AdsContainer.a_Index;
@@ -340,19 +340,19 @@ public class LocalGame_Data
 		saveGame_Data._IsAutoFire = _IsAutoFire;
 		// Health is taken from the live plane status rather than the slot, so a save made
 		// mid-fight keeps the current damage.
-		for (int num3 = 0; num3 < a_BomberSlot.Length; num3++)
+		for (int i = 0; i < a_BomberSlot.Length; i++)
 		{
-			saveGame_Data.a_BomberSlot[num3]._CurrentTier_Data = a_BomberSlot[num3]._CurrentTier_Data;
-			saveGame_Data.a_BomberSlot[num3]._Health = a_BomberSlot[num3]._Air_Method._PlaneStatus._Health;
-			saveGame_Data.a_BomberSlot[num3]._RepairCoolTimer = a_BomberSlot[num3]._RepairCoolTimer;
-			saveGame_Data.a_BomberSlot[num3]._RetireTimer = a_BomberSlot[num3]._RetireTimer;
+			saveGame_Data.a_BomberSlot[i]._CurrentTier_Data = a_BomberSlot[i]._CurrentTier_Data;
+			saveGame_Data.a_BomberSlot[i]._Health = a_BomberSlot[i]._Air_Method._PlaneStatus._Health;
+			saveGame_Data.a_BomberSlot[i]._RepairCoolTimer = a_BomberSlot[i]._RepairCoolTimer;
+			saveGame_Data.a_BomberSlot[i]._RetireTimer = a_BomberSlot[i]._RetireTimer;
 		}
-		for (int num4 = 0; num4 < a_FighterSlot.Length; num4++)
+		for (int i = 0; i < a_FighterSlot.Length; i++)
 		{
-			saveGame_Data.a_FighterSlot[num4]._CurrentTier_Data = a_FighterSlot[num4]._CurrentTier_Data;
-			saveGame_Data.a_FighterSlot[num4]._Health = a_FighterSlot[num4]._Air_Method._PlaneStatus._Health;
-			saveGame_Data.a_FighterSlot[num4]._RepairCoolTimer = a_FighterSlot[num4]._RepairCoolTimer;
-			saveGame_Data.a_FighterSlot[num4]._RetireTimer = a_FighterSlot[num4]._RetireTimer;
+			saveGame_Data.a_FighterSlot[i]._CurrentTier_Data = a_FighterSlot[i]._CurrentTier_Data;
+			saveGame_Data.a_FighterSlot[i]._Health = a_FighterSlot[i]._Air_Method._PlaneStatus._Health;
+			saveGame_Data.a_FighterSlot[i]._RepairCoolTimer = a_FighterSlot[i]._RepairCoolTimer;
+			saveGame_Data.a_FighterSlot[i]._RetireTimer = a_FighterSlot[i]._RetireTimer;
 		}
 		saveGame_Data._BomberBestTier = _BomberBestTier;
 		saveGame_Data._FighterBestTier = _FighterBestTier;
@@ -406,15 +406,15 @@ public class LocalGame_Data
 		SetUniformData();
 		for (int j = 0; j < l_UniformContainer.Count; j++)
 		{
-			foreach (SaveUniformContainer item2 in saveGame_Data.l_UniformContainer)
+			foreach (SaveUniformContainer item in saveGame_Data.l_UniformContainer)
 			{
-				if (item2._UniformIndex != l_UniformContainer[j]._UniformIndex)
+				if (item._UniformIndex != l_UniformContainer[j]._UniformIndex)
 				{
 					continue;
 				}
 				// l_MedalListNum is rebuilt from the saved medal indices. An index with no
 				// matching medal is skipped, so both lists can differ in length after load.
-				l_UniformContainer[j].l_MedalIndex = item2.l_MedalIndex;
+				l_UniformContainer[j].l_MedalIndex = item.l_MedalIndex;
 				for (int k = 0; k < l_UniformContainer[j].l_MedalIndex.Count; k++)
 				{
 					for (int l = 0; l < l_MedalContainer.Count; l++)
@@ -426,18 +426,18 @@ public class LocalGame_Data
 						}
 					}
 				}
-				l_UniformContainer[j]._IsGet = item2._IsGet;
+				l_UniformContainer[j]._IsGet = item._IsGet;
 				break;
 			}
 		}
 		SetFieldCommunication();
 		for (int m = 0; m < l_FieldCommunicationContainer.Count; m++)
 		{
-			foreach (SaveFieldCommunicationContainer item3 in saveGame_Data.l_FieldCommunicationContainer)
+			foreach (SaveFieldCommunicationContainer item in saveGame_Data.l_FieldCommunicationContainer)
 			{
-				if (item3._Index == l_FieldCommunicationContainer[m]._Index)
+				if (item._Index == l_FieldCommunicationContainer[m]._Index)
 				{
-					l_FieldCommunicationContainer[m]._IsUsed = item3._IsUsed;
+					l_FieldCommunicationContainer[m]._IsUsed = item._IsUsed;
 					break;
 				}
 			}
@@ -446,11 +446,11 @@ public class LocalGame_Data
 		SetDecalData();
 		for (int n = 0; n < l_DecalContainer.Count; n++)
 		{
-			foreach (SaveDecalContainer item4 in saveGame_Data.l_DecalContainer)
+			foreach (SaveDecalContainer item in saveGame_Data.l_DecalContainer)
 			{
-				if (item4._PlaneDecalIndex == l_DecalContainer[n]._PlaneDecalIndex)
+				if (item._PlaneDecalIndex == l_DecalContainer[n]._PlaneDecalIndex)
 				{
-					l_DecalContainer[n]._IsGet = item4._IsGet;
+					l_DecalContainer[n]._IsGet = item._IsGet;
 					break;
 				}
 			}
@@ -465,13 +465,13 @@ public class LocalGame_Data
 		_DiplomacyContainer.PolicyValidityCheck();
 		_DiplomacyContainer.SetData(_ResetCount, _StageNum);
 		SetSkillData();
-		for (int num = 0; num < l_AbilityContainer.Count; num++)
+		for (int i = 0; i < l_AbilityContainer.Count; i++)
 		{
-			foreach (SaveAbilityContainer item5 in saveGame_Data.l_AbilityContainer)
+			foreach (SaveAbilityContainer item in saveGame_Data.l_AbilityContainer)
 			{
-				if (item5._SkillIndex == l_AbilityContainer[num]._SkillIndex)
+				if (item._SkillIndex == l_AbilityContainer[i]._SkillIndex)
 				{
-					l_AbilityContainer[num]._SkillLevel = item5._SkillLevel;
+					l_AbilityContainer[i]._SkillLevel = item._SkillLevel;
 					break;
 				}
 			}
@@ -482,23 +482,23 @@ public class LocalGame_Data
 		_ActiveSkillContainer.SetSkillNum();
 		SetUnlockActiveSkill();
 		SetItemDataList();
-		for (int num2 = 0; num2 < l_ItemContainer.Count; num2++)
+		for (int i = 0; i < l_ItemContainer.Count; i++)
 		{
-			foreach (SaveItemContainer item6 in saveGame_Data.l_ItemContainer)
+			foreach (SaveItemContainer item in saveGame_Data.l_ItemContainer)
 			{
-				if (item6._PlaneItem_DataIndex == l_ItemContainer[num2]._PlaneItem_DataIndex)
+				if (item._PlaneItem_DataIndex == l_ItemContainer[i]._PlaneItem_DataIndex)
 				{
 					// Item levels are clamped to 0..200.
-					l_ItemContainer[num2]._PlaneItem_DataLevel = Mathf.Clamp(item6._PlaneItem_DataLevel, 0, 200);
+					l_ItemContainer[i]._PlaneItem_DataLevel = Mathf.Clamp(item._PlaneItem_DataLevel, 0, 200);
 					// Variant levels are matched by variant index, not position. Variants added to
 					// the catalog since the save stay at level 0.
-					for (int num3 = 0; num3 < l_ItemContainer[num2].l_PlaneItemVariant_DataIndex.Count; num3++)
+					for (int j = 0; j < l_ItemContainer[i].l_PlaneItemVariant_DataIndex.Count; j++)
 					{
-						for (int num4 = 0; num4 < item6.l_PlaneItemVariant_DataIndex.Count; num4++)
+						for (int k = 0; k < item.l_PlaneItemVariant_DataIndex.Count; k++)
 						{
-							if (item6.l_PlaneItemVariant_DataIndex[num4] == l_ItemContainer[num2].l_PlaneItemVariant_DataIndex[num3])
+							if (item.l_PlaneItemVariant_DataIndex[k] == l_ItemContainer[i].l_PlaneItemVariant_DataIndex[j])
 							{
-								l_ItemContainer[num2].l_PlaneItemVariant_DataLevel[num3] = item6.l_PlaneItemVariant_DataLevel[num4];
+								l_ItemContainer[i].l_PlaneItemVariant_DataLevel[j] = item.l_PlaneItemVariant_DataLevel[k];
 							}
 						}
 					}
@@ -507,15 +507,15 @@ public class LocalGame_Data
 			}
 		}
 		SetAdsData();
-		for (int num5 = 0; num5 < _AdsContainer.a_Index.Length; num5++)
+		for (int i = 0; i < _AdsContainer.a_Index.Length; i++)
 		{
-			for (int num6 = 0; num6 < saveGame_Data._AdsContainer.a_Index.Length; num6++)
+			for (int j = 0; j < saveGame_Data._AdsContainer.a_Index.Length; j++)
 			{
-				if (_AdsContainer.a_Index[num5].Equals(saveGame_Data._AdsContainer.a_Index[num6]))
+				if (_AdsContainer.a_Index[i].Equals(saveGame_Data._AdsContainer.a_Index[j]))
 				{
 					// Ads buff levels are clamped to 0..2; the reward code reads
 					// a_EffectValue[level - 1].
-					_AdsContainer.a_Level[num5] = Mathf.Clamp(saveGame_Data._AdsContainer.a_Level[num6], 0, 2);
+					_AdsContainer.a_Level[i] = Mathf.Clamp(saveGame_Data._AdsContainer.a_Level[j], 0, 2);
 					break;
 				}
 			}
@@ -523,13 +523,13 @@ public class LocalGame_Data
 		}
 		_IsAutoFire = saveGame_Data._IsAutoFire;
 		// Slot type 0 is bomber and 1 is fighter, matching NewPlane and ResetSlot elsewhere.
-		for (int num7 = 0; num7 < saveGame_Data.a_BomberSlot.Length; num7++)
+		for (int i = 0; i < saveGame_Data.a_BomberSlot.Length; i++)
 		{
-			a_BomberSlot[num7].LoadSlot_Data(0, saveGame_Data.a_BomberSlot[num7]);
+			a_BomberSlot[i].LoadSlot_Data(0, saveGame_Data.a_BomberSlot[i]);
 		}
-		for (int num8 = 0; num8 < saveGame_Data.a_FighterSlot.Length; num8++)
+		for (int i = 0; i < saveGame_Data.a_FighterSlot.Length; i++)
 		{
-			a_FighterSlot[num8].LoadSlot_Data(1, saveGame_Data.a_FighterSlot[num8]);
+			a_FighterSlot[i].LoadSlot_Data(1, saveGame_Data.a_FighterSlot[i]);
 		}
 		// Runs after the slots are loaded, so stage-based unlocks only fill slots that are still
 		// tier 0 in the save.
@@ -670,9 +670,9 @@ public class LocalGame_Data
 		}
 		else
 		{
-			Color item2 = _LevelEncounter_Data.l_NightColor[UnityEngine.Random.Range(0, _LevelEncounter_Data.l_NightColor.Count)];
+			Color item = _LevelEncounter_Data.l_NightColor[UnityEngine.Random.Range(0, _LevelEncounter_Data.l_NightColor.Count)];
 			_LevelEncounter_Data.l_NightColor.Clear();
-			_LevelEncounter_Data.l_NightColor.Add(item2);
+			_LevelEncounter_Data.l_NightColor.Add(item);
 		}
 		_Return_Data = new Return_Data(Load_Manager._Load_Manager.SetReturnData(_StageNum));
 	}
@@ -914,9 +914,9 @@ public class LocalGame_Data
 		}
 		else
 		{
-			Color item2 = _LevelEncounter_Data.l_NightColor[UnityEngine.Random.Range(0, _LevelEncounter_Data.l_NightColor.Count)];
+			Color item = _LevelEncounter_Data.l_NightColor[UnityEngine.Random.Range(0, _LevelEncounter_Data.l_NightColor.Count)];
 			_LevelEncounter_Data.l_NightColor.Clear();
-			_LevelEncounter_Data.l_NightColor.Add(item2);
+			_LevelEncounter_Data.l_NightColor.Add(item);
 		}
 		_Return_Data = new Return_Data(Load_Manager._Load_Manager.SetReturnData(_StageNum));
 	}
@@ -1058,8 +1058,7 @@ public class LocalGame_Data
 	/// </summary>
 	public float SetRetire()
 	{
-		float num = 0f;
-		return GetRetireTimer() * (1f + (num += AcademySkillStatusConvert(103)) * 0.01f);
+		return GetRetireTimer() * (1f + AcademySkillStatusConvert(103) * 0.01f);
 	}
 
 	/// <summary>
@@ -1238,12 +1237,12 @@ public class LocalGame_Data
 			WarSituationRefresh(_LevelBalance_Data._AirWarsituation);
 			_BudgetMD.Plus(EnemyFighterRewardBudget(who));
 			UI_Reward._UI_Reward.NormalBudgetRewardEffect(targetT, isTime: false);
-			float num2 = _LevelBalance_Data._OrderRate;
+			float orderRate = _LevelBalance_Data._OrderRate;
 			if (_AdsContainer.a_Level[3] > 0)
 			{
-				num2 += _AdsContainer.a_Buff_Data[3].a_EffectValue[_AdsContainer.a_Level[3] - 1];
+				orderRate += _AdsContainer.a_Buff_Data[3].a_EffectValue[_AdsContainer.a_Level[3] - 1];
 			}
-			if (num2 > UnityEngine.Random.Range(0f, 100f) && _StageOrderStack < _LevelBalance_Data._OrderCount)
+			if (orderRate > UnityEngine.Random.Range(0f, 100f) && _StageOrderStack < _LevelBalance_Data._OrderCount)
 			{
 				_StageOrderStack++;
 				_OrderMD.Plus(1);
@@ -1257,14 +1256,14 @@ public class LocalGame_Data
 		{
 			WarSituationRefresh(_LevelBalance_Data._AirWarsituation);
 			// Ace reward grows with downCount, e.g. 200 + 50 * 3 = 350.
-			_BudgetMD.Plus(_LevelBalance_Data._AceReward + (int)((float)_LevelBalance_Data._AceRewardFactor * (float)downCount));
+			_BudgetMD.Plus(_LevelBalance_Data._AceReward + (int)(_LevelBalance_Data._AceRewardFactor * downCount));
 			UI_Reward._UI_Reward.NormalBudgetRewardEffect(targetT, isTime: false);
-			float num = _LevelBalance_Data._OrderRate;
+			float orderRate = _LevelBalance_Data._OrderRate;
 			if (_AdsContainer.a_Level[3] > 0)
 			{
-				num += _AdsContainer.a_Buff_Data[3].a_EffectValue[_AdsContainer.a_Level[3] - 1];
+				orderRate += _AdsContainer.a_Buff_Data[3].a_EffectValue[_AdsContainer.a_Level[3] - 1];
 			}
-			if (num > UnityEngine.Random.Range(0f, 100f) && _StageOrderStack < _LevelBalance_Data._OrderCount)
+			if (orderRate > UnityEngine.Random.Range(0f, 100f) && _StageOrderStack < _LevelBalance_Data._OrderCount)
 			{
 				_StageOrderStack++;
 				_OrderMD.Plus(1);
@@ -1296,7 +1295,7 @@ public class LocalGame_Data
 	/// </summary>
 	public int EnemyFightDefaultReward()
 	{
-		return _LevelBalance_Data._AirRewardDefault + Mathf.CeilToInt((float)_LevelBalance_Data._AirRewardFactor * (float)_StageNum);
+		return _LevelBalance_Data._AirRewardDefault + Mathf.CeilToInt(_LevelBalance_Data._AirRewardFactor * _StageNum);
 	}
 
 	/// <summary>
@@ -1305,24 +1304,24 @@ public class LocalGame_Data
 	/// </summary>
 	public int EnemyFighterRewardBudget(int legionListNum)
 	{
-		int num = EnemyFightDefaultReward();
-		float num2 = 0f;
+		int defaultReward = EnemyFightDefaultReward();
+		float rewardBonus = 0f;
 		if (Load_Manager._Load_Manager._LocalGame_Data._CustomContainer.GetCustomEliteBonusStatusIndex(legionListNum).Equals("CUSTOM_Reward"))
 		{
-			num2 += Load_Manager._Load_Manager._LocalGame_Data._CustomContainer.GetCustomEliteBonus(legionListNum);
+			rewardBonus += Load_Manager._Load_Manager._LocalGame_Data._CustomContainer.GetCustomEliteBonus(legionListNum);
 		}
-		num2 += Mathf.CeilToInt(MedalBuffControl(1103));
+		rewardBonus += Mathf.CeilToInt(MedalBuffControl(1103));
 		if (l_FieldCommunicationContainer[SelectFieldCommunication(4)]._IsUsed)
 		{
-			num2 += 100f;
+			rewardBonus += 100f;
 		}
-		num2 += AcademySkillStatusConvert(105);
-		num2 += _ActiveSkillContainer.ActiveSkillEnemyPlaneRewardBonus();
+		rewardBonus += AcademySkillStatusConvert(105);
+		rewardBonus += _ActiveSkillContainer.ActiveSkillEnemyPlaneRewardBonus();
 		if (_AdsContainer.a_Level[1] > 0)
 		{
-			num2 += _AdsContainer.a_Buff_Data[1].a_EffectValue[_AdsContainer.a_Level[1] - 1];
+			rewardBonus += _AdsContainer.a_Buff_Data[1].a_EffectValue[_AdsContainer.a_Level[1] - 1];
 		}
-		return Mathf.CeilToInt((float)num * (1f + num2 * 0.01f));
+		return Mathf.CeilToInt(defaultReward * (1f + rewardBonus * 0.01f));
 	}
 
 	/// <summary>
@@ -1424,9 +1423,9 @@ public class LocalGame_Data
 	/// </summary>
 	public int GetGroundReward(int rewardBonus)
 	{
-		float num = (float)_LevelBalance_Data._GroundRewardDefault + (float)_LevelBalance_Data._GroundRewardFactor * (float)_StageNum;
-		num *= 0.01f * (float)rewardBonus + 1f;
-		return (int)num;
+		float reward = _LevelBalance_Data._GroundRewardDefault + _LevelBalance_Data._GroundRewardFactor * _StageNum;
+		reward *= 0.01f * rewardBonus + 1f;
+		return (int)reward;
 	}
 
 	public void GroundReward(int rewardBonus)
@@ -1495,14 +1494,14 @@ public class LocalGame_Data
 	/// </summary>
 	public void CommanderReturn()
 	{
-		int num = 0;
-		num += Load_Manager._Load_Manager.SetRewardReturnData(0, 0);
-		num += Load_Manager._Load_Manager.SetRewardReturnData(1, 0);
-		num += Load_Manager._Load_Manager.SetRewardReturnData(2, 0);
-		num += Load_Manager._Load_Manager.SetRewardReturnData(3, num);
+		int fame = 0;
+		fame += Load_Manager._Load_Manager.SetRewardReturnData(0, 0);
+		fame += Load_Manager._Load_Manager.SetRewardReturnData(1, 0);
+		fame += Load_Manager._Load_Manager.SetRewardReturnData(2, 0);
+		fame += Load_Manager._Load_Manager.SetRewardReturnData(3, fame);
 		_BudgetMD = new Money_Data();
-		_FameMD.Plus(num);
-		_LeaderBoardContainer.GetFameCheck(num);
+		_FameMD.Plus(fame);
+		_LeaderBoardContainer.GetFameCheck(fame);
 		_ResetCount++;
 		_StageNum = 0;
 		_StageStart = false;
@@ -1583,19 +1582,19 @@ public class LocalGame_Data
 		}
 		else
 		{
-			int num = 0;
+			int matchCount = 0;
 			for (int i = 0; i < l_SelectNum.Count; i++)
 			{
 				for (int j = 0; j < l_UniformContainer[selectNum].l_MedalListNum.Count; j++)
 				{
 					if (l_SelectNum[i] == l_UniformContainer[selectNum].l_MedalListNum[j])
 					{
-						num++;
+						matchCount++;
 						break;
 					}
 				}
 			}
-			if (num != l_UniformContainer[selectNum].l_MedalListNum.Count)
+			if (matchCount != l_UniformContainer[selectNum].l_MedalListNum.Count)
 			{
 				result = true;
 			}
@@ -1624,15 +1623,15 @@ public class LocalGame_Data
 
 	public int GetMedalCount()
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < l_MedalContainer.Count; i++)
 		{
 			if (l_MedalContainer[i]._Medal_DataLevel > 0)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public bool GetAllMedalCheck()
@@ -1650,33 +1649,33 @@ public class LocalGame_Data
 	public int UniformBudgetCost(int selectNum)
 	{
 		int costBudget = l_UniformContainer[selectNum]._Uniform_Data._CostBudget;
-		float num = 0f;
-		num += MedalBuffControl(2213);
-		num += MedalBuffControl(2313);
-		return Mathf.CeilToInt((float)costBudget * (1f + num * 0.01f));
+		float costBonus = 0f;
+		costBonus += MedalBuffControl(2213);
+		costBonus += MedalBuffControl(2313);
+		return Mathf.CeilToInt(costBudget * (1f + costBonus * 0.01f));
 	}
 
 	public int UniformFameCost(int selectNum)
 	{
 		int costFame = l_UniformContainer[selectNum]._Uniform_Data._CostFame;
-		float num = 0f;
-		num += MedalBuffControl(2213);
-		num += MedalBuffControl(2313);
-		return Mathf.CeilToInt((float)costFame * (1f + num * 0.01f));
+		float costBonus = 0f;
+		costBonus += MedalBuffControl(2213);
+		costBonus += MedalBuffControl(2313);
+		return Mathf.CeilToInt(costFame * (1f + costBonus * 0.01f));
 	}
 
 	public void UniformBuy(int selectNum)
 	{
 		l_UniformContainer[selectNum]._IsGet = true;
-		int num = UniformBudgetCost(selectNum);
-		if (num > 0)
+		int cost = UniformBudgetCost(selectNum);
+		if (cost > 0)
 		{
-			_BudgetMD.Minus(num);
+			_BudgetMD.Minus(cost);
 		}
-		num = UniformFameCost(selectNum);
-		if (num > 0)
+		cost = UniformFameCost(selectNum);
+		if (cost > 0)
 		{
-			_FameMD.Minus(num);
+			_FameMD.Minus(cost);
 		}
 		Load_Manager._Load_Manager.SaveGameData();
 		Achievement_Manager._Achievement_Manager.StartCoroutine(Achievement_Manager._Achievement_Manager.UniformCommander());
@@ -1722,12 +1721,12 @@ public class LocalGame_Data
 
 	public int CreateMedalCount()
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < l_MedalContainer.Count; i++)
 		{
-			num += l_MedalContainer[i]._Medal_DataLevel;
+			count += l_MedalContainer[i]._Medal_DataLevel;
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -1737,25 +1736,25 @@ public class LocalGame_Data
 	public int CreateMedal()
 	{
 		List<int> list = new List<int>();
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < l_MedalContainer.Count; i++)
 		{
-			num += l_MedalContainer[i]._Medal_DataLevel;
+			count += l_MedalContainer[i]._Medal_DataLevel;
 			if (l_MedalContainer[i]._Medal_DataLevel != 3)
 			{
 				list.Add(i);
 			}
 		}
-		MedalCraft_Data medalCraftData = Load_Manager._Load_Manager.SetMedalCraftData(num);
-		int num2 = (list.Count > 0) ? list[UnityEngine.Random.Range(0, list.Count)] : -1;
-		if (num2 >= 0)
+		MedalCraft_Data medalCraftData = Load_Manager._Load_Manager.SetMedalCraftData(count);
+		int selectNum = (list.Count > 0) ? list[UnityEngine.Random.Range(0, list.Count)] : -1;
+		if (selectNum >= 0)
 		{
-			l_MedalContainer[num2]._Medal_DataLevel++;
+			l_MedalContainer[selectNum]._Medal_DataLevel++;
 			_FameMD.Minus(medalCraftData._NeedFame);
 			Load_Manager._Load_Manager.SaveGameData();
 			Achievement_Manager._Achievement_Manager.StartCoroutine(Achievement_Manager._Achievement_Manager.HonorCommander());
 		}
-		return num2;
+		return selectNum;
 	}
 
 	/// <summary>
@@ -1765,16 +1764,16 @@ public class LocalGame_Data
 	public float MedalBuffControl(int index)
 	{
 		UniformContainer uniform = GetUniform();
-		bool flag = false;
+		bool isEquipped = false;
 		for (int i = 0; i < uniform.l_MedalIndex.Count; i++)
 		{
 			if (index == uniform.l_MedalIndex[i])
 			{
-				flag = true;
+				isEquipped = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!isEquipped)
 		{
 			return 0f;
 		}
@@ -1851,17 +1850,17 @@ public class LocalGame_Data
 	public void GetCamoflageCagegory(int categoryNum, List<int> l_CategoryDecalNum)
 	{
 		PlaneDecalCategory_Data planeDecalCategory_Data = Load_Manager._Load_Manager._SOPlaneDecalCategory_Data.l_Data[categoryNum];
-		int num = 0;
+		int cost = 0;
 		for (int i = 0; i < l_CategoryDecalNum.Count; i++)
 		{
 			if (!Load_Manager._Load_Manager._LocalGame_Data.l_DecalContainer[l_CategoryDecalNum[i]]._IsGet)
 			{
 				Load_Manager._Load_Manager._LocalGame_Data.l_DecalContainer[l_CategoryDecalNum[i]]._IsGet = true;
-				num += Load_Manager._Load_Manager._LocalGame_Data.l_DecalContainer[l_CategoryDecalNum[i]]._PlaneDecal_Data._DefaultOrders;
+				cost += Load_Manager._Load_Manager._LocalGame_Data.l_DecalContainer[l_CategoryDecalNum[i]]._PlaneDecal_Data._DefaultOrders;
 			}
 		}
-		num = Mathf.RoundToInt((float)num * (1f - planeDecalCategory_Data._Discount));
-		Load_Manager._Load_Manager._LocalGame_Data._OrderMD.Minus(num);
+		cost = Mathf.RoundToInt(cost * (1f - planeDecalCategory_Data._Discount));
+		Load_Manager._Load_Manager._LocalGame_Data._OrderMD.Minus(cost);
 		Load_Manager._Load_Manager.SaveGameData();
 	}
 
@@ -1921,40 +1920,38 @@ public class LocalGame_Data
 		AbilityContainer abilityContainer = l_AbilityContainer[selectNum];
 		if (abilityContainer._SkillIndex / 100 == 4)
 		{
-			int defaultOrder = abilityContainer._SkillData._DefaultOrder;
-			return AcademySkillOrderCost(defaultOrder);
+			return AcademySkillOrderCost(abilityContainer._SkillData._DefaultOrder);
 		}
-		int num = abilityContainer._SkillData._DefaultFame + Mathf.RoundToInt((float)abilityContainer._SkillData._InceaseFameFactor * (float)abilityContainer._SkillLevel);
-		return AcademySkillFameCost(num);
+		return AcademySkillFameCost(abilityContainer._SkillData._DefaultFame + Mathf.RoundToInt(abilityContainer._SkillData._InceaseFameFactor * abilityContainer._SkillLevel));
 	}
 
 	private int AcademySkillOrderCost(int cost)
 	{
-		float num = 0f;
-		num += MedalBuffControl(2211);
-		num += MedalBuffControl(2311);
-		return Mathf.CeilToInt((float)cost * (1f + num * 0.01f));
+		float costBonus = 0f;
+		costBonus += MedalBuffControl(2211);
+		costBonus += MedalBuffControl(2311);
+		return Mathf.CeilToInt(cost * (1f + costBonus * 0.01f));
 	}
 
 	private int AcademySkillFameCost(int cost)
 	{
-		float num = 0f;
-		num += MedalBuffControl(2212);
-		num += MedalBuffControl(2312);
-		return Mathf.CeilToInt((float)cost * (1f + num * 0.01f));
+		float costBonus = 0f;
+		costBonus += MedalBuffControl(2212);
+		costBonus += MedalBuffControl(2312);
+		return Mathf.CeilToInt(cost * (1f + costBonus * 0.01f));
 	}
 
 	public void AcademySkillUpgrade(int selectNum)
 	{
-		int num = AcademySkillCost(selectNum);
+		int cost = AcademySkillCost(selectNum);
 		if (l_AbilityContainer[selectNum]._SkillIndex / 100 == 4)
 		{
-			_OrderMD.Minus(num);
+			_OrderMD.Minus(cost);
 			_ActiveSkillContainer.AddActiveSkill(selectNum);
 		}
 		else
 		{
-			_FameMD.Minus(num);
+			_FameMD.Minus(cost);
 		}
 		l_AbilityContainer[selectNum]._SkillLevel++;
 		Load_Manager._Load_Manager.SaveGameData();
@@ -2041,20 +2038,20 @@ public class LocalGame_Data
 
 	public float AcademySkillStatusConvert(int index)
 	{
-		int num = AcademySkillSelect(index);
-		if (num >= l_AbilityContainer.Count || num < 0)
+		int selectNum = AcademySkillSelect(index);
+		if (selectNum >= l_AbilityContainer.Count || selectNum < 0)
 		{
 			return 0f;
 		}
 		// Works on a copy of the container. The level step is added to _StatusValue[0], e.g. 5 + 2
 		// * (3 - 1) = 9.
-		AbilityContainer abilityContainer = new AbilityContainer(l_AbilityContainer[num]);
+		AbilityContainer abilityContainer = new AbilityContainer(l_AbilityContainer[selectNum]);
 		float result = 0f;
 		if (abilityContainer._SkillLevel == 0)
 		{
 			return result;
 		}
-		abilityContainer._SkillData._StatusValue[0] += (float)abilityContainer._SkillData._InceaseValue * (float)(abilityContainer._SkillLevel - 1);
+		abilityContainer._SkillData._StatusValue[0] += abilityContainer._SkillData._InceaseValue * (abilityContainer._SkillLevel - 1);
 		switch (abilityContainer._SkillData._AbilityStatus)
 		{
 		// HR rolls the level-scaled value as a percent chance and returns _StatusValue[1] on
@@ -2117,8 +2114,7 @@ public class LocalGame_Data
 	/// </summary>
 	public int ItemLevelCost(int selectNum)
 	{
-		int num = Mathf.RoundToInt((float)l_ItemContainer[selectNum]._PlaneItem_Data._IncreaseCostFactor * Mathf.Pow(l_ItemContainer[selectNum]._PlaneItem_DataLevel, 2f));
-		return num + l_ItemContainer[selectNum]._PlaneItem_Data._DefaultCost;
+		return Mathf.RoundToInt(l_ItemContainer[selectNum]._PlaneItem_Data._IncreaseCostFactor * Mathf.Pow(l_ItemContainer[selectNum]._PlaneItem_DataLevel, 2f)) + l_ItemContainer[selectNum]._PlaneItem_Data._DefaultCost;
 	}
 
 	public void ItemLevelControl(int selectNum, int level)
@@ -2148,8 +2144,7 @@ public class LocalGame_Data
 		{
 			return l_ItemContainer[selectItemNum].l_PlaneItemVariant_Data[selectNum]._DefaultFameCost;
 		}
-		int num = Mathf.RoundToInt((float)l_ItemContainer[selectItemNum].l_PlaneItemVariant_Data[selectNum]._IncreaseFameCostFactor * (float)l_ItemContainer[selectItemNum].l_PlaneItemVariant_DataLevel[selectNum] + 1f);
-		return num * l_ItemContainer[selectItemNum].l_PlaneItemVariant_Data[selectNum]._DefaultFameCost;
+		return Mathf.RoundToInt(l_ItemContainer[selectItemNum].l_PlaneItemVariant_Data[selectNum]._IncreaseFameCostFactor * l_ItemContainer[selectItemNum].l_PlaneItemVariant_DataLevel[selectNum] + 1f) * l_ItemContainer[selectItemNum].l_PlaneItemVariant_Data[selectNum]._DefaultFameCost;
 	}
 
 	public void ItemVariantLevelControl(int selectItemNum, int selectNum, int level)
@@ -2173,7 +2168,7 @@ public class LocalGame_Data
 		for (int i = 0; i < planeItem_Data.l_ItemStatus.Count; i++)
 		{
 			// Scales each status by level - 1, so level 1 gives the catalog value.
-			planeItem_Data.l_ItemStatus[i]._ItemStatusValue += planeItem_Data.l_ItemStatus[i]._IncreaseValue * (float)(l_ItemContainer[itemSlotNum]._PlaneItem_DataLevel - 1);
+			planeItem_Data.l_ItemStatus[i]._ItemStatusValue += planeItem_Data.l_ItemStatus[i]._IncreaseValue * (l_ItemContainer[itemSlotNum]._PlaneItem_DataLevel - 1);
 		}
 		return planeItem_Data;
 	}
@@ -2256,16 +2251,16 @@ public class LocalGame_Data
 	/// </summary>
 	public string SetTimerText(float timer)
 	{
-		int num = Mathf.FloorToInt(timer / 60f);
-		int num2 = Mathf.FloorToInt(timer % 60f);
-		StringBuilder stringBuilder = new StringBuilder(num.ToString());
-		if (num < 10)
+		int minutes = Mathf.FloorToInt(timer / 60f);
+		int seconds = Mathf.FloorToInt(timer % 60f);
+		StringBuilder stringBuilder = new StringBuilder(minutes.ToString());
+		if (minutes < 10)
 		{
 			stringBuilder.Insert(stringBuilder.Length - 1, "0");
 		}
 		stringBuilder.Append(":");
-		stringBuilder.Append(num2.ToString());
-		if (num2 < 10)
+		stringBuilder.Append(seconds.ToString());
+		if (seconds < 10)
 		{
 			stringBuilder.Insert(stringBuilder.Length - 1, "0");
 		}
