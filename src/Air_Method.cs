@@ -164,7 +164,7 @@ public class Air_Method : MonoBehaviour {
 				
 				l_ResourceIndex.Clear();
 				
-				if (!customData._EngineSoundIndex.Equals("None")) { // Custom Add
+				if (!customData._EngineSoundIndex.Equals("None")) {
 					for (int i=1; i<=customData._EngineSoundCount; i++) {
 						l_ResourceIndex.Add(customData._EngineSoundIndex + i.ToString());
 					}
@@ -174,7 +174,7 @@ public class Air_Method : MonoBehaviour {
 			} else {
 				l_ResourceIndex.Clear();
 				
-				if (!data._PlaneStatus._EngineSoundIndex.Equals("None")) { // Custom Add
+				if (!data._PlaneStatus._EngineSoundIndex.Equals("None")) {
 					for (int i=1; i<=data._PlaneStatus._EngineSoundCount; i++) {
 						l_ResourceIndex.Add(data._PlaneStatus._EngineSoundIndex + i.ToString());
 					}
@@ -283,7 +283,7 @@ public class Air_Method : MonoBehaviour {
 
 			// Replaces the prefab reference with this plane's own instance. This must run only
 			// once, or each call would clone again.
-			_Parachute = Instantiate(_Parachute, Vector3.zero, Quaternion.identity) as Transform;
+			_Parachute = Instantiate(_Parachute, Vector3.zero, Quaternion.identity);
 			_Parachute.name += " - LegionListNum : " + _LegionListNum.ToString();
 			_Parachute_Method = _Parachute.GetComponent<Parachute_Method>();
 			
@@ -312,11 +312,9 @@ public class Air_Method : MonoBehaviour {
 		bool isWarArea_Z = true;
 		
 		if (isX) {
-			// maxWar_X holds the lower x edge and minWar_X the upper one. Both are used
-			// accordingly.
-			float maxWar_X = _WarCenter.x - _WarArea.x;
-			float minWar_X = _WarCenter.x + _WarArea.x;
-			isWarArea_X = _ThisT.position.x > maxWar_X && _ThisT.position.x < minWar_X;
+			float minWar_X = _WarCenter.x - _WarArea.x;
+			float maxWar_X = _WarCenter.x + _WarArea.x;
+			isWarArea_X = _ThisT.position.x > minWar_X && _ThisT.position.x < maxWar_X;
 		}
 		
 		if (isY) {
@@ -506,15 +504,15 @@ public class Air_Method : MonoBehaviour {
 			if (!_IsCustomPartDestroy) { StopEff(); _IsCustomPartDestroy = true; _CriticalEff.PlayEff(true); _CriticalEff._PointT.parent = _BodyT.parent; }
 			
 			if (_ListNum == 0) {
-				bool isWarArea = false;
+				bool isAnyPartAlive = false;
 				
 				// The airship root blows up only when no part of the legion has health left. Until
 				// then, it keeps flying.
 				for (int i=0; i<Game_Manager._Game_Manager.l_LegionList[_LegionListNum].l_Data.Count; i++) {
-					if (Game_Manager._Game_Manager.l_LegionList[_LegionListNum].l_Data[i]._PlaneStatus.CheckHealth() > 0) { isWarArea = true; break; }
+					if (Game_Manager._Game_Manager.l_LegionList[_LegionListNum].l_Data[i]._PlaneStatus.CheckHealth() > 0) { isAnyPartAlive = true; break; }
 				}
 				
-				if (isWarArea) {
+				if (isAnyPartAlive) {
 					CustomAirAction();
 					return false;
 				} else {
@@ -647,11 +645,10 @@ public class Air_Method : MonoBehaviour {
 	
 	public void DecalChange () { // Body, Skin Only.
 		if (!CheckBody()) { return; }
-		bool isCustom = true;
-		// The decal is applied only when no custom bomber or fighter is selected. This is the
-		// reverse of the custom test in SetPlaneAudio.
-		if (_LegionListNum == 0 && Load_Manager._Load_Manager._LocalGame_Data._CustomContainer._SelectedBomberCustomIndex != 0) { isCustom = false; }
-		if (_LegionListNum == 1 && Load_Manager._Load_Manager._LocalGame_Data._CustomContainer._SelectedFighterCustomIndex != 0) { isCustom = false; }
+		bool useDecal = true;
+		// The decal is applied only when no custom bomber or fighter is selected.
+		if (_LegionListNum == 0 && Load_Manager._Load_Manager._LocalGame_Data._CustomContainer._SelectedBomberCustomIndex != 0) { useDecal = false; }
+		if (_LegionListNum == 1 && Load_Manager._Load_Manager._LocalGame_Data._CustomContainer._SelectedFighterCustomIndex != 0) { useDecal = false; }
 		
 		Renderer meshRenderer = null;
 		for (int i=0; i<_BodyT.childCount; i++) {
@@ -667,7 +664,7 @@ public class Air_Method : MonoBehaviour {
 		
 		for (int i=0; i<meshRendererMaterials.Length; i++) {
 			// Custom Visual.
-			if (isCustom && _LegionListNum < 2) {
+			if (useDecal && _LegionListNum < 2) {
 				if (Load_Manager._Load_Manager._LocalGame_Data._SelectedDecalMap == null) {
 					Texture decalImage = Load_Manager._Load_Manager.SelectDecalMap("Decal_None");
 					meshRendererMaterials[i].SetTexture("_MainTex", decalImage);
@@ -697,7 +694,7 @@ public class Air_Method : MonoBehaviour {
 			if (_BodyT != null) { Destroy(_BodyT.gameObject); }
 			
 			// The body is created far away and then snapped under this transform.
-			GameObject body = Instantiate(_NextBodyG, Vector3.back * 1000, Quaternion.identity) as GameObject;
+			GameObject body = Instantiate(_NextBodyG, Vector3.back * 1000, Quaternion.identity);
 			_BodyT = body.transform;
 			gameObject.SetActive(true);
 			_BodyT.parent = _ThisT;
@@ -907,9 +904,9 @@ public class Air_Method : MonoBehaviour {
 			
 			bool noTargetSelect = false;
 			// Legions that share any legion number with this one count as allies and are skipped.
-			foreach (int num01 in Game_Manager._Game_Manager.l_LegionList[mainCount].l_LegionNum) {
-				foreach (int num02 in this.l_LegionNum) {
-					if (num01 == num02) { noTargetSelect = true; break; }
+			foreach (int otherLegionNum in Game_Manager._Game_Manager.l_LegionList[mainCount].l_LegionNum) {
+				foreach (int ownLegionNum in this.l_LegionNum) {
+					if (otherLegionNum == ownLegionNum) { noTargetSelect = true; break; }
 				}
 				if (noTargetSelect) { break; }
 			}
@@ -963,9 +960,9 @@ public class Air_Method : MonoBehaviour {
 			if (!Game_Manager._Game_Manager.l_LegionList[mainCount]._IsActive) { continue; }
 			
 			bool noTargetSelect = false;
-			foreach (int num01 in Game_Manager._Game_Manager.l_LegionList[mainCount].l_LegionNum) {
-				foreach (int num02 in this.l_LegionNum) {
-					if (num01 == num02) { noTargetSelect = true; break; }
+			foreach (int otherLegionNum in Game_Manager._Game_Manager.l_LegionList[mainCount].l_LegionNum) {
+				foreach (int ownLegionNum in this.l_LegionNum) {
+					if (otherLegionNum == ownLegionNum) { noTargetSelect = true; break; }
 				}
 				if (noTargetSelect) { break; }
 			}
@@ -1442,10 +1439,10 @@ public class Air_Method : MonoBehaviour {
 		float rotatingForce;
 		// Load factor in g: g times the ratio of current force to level-flight force. For example,
 		// force at twice StandardForce[0] gives 19.6.
-		float scalarOfForceToBeWorried = gravityAcceleration * _FlyingStatus._NowForce / _FlyingStatus._StandardForce[0];
+		float loadFactor = gravityAcceleration * _FlyingStatus._NowForce / _FlyingStatus._StandardForce[0];
 		// Horizontal turning component from g-load and gravity by Pythagoras. For example,
 		// sqrt(19.6² − 9.8²) ≈ 16.97.
-		rotatingForce = Mathf.Sqrt(Mathf.Pow(scalarOfForceToBeWorried, 2) - Mathf.Pow(gravityAcceleration, 2));
+		rotatingForce = Mathf.Sqrt(Mathf.Pow(loadFactor, 2) - Mathf.Pow(gravityAcceleration, 2));
 		// Max turn rate is the angle of the (force, turning force) vector, plus a per-type
 		// correction.
 		_FlyingStatus._MaxTurnSpeed = Vector2.Angle(Vector2.right, new Vector2(_FlyingStatus._NowForce, rotatingForce));
@@ -2146,14 +2143,14 @@ public class Air_Method : MonoBehaviour {
 	}
 	
 	private void SetJetPoint () {
-		Transform weaponRootT = _BodyT;
+		Transform jetRootT = _BodyT;
 		
-		for (int i=0; i<weaponRootT.childCount; i++) {
-			if (weaponRootT.GetChild(i).name.Equals("JetRoot")) { weaponRootT = weaponRootT.GetChild(i); break; }
+		for (int i=0; i<jetRootT.childCount; i++) {
+			if (jetRootT.GetChild(i).name.Equals("JetRoot")) { jetRootT = jetRootT.GetChild(i); break; }
 		}
 		
-		if (weaponRootT != _BodyT) {
-			_JetRootT = weaponRootT;
+		if (jetRootT != _BodyT) {
+			_JetRootT = jetRootT;
 		}
 	}
 	
@@ -2164,16 +2161,16 @@ public class Air_Method : MonoBehaviour {
 	}
 	
 	private void SetTrailPoint () {
-		Transform weaponRootT = _BodyT;
+		Transform trailRootT = _BodyT;
 		
-		for (int i=0; i<weaponRootT.childCount; i++) {
-			if (weaponRootT.GetChild(i).name.Equals("TrailRoot")) { weaponRootT = weaponRootT.GetChild(i); break; }
+		for (int i=0; i<trailRootT.childCount; i++) {
+			if (trailRootT.GetChild(i).name.Equals("TrailRoot")) { trailRootT = trailRootT.GetChild(i); break; }
 		}
 		
 		l_TrailEff.Clear();
-		for (int i=0; i<weaponRootT.childCount; i++) {
-			if (!weaponRootT.GetChild(i).gameObject.activeSelf) { continue; }
-			EffectPoint effectPoint = new EffectPoint(_BodyT, _EffectRootT, weaponRootT.GetChild(i));
+		for (int i=0; i<trailRootT.childCount; i++) {
+			if (!trailRootT.GetChild(i).gameObject.activeSelf) { continue; }
+			EffectPoint effectPoint = new EffectPoint(_BodyT, _EffectRootT, trailRootT.GetChild(i));
 			if (_LegionListNum > 1 || Load_Manager._Load_Manager._LocalGame_Data._CustomContainer._SelectedContrailCustomIndex == 0) {
 				effectPoint = Game_Manager._Game_Manager.SelectPlaneEffect("Eff_Battle_Fight_Trail_01", effectPoint);
 			} else {
@@ -2183,19 +2180,19 @@ public class Air_Method : MonoBehaviour {
 			effectPoint.PlayEff(false); l_TrailEff.Add(effectPoint);
 		}
 		
-		if (weaponRootT != _BodyT) { Destroy(weaponRootT.gameObject); }
+		if (trailRootT != _BodyT) { Destroy(trailRootT.gameObject); }
 	}
 	
 	private void SetDestroyPoint () {
-		Transform weaponRootT = _BodyT;
+		Transform destroyRootT = _BodyT;
 		
-		for (int i=0; i<weaponRootT.childCount; i++) {
-			if (weaponRootT.GetChild(i).name.Equals("DestoryRoot")) { weaponRootT = weaponRootT.GetChild(i); break; }
+		for (int i=0; i<destroyRootT.childCount; i++) {
+			if (destroyRootT.GetChild(i).name.Equals("DestoryRoot")) { destroyRootT = destroyRootT.GetChild(i); break; }
 		}
 		
-		_DestroyEff = new EffectPoint(_BodyT, _EffectRootT, weaponRootT); _DestroyEff = Game_Manager._Game_Manager.SelectPlaneEffect(_PlaneStatus._DieEffectResourceIndex, _DestroyEff); _DestroyEff.PlayEff(false);
-		_CriticalEff = new EffectPoint(_BodyT, _EffectRootT, weaponRootT); _CriticalEff = Game_Manager._Game_Manager.SelectPlaneEffect(_PlaneStatus._CriticalEffectResourceIndex, _CriticalEff); _CriticalEff.PlayEff(false);
-		_FallEff = new EffectPoint(_BodyT, _EffectRootT, weaponRootT); if (_LegionListNum < 5) {
+		_DestroyEff = new EffectPoint(_BodyT, _EffectRootT, destroyRootT); _DestroyEff = Game_Manager._Game_Manager.SelectPlaneEffect(_PlaneStatus._DieEffectResourceIndex, _DestroyEff); _DestroyEff.PlayEff(false);
+		_CriticalEff = new EffectPoint(_BodyT, _EffectRootT, destroyRootT); _CriticalEff = Game_Manager._Game_Manager.SelectPlaneEffect(_PlaneStatus._CriticalEffectResourceIndex, _CriticalEff); _CriticalEff.PlayEff(false);
+		_FallEff = new EffectPoint(_BodyT, _EffectRootT, destroyRootT); if (_LegionListNum < 5) {
 			StringBuilder sb = new StringBuilder();
 			sb.Append("Eff_PlaneDeath_");
 			// The death effect name uses the last '_' segment of the body name, with "(Clone)"
@@ -2212,59 +2209,56 @@ public class Air_Method : MonoBehaviour {
 			_FallEff = Game_Manager._Game_Manager.SelectPlaneEffect("Eff_Balloon_Death", _FallEff);
 		} _FallEff.PlayEff(false);
 		
-		if (weaponRootT != _BodyT) { Destroy(weaponRootT.gameObject); }
+		if (destroyRootT != _BodyT) { Destroy(destroyRootT.gameObject); }
 	}
 	
 	private void SetFirePoint () {
-		Transform weaponRootT = _BodyT;
+		Transform damageRootT = _BodyT;
 		
-		for (int i=0; i<weaponRootT.childCount; i++) {
-			if (weaponRootT.GetChild(i).name.Equals("DamageRoot")) { weaponRootT = weaponRootT.GetChild(i); break; }
+		for (int i=0; i<damageRootT.childCount; i++) {
+			if (damageRootT.GetChild(i).name.Equals("DamageRoot")) { damageRootT = damageRootT.GetChild(i); break; }
 		}
 		
-		_FireEff = new EffectPoint(_BodyT, _EffectRootT, weaponRootT); _FireEff = Game_Manager._Game_Manager.SelectPlaneEffect(_PlaneStatus._FireEffectResourceIndex, _FireEff); _FireEff.PlayEff(false);
+		_FireEff = new EffectPoint(_BodyT, _EffectRootT, damageRootT); _FireEff = Game_Manager._Game_Manager.SelectPlaneEffect(_PlaneStatus._FireEffectResourceIndex, _FireEff); _FireEff.PlayEff(false);
 		
-		if (weaponRootT != _BodyT) { Destroy(weaponRootT.gameObject); }
+		if (damageRootT != _BodyT) { Destroy(damageRootT.gameObject); }
 	}
 	
 	private void SetBreakPoint () {
-		Transform weaponRootT = _BodyT;
+		Transform damageRootT = _BodyT;
 		
-		for (int i=0; i<weaponRootT.childCount; i++) {
-			if (weaponRootT.GetChild(i).name.Equals("DamageRoot")) { weaponRootT = weaponRootT.GetChild(i); break; }
+		for (int i=0; i<damageRootT.childCount; i++) {
+			if (damageRootT.GetChild(i).name.Equals("DamageRoot")) { damageRootT = damageRootT.GetChild(i); break; }
 		}
 		
 		// DamageRoot may be destroyed in SetFirePoint, but Unity defers Destroy to the end of the
 		// frame, so its first child is still found here.
-		_BreakEff = new EffectPoint(_BodyT, _EffectRootT, weaponRootT.GetChild(0)); _BreakEff = Game_Manager._Game_Manager.SelectPlaneEffect(_PlaneStatus._BreakEffectResourceIndex, _BreakEff); _BreakEff.PlayEff(false);
+		_BreakEff = new EffectPoint(_BodyT, _EffectRootT, damageRootT.GetChild(0)); _BreakEff = Game_Manager._Game_Manager.SelectPlaneEffect(_PlaneStatus._BreakEffectResourceIndex, _BreakEff); _BreakEff.PlayEff(false);
 		
-		if (weaponRootT != _BodyT) { Destroy(weaponRootT.gameObject); }
+		if (damageRootT != _BodyT) { Destroy(damageRootT.gameObject); }
 	}
 	
 	private void SetWeakPoint () {
-		Transform weaponRootT = _BodyT;
-		
 		// A temporary anchor at the body origin. Its point is reparented by PlayEff(false) before
 		// the deferred destroy.
-		weaponRootT = new GameObject().transform;
-		weaponRootT.name = "WeakPointEffect";
-		weaponRootT.parent = _BodyT;
-		weaponRootT.localPosition = Vector3.zero;
+		Transform weakPointRootT = new GameObject().transform;
+		weakPointRootT.name = "WeakPointEffect";
+		weakPointRootT.parent = _BodyT;
+		weakPointRootT.localPosition = Vector3.zero;
 		
-		_WeakPointEff = new EffectPoint(_BodyT, _EffectRootT, weaponRootT); _WeakPointEff = Game_Manager._Game_Manager.SelectPlaneEffect("Eff_Battle_Boss_WeakPoint", _WeakPointEff); _WeakPointEff.PlayEff(false);
+		_WeakPointEff = new EffectPoint(_BodyT, _EffectRootT, weakPointRootT); _WeakPointEff = Game_Manager._Game_Manager.SelectPlaneEffect("Eff_Battle_Boss_WeakPoint", _WeakPointEff); _WeakPointEff.PlayEff(false);
 		
-		if (weaponRootT != _BodyT) { Destroy(weaponRootT.gameObject); }
+		if (weakPointRootT != _BodyT) { Destroy(weakPointRootT.gameObject); }
 	}
 	
 	public WeakPoint _WeakPoint;
 	public void InitWeakPoint () {
 		_WeakPoint = new WeakPoint();
 		_WeakPoint.SetData(_PlaneStatus._MaxHealth);
-		Transform weaponRootT = _BodyT;
 		
-		for (int i=0; i<weaponRootT.childCount; i++) {
+		for (int i=0; i<_BodyT.childCount; i++) {
 			// The model's WeakRoot child is removed, and weak points are tracked by data instead.
-			if (weaponRootT.GetChild(i).name.Equals("WeakRoot")) { Destroy(weaponRootT.GetChild(i).gameObject); break; }
+			if (_BodyT.GetChild(i).name.Equals("WeakRoot")) { Destroy(_BodyT.GetChild(i).gameObject); break; }
 		}
 	}
 	
@@ -2288,8 +2282,7 @@ public class Air_Method : MonoBehaviour {
 	}
 	
 	public float D2R (float Degree) {
-		// Degrees times pi/180.
-		return 0.017453292f * Degree;
+		return Mathf.Deg2Rad * Degree;
 	}
 	
 	public float R2D (float Radian) {
