@@ -611,7 +611,7 @@ public class Game_Manager : MonoBehaviour
 		l_LegionList [l_LegionList.Count-1].l_LegionNum = _ResourceFilterData.l_LegionNum;
 		l_LegionList [l_LegionList.Count-1]._GuideT = guideT;
 		for (int i = 0; i < _ResourceFilterData.l_Plane_Data.Count; i++) {
-			GameObject planeRoot = Instantiate(_PlaneRoot, Vector3.back * 1000, Quaternion.identity) as GameObject;
+			GameObject planeRoot = Instantiate(_PlaneRoot, Vector3.back * 1000, Quaternion.identity);
 			planeRoot.transform.parent = rootT;
 			if(l_LegionList.Count > 2)
 				planeRoot.tag = "Target";
@@ -638,7 +638,7 @@ public class Game_Manager : MonoBehaviour
 		for (int i = 0; i < _PlaneEffectRoot.childCount; i++) {
 			if (index.Equals (_PlaneEffectRoot.GetChild (i).name)) {
 				GameObject childObject = _PlaneEffectRoot.GetChild(i).gameObject;
-				childObject = Instantiate (childObject) as GameObject;
+				childObject = Instantiate (childObject);
 				effectPoint._PointT = childObject.transform;
 				ParticleSystem Eff = childObject.transform.GetComponent<ParticleSystem> ();
 				if (Eff != null)
@@ -659,7 +659,7 @@ public class Game_Manager : MonoBehaviour
 		for (int i = 0; i < listRootT.childCount; i++) {
 			if (index.Equals (listRootT.GetChild (i).name)) {
 				GameObject childObject = listRootT.GetChild(i).gameObject;
-				childObject = Instantiate (childObject) as GameObject;
+				childObject = Instantiate (childObject);
 				effectPoint._PointT = childObject.transform;
 				ParticleSystem Eff = childObject.transform.GetComponent<ParticleSystem> ();
 				if (Eff != null)
@@ -680,7 +680,7 @@ public class Game_Manager : MonoBehaviour
 		for (int i = 0; i < listRootT.childCount; i++) {
 			if (index.Equals (listRootT.GetChild (i).name)) {
 				GameObject childObject = listRootT.GetChild(i).gameObject;
-				childObject = Instantiate (childObject) as GameObject;
+				childObject = Instantiate (childObject);
 				effectPoint._PointT = childObject.transform;
 				ParticleSystem Eff = childObject.transform.GetComponent<ParticleSystem> ();
 				if (Eff != null)
@@ -1186,16 +1186,16 @@ public class Game_Manager : MonoBehaviour
 		} 
 		else if (data._Index == 3) {
 			for (int i = 0; i < l_LegionList [2].l_Data.Count; i++) {
-				int tarHealth = l_LegionList [2].l_Data [i]._PlaneStatus._MaxHealth;
+				int oldMaxHealth = l_LegionList [2].l_Data [i]._PlaneStatus._MaxHealth;
 				l_LegionList [2].l_Data [i]._PlaneStatus._MaxHealth = Mathf.CeilToInt (l_LegionList [2].l_Data [i]._PlaneStatus._MaxHealth * (1 +  data._EffectValue * 0.01f));
 				// Current health rises by the same amount as max health. For example, 40/100 with
 				// +50% becomes 90/150.
-				l_LegionList [2].l_Data [i]._PlaneStatus._Health += (l_LegionList [2].l_Data [i]._PlaneStatus._MaxHealth - tarHealth);
+				l_LegionList [2].l_Data [i]._PlaneStatus._Health += (l_LegionList [2].l_Data [i]._PlaneStatus._MaxHealth - oldMaxHealth);
 			}
 			for (int i = 0; i < l_LegionList [4].l_Data.Count; i++) {
-				int tarHealth = l_LegionList [4].l_Data [i]._PlaneStatus._MaxHealth;
+				int oldMaxHealth = l_LegionList [4].l_Data [i]._PlaneStatus._MaxHealth;
 				l_LegionList [4].l_Data [i]._PlaneStatus._MaxHealth = Mathf.CeilToInt (l_LegionList [4].l_Data [i]._PlaneStatus._MaxHealth * (1 +  data._EffectValue * 0.01f));
-				l_LegionList [4].l_Data [i]._PlaneStatus._Health += (l_LegionList [4].l_Data [i]._PlaneStatus._MaxHealth - tarHealth);
+				l_LegionList [4].l_Data [i]._PlaneStatus._Health += (l_LegionList [4].l_Data [i]._PlaneStatus._MaxHealth - oldMaxHealth);
 			}
 		} 
 		else if (data._Index == 4) {

@@ -421,9 +421,9 @@ public class HistoricalMode_Manager : MonoBehaviour {
         root.position = Vector3.zero;
         root.rotation = Quaternion.identity;
 
-        string groundR_index = Load_Manager._Load_Manager._LocalGame_Data._LevelData._GroundResourceIndex;
-        GameObject groundT = Instantiate(Load_Manager._Load_Manager.SelectOBJ(Load_Manager.ResourceType.Terrain, groundR_index)) as GameObject;
-        Transform[] childT = groundT.GetComponentsInChildren<Transform>();
+        string groundIndex = Load_Manager._Load_Manager._LocalGame_Data._LevelData._GroundResourceIndex;
+        GameObject groundObject = Instantiate(Load_Manager._Load_Manager.SelectOBJ(Load_Manager.ResourceType.Terrain, groundIndex));
+        Transform[] childT = groundObject.GetComponentsInChildren<Transform>();
         for (int t = 0; t < childT.Length; t++) {
             if (childT[t].name.Equals("default")) {
                 // Only children named "default" are moved to layer 16. The terrain is then kept
@@ -431,10 +431,10 @@ public class HistoricalMode_Manager : MonoBehaviour {
                 childT[t].gameObject.layer = 16;
             }
         }
-        groundT.SetActive(false);
+        groundObject.SetActive(false);
         // _GroundT sits under a new root at the origin. ManagerMoveControl scrolls that parent,
         // not _GroundT itself.
-        this._GroundT = groundT.transform;
+        this._GroundT = groundObject.transform;
         this._GroundT.parent = root;
         this._GroundT.position = root.position;
         this._GroundT.rotation = root.rotation;
@@ -448,14 +448,14 @@ public class HistoricalMode_Manager : MonoBehaviour {
         // Index 3 is the boss legion; this reads its first plane, so the boss wave must hold at
         // least one plane. If every bomber deals zero damage, the float division gives infinity
         // and the method returns 3.
-        float bonusValue = this.l_LegionList[3].l_Data[0]._WeakPoint._MaxHP / this.WeakPointDamage();
+        float result = this.l_LegionList[3].l_Data[0]._WeakPoint._MaxHP / this.WeakPointDamage();
         // All three branches test the same bound of 20, so only 0 or 3 can be returned. For
         // example, a max HP of 1000 against a total damage of 40 gives 25, which returns 3.
-        if (bonusValue < 20) {
+        if (result < 20) {
             return 0;
-        } else if (bonusValue < 20) {
+        } else if (result < 20) {
             return 1;
-        } else if (bonusValue < 20) {
+        } else if (result < 20) {
             return 2;
         }
         return 3;
@@ -831,14 +831,14 @@ public class HistoricalMode_Manager : MonoBehaviour {
         this.l_LegionList[this.l_LegionList.Count - 1]._GuideT = guideT;
         for (int i = 0; i < _ResourceFilterData.l_Plane_Data.Count; i++) {
             // New planes are created far behind, at z = -1000, until Init places them.
-            GameObject OBJ = Instantiate(this._PlaneRoot, Vector3.back * 1000, Quaternion.identity) as GameObject;
-            OBJ.transform.parent = rootT;
+            GameObject planeRoot = Instantiate(this._PlaneRoot, Vector3.back * 1000, Quaternion.identity);
+            planeRoot.transform.parent = rootT;
             // Only legions from index 2 onward, which are enemies, get the "Target" tag. The count
             // is checked after this legion has been added.
             if (this.l_LegionList.Count > 2) {
-                OBJ.tag = "Target";
+                planeRoot.tag = "Target";
             }
-            Air_Method air_Method = OBJ.GetComponent<Air_Method>();
+            Air_Method air_Method = planeRoot.GetComponent<Air_Method>();
             air_Method.InitData(rootT, guideT, _ResourceFilterData.l_LegionNum, this.l_LegionList.Count - 1, i, _ResourceFilterData.l_FormationPoint[i]);
             // A slot whose plane object is null still gets an Air_Method, but it has no body.
             // CheckBody is then false, and the other code skips such slots.
@@ -864,20 +864,20 @@ public class HistoricalMode_Manager : MonoBehaviour {
 
         for (int i = 0; i < _PlaneEffectRoot.childCount; i++) {
             if (index.Equals(_PlaneEffectRoot.GetChild(i).name)) {
-                GameObject T = _PlaneEffectRoot.GetChild(i).gameObject;
-                T = Instantiate(T);
+                GameObject childObject = _PlaneEffectRoot.GetChild(i).gameObject;
+                childObject = Instantiate(childObject);
                 // Only the first child with a matching name is cloned. The clone's own
                 // ParticleSystem comes first in the list, then one entry for each direct child,
                 // which can be null.
-                effectPoint._PointT = T.transform;
+                effectPoint._PointT = childObject.transform;
 
-                ParticleSystem mainE = T.transform.GetComponent<ParticleSystem>();
+                ParticleSystem mainE = childObject.transform.GetComponent<ParticleSystem>();
                 if (mainE != null) {
                     effectPoint.l_Eff.Add(mainE);
                 }
 
-                for (int j = 0; j < T.transform.childCount; j++) {
-                    effectPoint.l_Eff.Add(T.transform.GetChild(j).GetComponent<ParticleSystem>());
+                for (int j = 0; j < childObject.transform.childCount; j++) {
+                    effectPoint.l_Eff.Add(childObject.transform.GetChild(j).GetComponent<ParticleSystem>());
                 }
                 break;
             }
@@ -902,17 +902,17 @@ public class HistoricalMode_Manager : MonoBehaviour {
         Transform customRoot = this._CustomPlaneEffectRoot.FindChild(type);
         for (int i = 0; i < customRoot.childCount; i++) {
             if (index.Equals(customRoot.GetChild(i).name)) {
-                GameObject T = customRoot.GetChild(i).gameObject;
-                T = Instantiate(T);
-                effectPoint._PointT = T.transform;
+                GameObject childObject = customRoot.GetChild(i).gameObject;
+                childObject = Instantiate(childObject);
+                effectPoint._PointT = childObject.transform;
 
-                ParticleSystem mainE = T.transform.GetComponent<ParticleSystem>();
+                ParticleSystem mainE = childObject.transform.GetComponent<ParticleSystem>();
                 if (mainE != null) {
                     effectPoint.l_Eff.Add(mainE);
                 }
 
-                for (int j = 0; j < T.transform.childCount; j++) {
-                    effectPoint.l_Eff.Add(T.transform.GetChild(j).GetComponent<ParticleSystem>());
+                for (int j = 0; j < childObject.transform.childCount; j++) {
+                    effectPoint.l_Eff.Add(childObject.transform.GetChild(j).GetComponent<ParticleSystem>());
                 }
                 break;
             }
@@ -932,20 +932,20 @@ public class HistoricalMode_Manager : MonoBehaviour {
             return effectPoint;
         }
 
-        Transform customRoot = this._PlaneDestroyEffectRoot.FindChild(type);
-        for (int i = 0; i < customRoot.childCount; i++) {
-            if (index.Equals(customRoot.GetChild(i).name)) {
-                GameObject T = customRoot.GetChild(i).gameObject;
-                T = Instantiate(T);
-                effectPoint._PointT = T.transform;
+        Transform listRootT = this._PlaneDestroyEffectRoot.FindChild(type);
+        for (int i = 0; i < listRootT.childCount; i++) {
+            if (index.Equals(listRootT.GetChild(i).name)) {
+                GameObject childObject = listRootT.GetChild(i).gameObject;
+                childObject = Instantiate(childObject);
+                effectPoint._PointT = childObject.transform;
 
-                ParticleSystem mainE = T.transform.GetComponent<ParticleSystem>();
+                ParticleSystem mainE = childObject.transform.GetComponent<ParticleSystem>();
                 if (mainE != null) {
                     effectPoint.l_Eff.Add(mainE);
                 }
 
-                for (int j = 0; j < T.transform.childCount; j++) {
-                    effectPoint.l_Eff.Add(T.transform.GetChild(j).GetComponent<ParticleSystem>());
+                for (int j = 0; j < childObject.transform.childCount; j++) {
+                    effectPoint.l_Eff.Add(childObject.transform.GetChild(j).GetComponent<ParticleSystem>());
                 }
                 break;
             }
@@ -1483,7 +1483,7 @@ public class HistoricalMode_Manager : MonoBehaviour {
                     for (int i = 0; i < this.l_LegionList[2].l_Data.Count; i++) {
                         // This heals each first-wave plane by _EffectValue percent of its max
                         // health, rounded up; for example, 10 percent of 95 gives 10.
-                        this.l_LegionList[2].l_Data[i]._PlaneStatus.ChangeHealth((int)Mathf.CeilToInt(this.l_LegionList[2].l_Data[i]._PlaneStatus._MaxHealth * (0.01f * this._EnemyPlaneBuff_Data._EffectValue)));
+                        this.l_LegionList[2].l_Data[i]._PlaneStatus.ChangeHealth(Mathf.CeilToInt(this.l_LegionList[2].l_Data[i]._PlaneStatus._MaxHealth * (0.01f * this._EnemyPlaneBuff_Data._EffectValue)));
                     }
                 }
                 break;
@@ -1781,7 +1781,7 @@ public class HistoricalMode_Manager : MonoBehaviour {
         }
         float maxV = 0;
         float minV = 10000;
-        float maxA = 10000;
+        float minA = 10000;
         float maxD = 0;
         foreach (Air_Method air_Method in this.l_LegionList[0].l_Data) {
             if (!air_Method.CheckBody()) {
@@ -1794,8 +1794,8 @@ public class HistoricalMode_Manager : MonoBehaviour {
                 minV = air_Method._PlaneStatus._MinMoveSpeed;
             }
 
-            if (maxA > air_Method._FlyingStatus._MoveAccel) {
-                maxA = air_Method._FlyingStatus._MoveAccel;
+            if (minA > air_Method._FlyingStatus._MoveAccel) {
+                minA = air_Method._FlyingStatus._MoveAccel;
             }
             if (maxD < air_Method._FlyingStatus._MoveBreak) {
                 maxD = air_Method._FlyingStatus._MoveBreak;
@@ -1833,8 +1833,8 @@ public class HistoricalMode_Manager : MonoBehaviour {
                     minV = this.l_LegionList[1].l_Data[i]._PlaneStatus._MinMoveSpeed;
                 }
 
-                if (maxA > this.l_LegionList[1].l_Data[i]._FlyingStatus._MoveAccel) {
-                    maxA = this.l_LegionList[1].l_Data[i]._FlyingStatus._MoveAccel;
+                if (minA > this.l_LegionList[1].l_Data[i]._FlyingStatus._MoveAccel) {
+                    minA = this.l_LegionList[1].l_Data[i]._FlyingStatus._MoveAccel;
                 }
                 if (maxD < this.l_LegionList[1].l_Data[i]._FlyingStatus._MoveBreak) {
                     maxD = this.l_LegionList[1].l_Data[i]._FlyingStatus._MoveBreak;
@@ -1868,8 +1868,8 @@ public class HistoricalMode_Manager : MonoBehaviour {
                     minV = air_Method._PlaneStatus._MinMoveSpeed;
                 }
 
-                if (maxA > air_Method._FlyingStatus._MoveAccel) {
-                    maxA = air_Method._FlyingStatus._MoveAccel;
+                if (minA > air_Method._FlyingStatus._MoveAccel) {
+                    minA = air_Method._FlyingStatus._MoveAccel;
                 }
                 if (maxD < air_Method._FlyingStatus._MoveBreak) {
                     maxD = air_Method._FlyingStatus._MoveBreak;
