@@ -720,63 +720,63 @@ public class Load_Manager : MonoBehaviour
                 value = Mathf.CeilToInt(_LocalGame_Data._Return_Data._StageFameFactor * _LocalGame_Data._StageNum);
                 break;
             case 1:
-                float valueA, valueB;
-                valueA = valueB = 0.0f;
+                float bomberTierFame, fighterTierFame;
+                bomberTierFame = fighterTierFame = 0.0f;
 
                 // Only slots whose plane body exists add their current tier. Empty slots count for
                 // nothing.
                 for(int a = 0; a < _LocalGame_Data.a_BomberSlot.Length; a++)
                 {
                     if (_LocalGame_Data.a_BomberSlot[a]._Air_Method.CheckBody())
-                        valueA += _LocalGame_Data.a_BomberSlot[a]._CurrentTier_Data._Tier;
+                        bomberTierFame += _LocalGame_Data.a_BomberSlot[a]._CurrentTier_Data._Tier;
                 }
-                valueA *= _LocalGame_Data._Return_Data._BomberTierFameFactor;
+                bomberTierFame *= _LocalGame_Data._Return_Data._BomberTierFameFactor;
 
                 for(int b = 0; b < _LocalGame_Data.a_FighterSlot.Length; b++)
                 {
                     if (_LocalGame_Data.a_FighterSlot[b]._Air_Method.CheckBody())
-                        valueB += _LocalGame_Data.a_FighterSlot[b]._CurrentTier_Data._Tier;
+                        fighterTierFame += _LocalGame_Data.a_FighterSlot[b]._CurrentTier_Data._Tier;
                 }
-                valueB *= _LocalGame_Data._Return_Data._FighterTierFameFactor;
+                fighterTierFame *= _LocalGame_Data._Return_Data._FighterTierFameFactor;
 
                 // For example, bomber tiers of 3 and 2 with factor 1 and a fighter tier of 4 with
                 // factor 0.5 give 5 + 2 = 7. At stage 3 that is 21.
-                value = Mathf.CeilToInt((valueA + valueB) * _LocalGame_Data._StageNum);
+                value = Mathf.CeilToInt((bomberTierFame + fighterTierFame) * _LocalGame_Data._StageNum);
                 break;
             case 2:
-                int valueC = 0;
+                int planeCount = 0;
 
                 for (int a = 0; a < _LocalGame_Data.a_BomberSlot.Length; a++)
                 {
                     if (_LocalGame_Data.a_BomberSlot[a]._Air_Method.CheckBody())
-                        valueC++;
+                        planeCount++;
                 }
 
                 for (int b = 0; b < _LocalGame_Data.a_FighterSlot.Length; b++)
                 {
                     if (_LocalGame_Data.a_FighterSlot[b]._Air_Method.CheckBody())
-                        valueC++;
+                        planeCount++;
                 }
 
                 // Counts the occupied bomber and fighter slots and multiplies by the per-plane
                 // factor, rounded up.
-                value = Mathf.CeilToInt(_LocalGame_Data._Return_Data._AddPlaneFameFactor * valueC);
+                value = Mathf.CeilToInt(_LocalGame_Data._Return_Data._AddPlaneFameFactor * planeCount);
                 break;
             case 3:
-                float valueD = 0.0f;
+                float bonusPercent = 0.0f;
 
                 //스토리 진행에 의한 명성 반환 보너스.
-                valueD += _LocalGame_Data._ReturnBonusStack * 10.0f;
+                bonusPercent += _LocalGame_Data._ReturnBonusStack * 10.0f;
 
                 //외교 보상으로 인한 명성 반환 보너스.
-                valueD += _LocalGame_Data._DiplomacyContainer.ResultDiplomacyBonus(201);
+                bonusPercent += _LocalGame_Data._DiplomacyContainer.ResultDiplomacyBonus(201);
 
                 //훈장 보상으로 인한 명성 반환 보너스.
-                valueD += _LocalGame_Data.MedalBuffControl(1102);
+                bonusPercent += _LocalGame_Data.MedalBuffControl(1102);
 
-                // valueD is a percentage. For example, a base of 200 with a bonus total of 20
+                // The bonus is a percentage. For example, a base of 200 with a bonus total of 20
                 // gives 200 × 20 × 0.01 = 40.
-                value = Mathf.CeilToInt(value * valueD * 0.01f);
+                value = Mathf.CeilToInt(value * bonusPercent * 0.01f);
                 break;
         }
 

@@ -686,7 +686,7 @@ public class UI_Storage {
 		public void SetDPS(float damage, float burstSpeed) {
 			Money_Data dps = new Money_Data();
 			// Damage per burst interval, rounded; damage 50 and burst speed 0.2 give 250.
-			dps.Plus(Mathf.RoundToInt(damage * 1f / burstSpeed));
+			dps.Plus(Mathf.RoundToInt(damage / burstSpeed));
 			_DpsL.text = dps.ConvertText();
 		}
 
@@ -770,12 +770,11 @@ public class UI_Storage {
 				return;
 			}
 			
-			// Reuses retire to mean a next tier exists; with none left, the tier end sprite is
-			// shown in place of the button.
-			retire = _Slot_Data._NextTier_Data.Count > 0;
-			this._TierUpgradeB.SetActiveGameObject(retire);
-			NGUITools.SetActive(_TierEndS.gameObject, !retire);
-			if(retire) {
+			// With no next tier left, the tier end sprite is shown in place of the button.
+			bool hasNextTier = _Slot_Data._NextTier_Data.Count > 0;
+			this._TierUpgradeB.SetActiveGameObject(hasNextTier);
+			NGUITools.SetActive(_TierEndS.gameObject, !hasNextTier);
+			if(hasNextTier) {
 				int tierCost = _Slot_Data.TierCost();
 				this._TierUpgradeB.TextChange("UI_COMMON_BTN_TEXT_02", Load_Manager._Load_Manager._LocalGame_Data._BudgetMD.ConvertText(tierCost));
 				this._TierUpgradeB.SetPossibleButton(Load_Manager._Load_Manager._LocalGame_Data._BudgetMD.PurchaseCheck(tierCost));
@@ -893,9 +892,9 @@ public class UI_Storage {
 		
 		public int SelectItem(UI_CustomButton button) {
 			for(int i = 0; i < l_PlaneSlot.Count; i++) {
-				int num = l_PlaneSlot[i].CheckSelectItem(button);
-				if(num >= 0) {
-					return num;
+				int itemNum = l_PlaneSlot[i].CheckSelectItem(button);
+				if(itemNum >= 0) {
+					return itemNum;
 				}
 			}
 			return -1;
@@ -1202,8 +1201,8 @@ public class UI_Storage {
 			
 			int researchCount = 0;
 			// Counts variants with a level above 0 as researched.
-			foreach(int variant in itemContainer.l_PlaneItemVariant_DataLevel) {
-				if(variant > 0) {
+			foreach(int variantLevel in itemContainer.l_PlaneItemVariant_DataLevel) {
+				if(variantLevel > 0) {
 					researchCount++;
 				}
 			}			
