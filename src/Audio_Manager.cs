@@ -22,7 +22,7 @@ public class Audio_Manager : MonoBehaviour
 	public float _MasterVolume = 1;
 	public float _UIVolume = 1;
 
-	private float _LastShootTime;
+	private float _NextShootTime;
 	private Vector2 _RandomInterval = new Vector2(0.3f, 0.7f);
 
 	[System.Serializable]
@@ -220,7 +220,7 @@ public class Audio_Manager : MonoBehaviour
 		if (Load_Manager._Load_Manager._LocalGame_Data._ActiveSkillContainer.ActiveSkillGetCheck(401) < 0) { return; }
 		if (Load_Manager._Load_Manager._LocalGame_Data._ActiveSkillContainer.ActiveSkillActiveTime(401) == 0.0f) { return; }
 
-		if (_LastShootTime <= Time.time)
+		if (_NextShootTime <= Time.time)
 		{
 			var rate = 1.0f;
 			if (Game_Manager._Game_Manager._AntiAirT.name.Equals("AA_Strong"))
@@ -229,7 +229,7 @@ public class Audio_Manager : MonoBehaviour
 			}
 			// The next shot comes 0.3 to 0.7 seconds later. The "AA_Strong" turret halves this to
 			// 0.15 to 0.35 seconds.
-			_LastShootTime = Time.time + (Random.Range(_RandomInterval.x, _RandomInterval.y) * rate);
+			_NextShootTime = Time.time + (Random.Range(_RandomInterval.x, _RandomInterval.y) * rate);
 
 			// The aim point is random within plus or minus 250 on x and plus or minus 150 on z,
 			// around the origin of the horizontal plane.

@@ -127,13 +127,11 @@ public class Camera_Manager : MonoBehaviour
 
         if (Load_Manager._Load_Manager._LocalGame_Data._LevelData._DayType.Equals("Day"))
         {
-            int temp = Random.Range(0, l_SkyBallDayM.Count);
-            _SkyBallMR.material = l_SkyBallDayM[temp];
+            _SkyBallMR.material = l_SkyBallDayM[Random.Range(0, l_SkyBallDayM.Count)];
         }
         else
         {
-            int temp = Random.Range(0, l_SkyBallNightM.Count);
-            _SkyBallMR.material = l_SkyBallNightM[temp];
+            _SkyBallMR.material = l_SkyBallNightM[Random.Range(0, l_SkyBallNightM.Count)];
         }
 
         Color skyColor = Load_Manager._Load_Manager._LocalGame_Data.GetDayColor();
@@ -267,10 +265,9 @@ public class Camera_Manager : MonoBehaviour
 
         return RayCheck(ray, layerMask);
     }
-    public RaycastHit RayCheck(Vector3 targetPos, int layerMask)
+    public RaycastHit RayCheck(Vector3 direction, int layerMask)
     {
-        // The second argument is used as the ray direction, not as a destination point.
-        Ray ray = new Ray(_GameCamT.position, targetPos);
+        Ray ray = new Ray(_GameCamT.position, direction);
         return RayCheck(ray, layerMask);
     }
 

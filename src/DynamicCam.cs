@@ -101,7 +101,7 @@ public class DynamicCam : MonoBehaviour {
 		nextPos = transform.localPosition;
 		finalDest = transform.localPosition;
 		GetTarget();
-		RadiusRullet();
+		RadiusRoulette();
 		GetCurrentPos();
 		ResetCamTimer(); 
 		startTime = Time.time;
@@ -151,7 +151,7 @@ public class DynamicCam : MonoBehaviour {
 			if(distanceSearch)
 			{
 
-				RadiusRullet();
+				RadiusRoulette();
 				GetFov();
 
 				// Order matters: the radius and FOV are picked first, then the start and end
@@ -234,8 +234,7 @@ public class DynamicCam : MonoBehaviour {
 	// renew camTimer
 	void ResetCamTimer()
 	{
-		float tempCamTimer = Random.Range(camTimerMin, camTimerMax);
-		camTimer = tempCamTimer;
+		camTimer = Random.Range(camTimerMin, camTimerMax);
 	}
 
 	void ResetTimer()
@@ -244,7 +243,7 @@ public class DynamicCam : MonoBehaviour {
 	}
 	
 
-	void RadiusRullet()
+	void RadiusRoulette()
 	{
 		radius = Random.Range(minRad, maxRad);
 	}
@@ -313,10 +312,8 @@ public class DynamicCam : MonoBehaviour {
 	/// </summary>
 	void GetFov()
 	{
-		float tempFovSpeed = Random.Range(minFovSpeed, maxFovSpeed);
-		float tempFov = Random.Range(minFov, maxFov);
-		targetFov = tempFov;
-		currentFovSpeed = tempFovSpeed;
+		currentFovSpeed = Random.Range(minFovSpeed, maxFovSpeed);
+		targetFov = Random.Range(minFov, maxFov);
 		currentFov = cam.fieldOfView;
 	}
 

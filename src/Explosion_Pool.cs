@@ -62,7 +62,7 @@ public class Explosion_Pool : MonoBehaviour {
 		_ExplosionT.gameObject.SetActive(true);
 		for (int i = 0; i < count; ++i)
 		{
-			Transform _CreateT = (Transform)Instantiate(_ExplosionT, Vector3.up * 1000.0f, Quaternion.identity);
+			Transform _CreateT = Instantiate(_ExplosionT, Vector3.up * 1000.0f, Quaternion.identity);
 			_CreateT.parent = this.transform;
 
 			Explosion_Method _EM = _CreateT.GetComponent<Explosion_Method>();

@@ -96,33 +96,33 @@ public class Localization_Method : MonoBehaviour {
 
 	public void LocalizeNum()
 	{
-		int _Temp = 0;
+		int _NewLanguageNum = 0;
 
 		// Language numbers index l_Text: 1 Korean, 2 English and any other language, 3 Russian, 4
 		// German; index 0 is never chosen here.
 		switch (Option_Manager._Option_Manager._Option_Data._Language)
 		{
 			default:
-				_Temp = 2;
+				_NewLanguageNum = 2;
 				break;
 			case SystemLanguage.Korean:
-				_Temp = 1;
+				_NewLanguageNum = 1;
 				break;
 			case SystemLanguage.English:
-				_Temp = 2;
+				_NewLanguageNum = 2;
 				break;
 			case SystemLanguage.Russian:
-				_Temp = 3;
+				_NewLanguageNum = 3;
 				break;
 			case SystemLanguage.German:
-				_Temp = 4;
+				_NewLanguageNum = 4;
 				break;
 		}
 
-		if (_LanguageNum == _Temp)
+		if (_LanguageNum == _NewLanguageNum)
 			return;
 
-		_LanguageNum = _Temp;
+		_LanguageNum = _NewLanguageNum;
 		_IsChange = true;
 	}
 
@@ -152,11 +152,11 @@ public class Localization_Method : MonoBehaviour {
 			}
 		}
 
-		Localize_Data l_TextList = Localization_Manager._Localization_Manager.SetLocalizeData(_SelectLocalizeListNum, _Key);
+		Localize_Data localizeData = Localization_Manager._Localization_Manager.SetLocalizeData(_SelectLocalizeListNum, _Key);
 		l_Text.Clear();
-		for (int i = 0, max = l_TextList.l_Text.Count; i < max; ++i)
+		for (int i = 0, max = localizeData.l_Text.Count; i < max; ++i)
 		{
-			l_Text.Add(l_TextList.l_Text[i]);
+			l_Text.Add(localizeData.l_Text[i]);
 		}
 
 		if (l_Text.Count == 0)
@@ -271,13 +271,12 @@ public class Localization_Method : MonoBehaviour {
 	{
 		SetKey(key);
 
-		bool _IsSame = false;
+		bool _IsDifferent = false;
 
-		// Despite its name, _IsSame is true when the lists differ, and only then is the copy
-		// stored and a refresh requested.
+		// Only when the lists differ is the copy stored and a refresh requested.
 		if (this.l_RT.Count != l_RT.Count)
 		{
-			_IsSame = true;
+			_IsDifferent = true;
 		}
 		else
 		{
@@ -286,12 +285,12 @@ public class Localization_Method : MonoBehaviour {
 				if (this.l_RT[i].Equals(l_RT[i]))
 					continue;
 
-				_IsSame = true;
+				_IsDifferent = true;
 				break;
 			}
 		}
 
-		if (!_IsSame)
+		if (!_IsDifferent)
 			return;
 
 		this.l_RT.Clear();
@@ -360,8 +359,7 @@ public class Localization_Method : MonoBehaviour {
 		else
 		{
 			float _OldValue = data._SkillData._StatusValue[0] + data._SkillData._InceaseValue * (data._SkillLevel - 1);
-			StringBuilder _SBS = new StringBuilder(_OldValue.ToString());
-			sB.Replace("V1", _SBS.ToString());
+			sB.Replace("V1", _OldValue.ToString());
 		}
 
 		StringBuilder _SBT = new StringBuilder(data._SkillData._StatusValue[1].ToString());
@@ -442,8 +440,7 @@ public class Localization_Method : MonoBehaviour {
 	{
 		if (l_Text.Count == 0)
 		{
-			sB = new StringBuilder("None");
-			return sB;
+			return new StringBuilder("None");
 		}
 		// "NXR" is replaced before "NR" and "XR", because both of those appear inside it.
 		sB.Replace("NXR", _EliteBonusStatus.ToString());

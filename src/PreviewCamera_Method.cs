@@ -38,19 +38,19 @@ public class PreviewCamera_Method : MonoBehaviour
 
         _ThisT = this.transform;
 
-        Transform camT = _ThisT.FindChild("ACE_F_P-51D_Tuskee_01");
+        Transform planeT = _ThisT.FindChild("ACE_F_P-51D_Tuskee_01");
 
-        for(int i=0;i<camT.childCount;i++)
+        for(int i=0;i<planeT.childCount;i++)
         {
-            switch(camT.GetChild(i).name)
+            switch(planeT.GetChild(i).name)
             {
             case "WeaponRoot":
-                a_WeaponEffectRootT[0] = camT.GetChild(i).GetChild(0);
-                a_WeaponEffectRootT[1] = camT.GetChild(i).GetChild(1);
+                a_WeaponEffectRootT[0] = planeT.GetChild(i).GetChild(0);
+                a_WeaponEffectRootT[1] = planeT.GetChild(i).GetChild(1);
                 break;
             case "TrailRoot":
-                a_TrailEffectRootT[0] = camT.GetChild(i).GetChild(0);
-                a_TrailEffectRootT[1] = camT.GetChild(i).GetChild(1);
+                a_TrailEffectRootT[0] = planeT.GetChild(i).GetChild(0);
+                a_TrailEffectRootT[1] = planeT.GetChild(i).GetChild(1);
                 break;
             }
         }
